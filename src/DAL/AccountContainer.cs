@@ -5,7 +5,7 @@ namespace PELVELIN.DAL
     /// <summary>
     /// Account row with address, type and integration flags, built on the shared base fields.
     /// </summary>
-    public class AccountContainer : AccountBaseContainer
+    public class AccountContainer : PELVELIN.BLL.Account.AccountBase
     {
         public string DoctorName { get; set; }
         public string PhoneNumber { get; set; }

@@ -5,7 +5,7 @@ namespace PELVELIN.DAL
     /// <summary>
     /// Account joined with its time zone, holding offsets for both the zone and the server.
     /// </summary>
-    public class AccountTimeZoneDetailsContainer : AccountBaseContainer
+    public class AccountTimeZoneDetailsContainer : PELVELIN.BLL.Account.AccountBase
     {
         public int TimeZoneId { get; set; }
         public string TimeZoneName { get; set; }

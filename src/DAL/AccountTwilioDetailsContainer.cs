@@ -5,7 +5,7 @@ namespace PELVELIN.DAL
     /// <summary>
     /// Messaging-service account details for one account, including its credentials.
     /// </summary>
-    public class AccountTwilioDetailsContainer : AccountBaseContainer
+    public class AccountTwilioDetailsContainer : PELVELIN.BLL.Account.AccountBase
     {
         public string TwilioAccountSID { get; set; }
         public string TwilioAccountName { get; set; }

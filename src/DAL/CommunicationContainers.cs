@@ -2,7 +2,6 @@ namespace PELVELIN.DAL
 {
 	using System;
 
-	using PELVELIN.Containers;
 
 	/// <summary>
 	/// One record of a sent e-mail, text or voice message. The same shape goes to PersistSentEmail,

@@ -4,7 +4,6 @@ namespace PELVELIN.DAL
 	using System.Data;
 	using System.Collections.Generic;
 
-	using PELVELIN.Containers;
 
 	/// <summary>
 	/// Abstract base for the communication store. The concrete subclass is chosen by name in

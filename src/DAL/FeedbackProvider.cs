@@ -1,5 +1,4 @@
 namespace PELVELIN.DAL {
-	using PELVELIN.Container;
 	using System;
 	using System.Collections.Generic;
 	using System.Data;

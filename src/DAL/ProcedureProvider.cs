@@ -29,7 +29,7 @@ namespace PELVELIN.DAL
                     // Type.GetType returns null for a type name it cannot resolve, and
                     // CreateInstance then throws, so the configured name must be loadable from
                     // here.
-                    instance = (ProcedureProvider)Activator.CreateInstance(Type.GetType(PELVELIN.Config.ConfigManager.Settings.Procedure.ProviderType));
+                    instance = (ProcedureProvider)Activator.CreateInstance(Type.GetType(PELVELIN.DAL.ConfigManager.Settings.Procedure.ProviderType));
                     return instance;
                 }
                 return instance;
@@ -43,9 +43,9 @@ namespace PELVELIN.DAL
         /// </summary>
         public ProcedureProvider()
         {
-            ConnectionString = PELVELIN.Config.ConfigManager.Settings.Procedure.ConnectionString;
-            EnableCaching = PELVELIN.Config.ConfigManager.Settings.Procedure.EnableCaching;
-            CacheDuration = PELVELIN.Config.ConfigManager.Settings.Procedure.CacheDuration;
+            ConnectionString = PELVELIN.DAL.ConfigManager.Settings.Procedure.ConnectionString;
+            EnableCaching = PELVELIN.DAL.ConfigManager.Settings.Procedure.EnableCaching;
+            CacheDuration = PELVELIN.DAL.ConfigManager.Settings.Procedure.CacheDuration;
         }
 
         /// <summary>

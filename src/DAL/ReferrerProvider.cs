@@ -25,7 +25,7 @@ namespace PELVELIN.DAL
                 // No lock is taken, so concurrent first calls can build more than one instance.
                 if (instance == null)
                 {
-                    instance = (ReferrerProvider)Activator.CreateInstance(System.Type.GetType(PELVELIN.Config.ConfigManager.Settings.Referrer.ProviderType));
+                    instance = (ReferrerProvider)Activator.CreateInstance(System.Type.GetType(PELVELIN.DAL.ConfigManager.Settings.Referrer.ProviderType));
                     return instance;
                 }
                 return instance;
@@ -38,9 +38,9 @@ namespace PELVELIN.DAL
         /// </summary>
         public ReferrerProvider()
         {
-            ConnectionString = PELVELIN.Config.ConfigManager.Settings.Account.ConnectionString;
-            EnableCaching = PELVELIN.Config.ConfigManager.Settings.Account.EnableCaching;
-            CacheDuration = PELVELIN.Config.ConfigManager.Settings.Account.CacheDuration;
+            ConnectionString = PELVELIN.DAL.ConfigManager.Settings.Account.ConnectionString;
+            EnableCaching = PELVELIN.DAL.ConfigManager.Settings.Account.EnableCaching;
+            CacheDuration = PELVELIN.DAL.ConfigManager.Settings.Account.CacheDuration;
         }
 
         protected virtual ReferrerContainer GetReferrerContainerFromDataReader(IDataReader reader)

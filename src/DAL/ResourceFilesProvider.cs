@@ -24,7 +24,7 @@ namespace PELVELIN.DAL
                 // No lock is taken, so concurrent first calls can build more than one instance.
                 if (instance == null)
                 {
-                    instance = (ResourceFilesProvider)Activator.CreateInstance(System.Type.GetType(PELVELIN.Config.ConfigManager.Settings.ResourceFiles.ProviderType));
+                    instance = (ResourceFilesProvider)Activator.CreateInstance(System.Type.GetType(PELVELIN.DAL.ConfigManager.Settings.ResourceFiles.ProviderType));
                     return instance;
                 }
                 return instance;
@@ -34,9 +34,9 @@ namespace PELVELIN.DAL
 
         public ResourceFilesProvider()
         {
-            ConnectionString = PELVELIN.Config.ConfigManager.Settings.ResourceFiles.ConnectionString;
-            EnableCaching = PELVELIN.Config.ConfigManager.Settings.ResourceFiles.EnableCaching;
-            CacheDuration = PELVELIN.Config.ConfigManager.Settings.ResourceFiles.CacheDuration;
+            ConnectionString = PELVELIN.DAL.ConfigManager.Settings.ResourceFiles.ConnectionString;
+            EnableCaching = PELVELIN.DAL.ConfigManager.Settings.ResourceFiles.EnableCaching;
+            CacheDuration = PELVELIN.DAL.ConfigManager.Settings.ResourceFiles.CacheDuration;
         }
 
         /// <summary>

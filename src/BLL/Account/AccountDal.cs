@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
-using BLL;
-using DAL;
+using PELVELIN.DAL;
 
 namespace PELVELIN.BLL.Account
 {
     /// <summary>
-    /// Thin pass-through to the static AccountDataLayer; every member forwards its arguments
+    /// Thin pass-through to the static Account class; every member forwards its arguments
     /// unchanged and returns whatever the data layer returns, so null results, empty lists and
     /// exceptions reach callers as they are.
     /// </summary>
@@ -22,27 +21,27 @@ namespace PELVELIN.BLL.Account
 
         public int AddOrUpdateAccount(AccountMercuryContainer account)
         {
-            return AccountDataLayer.AddOrUpdate(account);
+            return Account.AddOrUpdate(account);
         }
 
         public AccountPreferenceScreenContainer RetrieveAccountPreferenceScreenByAccountId(int accountId)
         {
-            return AccountDataLayer.RetrieveAccountPreferenceScreenByAccountId(accountId);
+            return Account.RetrieveAccountPreferenceScreenByAccountId(accountId);
         }
 
         public Account RetrieveAccountDetailsById(int accountId)
         {
-            return AccountDataLayer.RetrieveAccountDetailsById(accountId);
+            return Account.RetrieveAccountDetailsById(accountId);
         }
 
         public List<Account> RetrieveAccountDetailsByParentId(int accountId)
         {
-            return AccountDataLayer.RetrieveAccountDetailsByParentId(accountId);
+            return Account.RetrieveAccountDetailsByParentId(accountId);
         }
 
         public AccountTwilioDetails TwilioDetailsRetrieveByAccountId(int accountId)
         {
-            return AccountDataLayer.TwilioDetailsRetrieveByAccountId(accountId);
+            return Account.TwilioDetailsRetrieveByAccountId(accountId);
         }
 
         /// <summary>
@@ -52,54 +51,54 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public AccountTwilioDetails TwilioDetailsRetrieveByAccountId(string accountSid)
         {
-            return AccountDataLayer.TwilioDetailsRetrieveByAccountId(accountSid);
+            return Account.TwilioDetailsRetrieveByAccountId(accountSid);
         }
 
         public AccountTimeZoneDetails TimeZoneDetailsRetrieveByAccountId(int accountId)
         {
-            return AccountDataLayer.TimeZoneDetailsRetrieveByAccountId(accountId);
+            return Account.TimeZoneDetailsRetrieveByAccountId(accountId);
         }
 
         public TimeZoneDetails TimeZoneDetailsRetrieveById(int zoneId)
         {
-            return AccountDataLayer.TimeZoneDetailsRetrieveById(zoneId);
+            return Account.TimeZoneDetailsRetrieveById(zoneId);
         }
 
 
         public TimeZoneDetails TimeZoneDetailsRetrieveByAbbreviation(string abbreviation)
         {
-            return AccountDataLayer.TimeZoneDetailsRetrieveByAbbreviation(abbreviation);
+            return Account.TimeZoneDetailsRetrieveByAbbreviation(abbreviation);
         }
 
         public Funnel FunnelRetrieveByAccountId(int accountId)
         {
-            return AccountDataLayer.FunnelRetrieveByAccountId(accountId);
+            return Account.FunnelRetrieveByAccountId(accountId);
         }
 
         public List<string> RetrieveSPAMFilterList()
         {
-            return AccountDataLayer.RetrieveSPAMFilterList();
+            return Account.RetrieveSPAMFilterList();
         }
 
 
         public AccountPreferences RetrieveAccountPreferences(int accountId)
         {
-            return AccountDataLayer.RetrieveAccountPreferences(accountId);
+            return Account.RetrieveAccountPreferences(accountId);
         }
 
         public AccountPreferences RetrieveAccountPreferencesByEdm(string edmUser)
         {
-            return AccountDataLayer.RetrieveAccountPreferencesByEdm(edmUser);
+            return Account.RetrieveAccountPreferencesByEdm(edmUser);
         }
 
 		public GeneralAccountPreferences RetrieveGeneralAccountPreferences(int accountId)
 		{
-			return AccountDataLayer.RetrieveGeneralAccountPreferences(accountId);
+			return Account.RetrieveGeneralAccountPreferences(accountId);
 		}
 
         public bool AccountPreferencesUpdate(AccountPreferencesContainer container)
         {
-            return AccountDataLayer.AccountPreferencesUpdate(container);
+            return Account.AccountPreferencesUpdate(container);
         }
 
         /// <summary>
@@ -108,41 +107,41 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public bool IsOnHL7IgnoreList(int accountId, string hl7Id)
         {
-            return AccountDataLayer.IsOnHL7IgnoreList(accountId, hl7Id);
+            return Account.IsOnHL7IgnoreList(accountId, hl7Id);
         }
 
         public int GeneralAccountPreferencesUpdate(GeneralAccountPreferencesContainer container)
         {
-            return AccountDataLayer.GeneralAccountPreferencesUpdate(container);
+            return Account.GeneralAccountPreferencesUpdate(container);
         }
         public Account RetrieveAccountDetailsByName(string accountName)
         {
-            return AccountDataLayer.RetrieveAccountDetailsByName(accountName);
+            return Account.RetrieveAccountDetailsByName(accountName);
         }
 
         public Account RetrieveAccountDetailsByHL7AccessCode(string installCode)
         {
-            return AccountDataLayer.RetrieveAccountDetailsByHL7AccessCode(installCode);
+            return Account.RetrieveAccountDetailsByHL7AccessCode(installCode);
         }
 
         public List<Account> RetrieveAll(bool filterByStatus)
         {
-            return AccountDataLayer.RetrieveAll(filterByStatus);
+            return Account.RetrieveAll(filterByStatus);
         }
 
         public List<Account> AccountsRetrieveByTextingStatus()
         {
-            return AccountDataLayer.AccountsRetrieveByTextingStatus();
+            return Account.AccountsRetrieveByTextingStatus();
         }
 
         public int GetStateId(string stateName)
         {
-            return AccountDataLayer.RetrieveStateId(stateName);
+            return Account.RetrieveStateId(stateName);
         }
 
         public AccountMercury RetrieveMercuryPage(int accountId)
         {
-            return AccountDataLayer.RetrieveMercuryPage(accountId);
+            return Account.RetrieveMercuryPage(accountId);
         }
 
         /// <summary>
@@ -151,7 +150,7 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public AccountFunnel FunnelRetrieveByAccountId(int accountId, bool includeEMR, DateTime start, DateTime end)
         {
-            return AccountDataLayer.AccountFunnelRetrieveByAccountId(accountId, includeEMR, start, end);
+            return Account.AccountFunnelRetrieveByAccountId(accountId, includeEMR, start, end);
         }
 
         /// <summary>
@@ -161,7 +160,7 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public List<Account> AutoComplete(string term, bool checkName, bool userName, bool emailAddress, bool phoneNumber, bool includeDeleted)
         {
-            return AccountDataLayer.AutoComplete(term, checkName, userName, emailAddress, phoneNumber, includeDeleted);
+            return Account.AutoComplete(term, checkName, userName, emailAddress, phoneNumber, includeDeleted);
         }
 
         /// <summary>
@@ -170,7 +169,7 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public int MercuryHL7Integrate(int accountId, string installCode, int emrType, bool onOff)
         {
-            return AccountDataLayer.MercuryHL7Integrate(accountId, installCode, emrType, onOff);
+            return Account.MercuryHL7Integrate(accountId, installCode, emrType, onOff);
         }
 
         /// <summary>
@@ -179,36 +178,36 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public void EdmEditorUpdate(int accountId, string edmUserName, string edmMagicWord, bool isEnabled)
         {
-            AccountDataLayer.EdmEditorUpdate(accountId, edmUserName, edmMagicWord, isEnabled);
+            Account.EdmEditorUpdate(accountId, edmUserName, edmMagicWord, isEnabled);
         }
 
         public List<AccountCustomMessage> CustomMessagesByAccountId(int accountId)
         {
-            return AccountDataLayer.CustomMessagesByAccountId(accountId);
+            return Account.CustomMessagesByAccountId(accountId);
         }
 
         public AccountCustomMessage CustomMesssageById(int id)
         {
-            return AccountDataLayer.CustomMesssageById(id);
+            return Account.CustomMesssageById(id);
         }
 
         public AccountCustomMessage CustomMessageByDetails(int accountId, int typeId, int locationId, int doctorId)
         {
-            return AccountDataLayer.CustomMessageByDetails(accountId, typeId, locationId, doctorId);
+            return Account.CustomMessageByDetails(accountId, typeId, locationId, doctorId);
         }
 
         public int CustomMessageAddEdit(AccountCustomMessageContainer customMessage)
         {
-            return AccountDataLayer.CustomMessageAddEdit(customMessage);
+            return Account.CustomMessageAddEdit(customMessage);
         }
         public bool CustomMessageDelete(int id)
         {
-            return AccountDataLayer.CustomMessageDelete(id);
+            return Account.CustomMessageDelete(id);
         }
 
         public AccountCommPreferencesContainer RetrieveCommunicationSettings(int accountId)
         {
-            return AccountDataLayer.RetrieveCommunicationSettings(accountId);
+            return Account.RetrieveCommunicationSettings(accountId);
         }
 
         /// <summary>
@@ -218,12 +217,12 @@ namespace PELVELIN.BLL.Account
         /// <returns>The container for the communication preferences.</returns>
         public AppointmentCommunicationPreferencesContainer RetrieveAppointmentCommunicationPreferencesByAccount(int accountId)
         {
-            return AccountDataLayer.RetrieveAppointmentCommunicationPreferencesByAccount(accountId);
+            return Account.RetrieveAppointmentCommunicationPreferencesByAccount(accountId);
         }
 
         public AccountFeedbackContainer RetrieveFeedbackCountAvg(int accountId)
         {
-            return AccountDataLayer.RetrieveFeedbackCountAvg(accountId);
+            return Account.RetrieveFeedbackCountAvg(accountId);
         }
 
         /// <summary>
@@ -232,22 +231,22 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public void UpdateAccountDefaultNumber(int accountID, string SMSDefaultPhone, string SMSMarketingPhone)
         {
-            AccountDataLayer.UpdateAccountDefaultNumber(accountID, SMSDefaultPhone, SMSMarketingPhone);
+            Account.UpdateAccountDefaultNumber(accountID, SMSDefaultPhone, SMSMarketingPhone);
         }
 
         public void UpdateAccountAllowHL7Install(int accountId, bool onOff)
         {
-            AccountDataLayer.UpdateAccountAllowHL7Install(accountId, onOff);
+            Account.UpdateAccountAllowHL7Install(accountId, onOff);
         }
 
         public void UpdateAccountPrefUserConversionReport(int accountId, bool onOff)
         {
-            AccountDataLayer.UpdateAccountPrefUserConversionReport(accountId, onOff);
+            Account.UpdateAccountPrefUserConversionReport(accountId, onOff);
         }
 
         public void UpdateAccountPrefConsentRequired(int accountId, bool onOff)
         {
-            AccountDataLayer.UpdateAccountPrefConsentRequired(accountId, onOff);
+            Account.UpdateAccountPrefConsentRequired(accountId, onOff);
         }
 
         /// <summary>
@@ -256,19 +255,19 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public List<AccountLeadItemContainer> RetrieveAccountLeads(int pageIndex, int pageSize, out int totalCount)
         {
-            return AccountDataLayer.RetrieveAccountLeads(pageIndex, pageSize, out totalCount);
+            return Account.RetrieveAccountLeads(pageIndex, pageSize, out totalCount);
         }
 
         public AccountLeadContainer RetrieveAccountLead(int accountId)
         {
-            return AccountDataLayer.RetrieveAccountLead(accountId);
+            return Account.RetrieveAccountLead(accountId);
         }
 
         public bool ActivateAccountLead(int accountId, int userId)
         {
             // The literal 1 is passed as the lead status on activation; the caller cannot choose
             // another status here, unlike DeactivateAccountLead.
-            return AccountDataLayer.AccountLeadActivate(accountId, 1, userId);
+            return Account.AccountLeadActivate(accountId, 1, userId);
         }
 
         /// <summary>
@@ -277,12 +276,12 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public bool DeactivateAccountLead(int accountId, int newStatus)
         {
-            return AccountDataLayer.AccountLeadSetStatus(accountId, newStatus);
+            return Account.AccountLeadSetStatus(accountId, newStatus);
         }
 
         public List<AccountAutoCompleteContainer> AutoCompleteByName(string term)
         {
-            return AccountDataLayer.AutoCompleteByName(term);
+            return Account.AutoCompleteByName(term);
         }
 
         /// <summary>
@@ -291,33 +290,33 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public void LegacySchedulerUp()
         {
-            AccountDataLayer.LegacySchedulerUp();
+            Account.LegacySchedulerUp();
         }
 
         public DateTime LegacySchedulerLastPoll()
         {
-            return AccountDataLayer.LegacySchedulerLastPoll();
+            return Account.LegacySchedulerLastPoll();
         }
         
         public int GetEMRTypeByAccountId(int accountId)
         {
-            return AccountDataLayer.GetEMRTypeByAccountId(accountId);
+            return Account.GetEMRTypeByAccountId(accountId);
         }
 
         public int PersistAccountLightBoxTemplate(int userId, AccountLightBoxTemplateContainer LightBoxContainer)
         {
-            return AccountDataLayer.PersistAccountLightBoxTemplate(userId, LightBoxContainer);
+            return Account.PersistAccountLightBoxTemplate(userId, LightBoxContainer);
         }
         /// <summary>
         /// ActiveFlag defaults to 0 when omitted and is handed to the data layer unchanged.
         /// </summary>
         public List<AccountLightBoxTemplateContainer> GetAccountLightBoxTemplate(int accountId, int templateId, int ActiveFlag = 0) 
         {
-            return AccountDataLayer.GetAccountLightBoxTemplate(accountId, templateId, ActiveFlag);
+            return Account.GetAccountLightBoxTemplate(accountId, templateId, ActiveFlag);
         }
         public int UpdateLightBoxTemplateUserFlag(int  userId, int updateFlag)
         {
-            return AccountDataLayer.UpdateLightBoxTemplateUserFlag(userId, updateFlag);
+            return Account.UpdateLightBoxTemplateUserFlag(userId, updateFlag);
         }
         /// <summary>
         /// Each ReviewSetup save takes the same ReviewSetupContainer type and forwards it to the
@@ -326,35 +325,35 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public void ReviewSetup1_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup1_Save(SetupContainer);
+            Account.ReviewSetup1_Save(SetupContainer);
         }
         public void ReviewSetup2_1_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_1_Save(SetupContainer);
+            Account.ReviewSetup2_1_Save(SetupContainer);
         }
         public void ReviewSetup2_23_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_23_Save(SetupContainer);
+            Account.ReviewSetup2_23_Save(SetupContainer);
         }
         public void ReviewSetup2_4_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_4_Save(SetupContainer);
+            Account.ReviewSetup2_4_Save(SetupContainer);
         }
         public void ReviewSetup2_5_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_5_Save(SetupContainer);
+            Account.ReviewSetup2_5_Save(SetupContainer);
         }
         public void ReviewSetup2_6_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_6_Save(SetupContainer);
+            Account.ReviewSetup2_6_Save(SetupContainer);
         }
         public void ReviewSetup2_7_Save(ReviewSetupContainer SetupContainer)
         {
-            AccountDataLayer.ReviewSetup2_7_Save(SetupContainer);
+            Account.ReviewSetup2_7_Save(SetupContainer);
         }
         public ReviewSetupContainer ReviewSetup1_Get(int AccountId)
         {
-            return AccountDataLayer.ReviewSetup1_Get(AccountId);
+            return Account.ReviewSetup1_Get(AccountId);
         }
         /// <summary>
         /// Account-level and doctor-level rules come from separate calls; Doctor_FeedbackRule_Get
@@ -362,7 +361,7 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public ReviewSetupContainer Account_FeedbackRule_Get(int AccountId)
         {
-            return AccountDataLayer.Account_FeedbackRule_Get(AccountId);
+            return Account.Account_FeedbackRule_Get(AccountId);
         }
         /// <summary>
         /// Looks up the feedback rule for one contact within the account; both ids are forwarded as
@@ -370,38 +369,38 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public ReviewSetupContainer Contact_FeedbackRule_Get(int AccountId, int ContacttId)
         {
-            return AccountDataLayer.Contact_FeedbackRule_Get(AccountId, ContacttId);
+            return Account.Contact_FeedbackRule_Get(AccountId, ContacttId);
         }
         public List<ReviewSetupContainer> Doctor_FeedbackRule_Get(int AccountId)
         {
-            return AccountDataLayer.Doctor_FeedbackRule_Get(AccountId);
+            return Account.Doctor_FeedbackRule_Get(AccountId);
         }
         /// <summary>
         /// ReviewType decides how EntityID is interpreted by the data layer.
         /// </summary>
         public ReviewsUrlContainer Reviews_Url_Get(int EntityID, int ReviewType)
         {
-            return AccountDataLayer.Reviews_Url_Get(EntityID, ReviewType);
+            return Account.Reviews_Url_Get(EntityID, ReviewType);
         }
         public List<AccountReviewSiteContainer> Account_Reviews_Site_Get(int AccountID, int SiteType)
         {
-            return AccountDataLayer.Account_Reviews_Site_Get(AccountID, SiteType);
+            return Account.Account_Reviews_Site_Get(AccountID, SiteType);
         }
         public List<DoctorReviewSiteContainer> Doctor_Reviews_Site_Get(int ContactID, int SiteType)
         {
-            return AccountDataLayer.Doctor_Reviews_Site_Get(ContactID, SiteType);
+            return Account.Doctor_Reviews_Site_Get(ContactID, SiteType);
         }
         public List<ReviewProcDayPrefContainer> Account_ProcDayPref_Get(int AccountID)
         {
-            return AccountDataLayer.Account_ProcDayPref_Get(AccountID);
+            return Account.Account_ProcDayPref_Get(AccountID);
         }
         public List<ReviewProcDayPrefContainer> Doctor_ProcDayPref_Get(int AccountID, int ContactID)
         {
-            return AccountDataLayer.Doctor_ProcDayPref_Get(AccountID, ContactID);
+            return Account.Doctor_ProcDayPref_Get(AccountID, ContactID);
         }
         public List<ReviewApptTypePrefContainer> Account_ApptTypePref_Get(int AccountID)
         {
-            return AccountDataLayer.Account_ApptTypePref_Get(AccountID);
+            return Account.Account_ApptTypePref_Get(AccountID);
         }
         /// <summary>
         /// Doctor-level preference lookups take only the contact id, except Doctor_ProcDayPref_Get,
@@ -409,23 +408,23 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public List<ReviewApptTypePrefContainer> Doctor_ApptTypePref_Get(int ContactID)
         {
-            return AccountDataLayer.Doctor_ApptTypePref_Get(ContactID);
+            return Account.Doctor_ApptTypePref_Get(ContactID);
         }
         public List<ReviewApptTypeDaysPrefContainer> Account_ApptTypeDaysPref_Get(int AccountID)
         {
-            return AccountDataLayer.Account_ApptTypeDaysPref_Get(AccountID);
+            return Account.Account_ApptTypeDaysPref_Get(AccountID);
         }
         public List<ReviewApptTypeDaysPrefContainer> Doctor_ApptTypeDaysPref_Get(int ContactID)
         {
-            return AccountDataLayer.Doctor_ApptTypeDaysPref_Get(ContactID);
+            return Account.Doctor_ApptTypeDaysPref_Get(ContactID);
         }
         public List<ReviewApptTypeMonthsPrefContainer> Account_ApptTypeMonthsPref_Get(int AccountID)
         {
-            return AccountDataLayer.Account_ApptTypeMonthsPref_Get(AccountID);
+            return Account.Account_ApptTypeMonthsPref_Get(AccountID);
         }
         public List<ReviewApptTypeMonthsPrefContainer> Doctor_ApptTypeMonthsPref_Get(int ContactID)
         {
-            return AccountDataLayer.Doctor_ApptTypeMonthsPref_Get(ContactID);
+            return Account.Doctor_ApptTypeMonthsPref_Get(ContactID);
         }
         /// <summary>
         /// Writes the account's appointment notification template; ApptNotificationTemplate_Get
@@ -433,11 +432,11 @@ namespace PELVELIN.BLL.Account
         /// </summary>
         public void ApptNotificationTemplate_Update(ApptNotificationTemplateContainer TemplateContainer)
         {
-            AccountDataLayer.ApptNotificationTemplate_Update(TemplateContainer);
+            Account.ApptNotificationTemplate_Update(TemplateContainer);
         }
         public ApptNotificationTemplateContainer ApptNotificationTemplate_Get(int AccountId)
         {
-            return AccountDataLayer.ApptNotificationTemplate_Get(AccountId);
+            return Account.ApptNotificationTemplate_Get(AccountId);
         }
     }
 }

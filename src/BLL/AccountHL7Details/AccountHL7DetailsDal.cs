@@ -13,43 +13,43 @@ namespace PELVELIN.BLL.AccountHL7Details
     /// </summary>
     public class AccountHL7DetailsDal : IAccountHL7DetailsDal
     {
-        public PELVELIN.DAL.AccountHL7Details RetrieveByAccountId(int accountId)
+        public AccountHL7Details RetrieveByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveByAccountId(accountId);
+            return AccountHL7Details.RetrieveByAccountId(accountId);
         }
 
         /// <summary>
         /// onlyActive is forwarded unchanged. Passing false leaves the choice of rows entirely to
         /// the data layer.
         /// </summary>
-        public List<PELVELIN.DAL.AccountHL7Details> RetrieveAll(Boolean onlyActive)
+        public List<AccountHL7Details> RetrieveAll(Boolean onlyActive)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveAll(onlyActive);
+            return AccountHL7Details.RetrieveAll(onlyActive);
         }
 
-        public List<PELVELIN.DAL.AccountHL7Details> RetrieveByEMR(int emrTypeId, Boolean onlyActive)
+        public List<AccountHL7Details> RetrieveByEMR(int emrTypeId, Boolean onlyActive)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveByEMR(emrTypeId, onlyActive);
+            return AccountHL7Details.RetrieveByEMR(emrTypeId, onlyActive);
         }
 
         public void UpdateRevenuePullStatus(int accountId, Boolean onOff)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateRevenuePullStatus(accountId, onOff);
+            AccountHL7Details.UpdateRevenuePullStatus(accountId, onOff);
         }
 
         public void UpdateRevenuePullTimeStamp(int accountId, DateTime timeStamp)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateRevenuePullTimeStamp(accountId, timeStamp);
+            AccountHL7Details.UpdateRevenuePullTimeStamp(accountId, timeStamp);
         }
 
         public void UpdateIsMi7(int accountId, Boolean onOff)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateIsMi7(accountId, onOff);
+            AccountHL7Details.UpdateIsMi7(accountId, onOff);
         }
 
         public void UpdateEMRIntegrationDetails(int accountId, int emrTypeId, string emrVersion)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateEMRIntegrationDetails(accountId, emrTypeId, emrVersion);
+            AccountHL7Details.UpdateEMRIntegrationDetails(accountId, emrTypeId, emrVersion);
         }
 
         /// <summary>
@@ -58,7 +58,7 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void ResetHL7IdsByAccountId(int accountId)
         {
-            PELVELIN.DAL.AccountHL7Details.ResetHL7IdsByAccountId(accountId);
+            AccountHL7Details.ResetHL7IdsByAccountId(accountId);
         }
 
         /// <summary>
@@ -67,12 +67,12 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public string RetrieveSQLQueryForHL7(int queryTypeId, int emrTypeId, string emrVersion)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveSQLQueryForHL7(queryTypeId, emrTypeId, emrVersion);
+            return AccountHL7Details.RetrieveSQLQueryForHL7(queryTypeId, emrTypeId, emrVersion);
         }
 
         public List<int> RetrieveAccountsByPreference(int messageType)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveAccountsByPreference(messageType);
+            return AccountHL7Details.RetrieveAccountsByPreference(messageType);
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void UpdateLastAppointmentPoll(int accountId)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateLastAppointmentPoll(accountId);
+            AccountHL7Details.UpdateLastAppointmentPoll(accountId);
         }
 
         /// <summary>
@@ -90,22 +90,22 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void UpdateLastAppointmentPoll(int accountId, DateTime timestamp)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateLastAppointmentPoll(accountId, timestamp);
+            AccountHL7Details.UpdateLastAppointmentPoll(accountId, timestamp);
         }
 
         public void AppointmentStatusMappingsAdd(AppointmentStatusMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentStatusMappingsAdd(mapping);
+            AccountHL7Details.AppointmentStatusMappingsAdd(mapping);
         }
 
         public void AppointmentStatusMappingsRemove(AppointmentStatusMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentStatusMappingsRemove(mapping);
+            AccountHL7Details.AppointmentStatusMappingsRemove(mapping);
         }
 
         public List<AppointmentStatusMappingContainer> AppointmentStatusMappingsByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentStatusMappingsByAccountId(accountId);
+            return AccountHL7Details.AppointmentStatusMappingsByAccountId(accountId);
         }
 
         /// <summary>
@@ -114,17 +114,17 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public Boolean AppointmentStatusMappingsCheckAccount(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentStatusMappingsCheckAccount(accountId);
+            return AccountHL7Details.AppointmentStatusMappingsCheckAccount(accountId);
         }
 
         public void AppointmentProfileMappingsAdd(AppointmentProfileMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentProfileMappingsAdd(mapping);
+            AccountHL7Details.AppointmentProfileMappingsAdd(mapping);
         }
 
         public void AppointmentProfileMappingsRemove(AppointmentProfileMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentProfileMappingsRemove(mapping);
+            AccountHL7Details.AppointmentProfileMappingsRemove(mapping);
         }
 
         /// <summary>
@@ -133,27 +133,27 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void AppointmentProfileMappingsRemoveByAccountId(int accountId)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentProfileMappingsRemoveByAccountId(accountId);
+            AccountHL7Details.AppointmentProfileMappingsRemoveByAccountId(accountId);
         }
 
         public List<AppointmentProfileMappingContainer> AppointmentProfileMappingsByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentProfileMappingsByAccountId(accountId);
+            return AccountHL7Details.AppointmentProfileMappingsByAccountId(accountId);
         }
 
         public void AppointmentTypeMappingsAdd(AppointmentTypeMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsAdd(mapping);
+            AccountHL7Details.AppointmentTypeMappingsAdd(mapping);
         }
 
         public void AppointmentTypeMappingsRemove(AppointmentTypeMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsRemove(mapping);
+            AccountHL7Details.AppointmentTypeMappingsRemove(mapping);
         }
 
         public List<AppointmentTypeMappingContainer> AppointmentTypeMappingsByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsByAccountId(accountId);
+            return AccountHL7Details.AppointmentTypeMappingsByAccountId(accountId);
         }
 
 
@@ -165,22 +165,22 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void AppointmentTypeMappingsOutboundAdd(AppointmentTypeMappingOutboundContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsOutboundAdd(mapping);
+            AccountHL7Details.AppointmentTypeMappingsOutboundAdd(mapping);
         }
 
         public void AppointmentTypeMappingsOutboundRemove(AppointmentTypeMappingOutboundContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsOutboundRemove(mapping);
+            AccountHL7Details.AppointmentTypeMappingsOutboundRemove(mapping);
         }
 
         public List<AppointmentTypeMappingOutboundContainer> AppointmentTypeMappingsOutboundByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsOutboundByAccountId(accountId);
+            return AccountHL7Details.AppointmentTypeMappingsOutboundByAccountId(accountId);
         }
 
         public Boolean AppointmentTypeMappingsCheckAccount(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeMappingsCheckAccount(accountId);
+            return AccountHL7Details.AppointmentTypeMappingsCheckAccount(accountId);
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public bool UpdateCloudEMRData(CloudEMRDataContainer container)
         {
-            return PELVELIN.DAL.AccountHL7Details.UpdateCloudEMRData(container);
+            return AccountHL7Details.UpdateCloudEMRData(container);
         }
 
         /// <summary>
@@ -198,35 +198,35 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void AppointmentTypeOutboundMappingsAdd(AppointmentTypeMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeOutboundMappingsAdd(mapping);
+            AccountHL7Details.AppointmentTypeOutboundMappingsAdd(mapping);
         }
 
         public void AppointmentTypeOutboundMappingsRemove(AppointmentTypeMappingContainer mapping)
         {
-            PELVELIN.DAL.AccountHL7Details.AppointmentTypeOutboundMappingsRemove(mapping);
+            AccountHL7Details.AppointmentTypeOutboundMappingsRemove(mapping);
         }
 
         public List<AppointmentTypeMappingContainer> AppointmentTypeOutboundMappingsByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeOutboundMappingsByAccountId(accountId);
+            return AccountHL7Details.AppointmentTypeOutboundMappingsByAccountId(accountId);
         }
 
         public List<AppointmentTypeMappingContainer> AppointmentTypeOutboundMappingsByTypeId(int accountId, int typeId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeOutboundMappingsByTypeId(accountId, typeId);
+            return AccountHL7Details.AppointmentTypeOutboundMappingsByTypeId(accountId, typeId);
         }
 
         public Boolean AppointmentTypeOutboundMappingsCheckAccount(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentTypeOutboundMappingsCheckAccount(accountId);
+            return AccountHL7Details.AppointmentTypeOutboundMappingsCheckAccount(accountId);
         }
         public bool UpdateCloudEMRAuthenticationData(CloudEMRDataContainer container)
         {
-            return PELVELIN.DAL.AccountHL7Details.UpdateCloudEMRAuthenticationData(container);
+            return AccountHL7Details.UpdateCloudEMRAuthenticationData(container);
         }
         public void UpdateRemoteClientId(int accountId, string clientId)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateRemoteClientId(accountId, clientId);
+            AccountHL7Details.UpdateRemoteClientId(accountId, clientId);
         }
 
         /// <summary>
@@ -235,37 +235,37 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void UpdateRemoteCredentials(int accountId, string username, string password)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateRemoteCredentials(accountId, username, password);
+            AccountHL7Details.UpdateRemoteCredentials(accountId, username, password);
         }
 
         public bool UpdateCloudIntegrationInterval(int accountId, int interval)
         {
-            return PELVELIN.DAL.AccountHL7Details.UpdateCloudIntegrationInterval(accountId, interval);
+            return AccountHL7Details.UpdateCloudIntegrationInterval(accountId, interval);
         }
 
         public bool UpdateCloudIntegrationStatus(int accountId, int statusId)
         {
-            return PELVELIN.DAL.AccountHL7Details.UpdateCloudIntegrationStatus(accountId, statusId);
+            return AccountHL7Details.UpdateCloudIntegrationStatus(accountId, statusId);
         }
 
         public bool UpdateCloudFTPData(CloudEMRFTPDataContainer container)
         {
-            return PELVELIN.DAL.AccountHL7Details.UpdateCloudFTPData(container);
+            return AccountHL7Details.UpdateCloudFTPData(container);
         }
 
         public CloudEMRFTPDataContainer RetrieveCloudFTPData(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveCloudFTPData(accountId);
+            return AccountHL7Details.RetrieveCloudFTPData(accountId);
         }
 
         public List<CloudEMRImportAppointmentRequest> RetrieveAppointmentImportRequests()
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveAppointmentImportRequests();
+            return AccountHL7Details.RetrieveAppointmentImportRequests();
         }
 
         public bool AppointmentImportRequest_Insert(CloudEMRImportAppointmentRequest container)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentImportRequest_Insert(container);
+            return AccountHL7Details.AppointmentImportRequest_Insert(container);
         }
 
         /// <summary>
@@ -274,22 +274,22 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public bool AppointmentImportRequest_MarkWorking(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentImportRequest_MarkWorking(accountId);
+            return AccountHL7Details.AppointmentImportRequest_MarkWorking(accountId);
         }
 
         public bool AppointmentImportRequest_MarkCompleted(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentImportRequest_MarkCompleted(accountId);
+            return AccountHL7Details.AppointmentImportRequest_MarkCompleted(accountId);
         }
 
         public List<CloudEMRConfirmAppointmentPushRequest> RetrieveAppointmentConfirmationPushRequests()
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveAppointmentConfirmationPushRequests();
+            return AccountHL7Details.RetrieveAppointmentConfirmationPushRequests();
         }
 
         public bool AppointmentConfirmationPushRequest_Insert(CloudEMRConfirmAppointmentPushRequest container)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentConfirmationPushRequest_Insert(container);
+            return AccountHL7Details.AppointmentConfirmationPushRequest_Insert(container);
         }
 
         /// <summary>
@@ -298,17 +298,17 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public bool AppointmentConfirmationPushRequest_MarkCompleted(int accountId, long appointmentId)
         {
-            return PELVELIN.DAL.AccountHL7Details.AppointmentConfirmationPushRequest_MarkCompleted(accountId, appointmentId);
+            return AccountHL7Details.AppointmentConfirmationPushRequest_MarkCompleted(accountId, appointmentId);
         }
 
         public void UpdateAppointmentStatusDefault(int accountId, string status)
         {
-            PELVELIN.DAL.AccountHL7Details.UpdateAppointmentStatusDefault(accountId, status);
+            AccountHL7Details.UpdateAppointmentStatusDefault(accountId, status);
         }
 
         public string RetrieveAppointmentStatusDefault(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.RetrieveAppointmentStatusDefault(accountId);
+            return AccountHL7Details.RetrieveAppointmentStatusDefault(accountId);
         }
 
         /// <summary>
@@ -317,30 +317,30 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public int OnlineSchedulingAppointmentTypesAddUpdate(OnlineSchedulingAppointmentTypesContainer types)
         {
-            return PELVELIN.DAL.AccountHL7Details.OnlineSchedulingAppointmentTypesAddUpdate(types);
+            return AccountHL7Details.OnlineSchedulingAppointmentTypesAddUpdate(types);
         }
         public int OnlineSchedulingAppointmentTypesUpdateStatus(OnlineSchedulingAppointmentTypesContainer types)
         {
-            return PELVELIN.DAL.AccountHL7Details.OnlineSchedulingAppointmentTypesUpdateStatus(types);
+            return AccountHL7Details.OnlineSchedulingAppointmentTypesUpdateStatus(types);
         }
         public void OnlineSchedulingAppointmentTypesRemove(OnlineSchedulingAppointmentTypesContainer types)
         {
-            PELVELIN.DAL.AccountHL7Details.OnlineSchedulingAppointmentTypesRemove(types);
+            AccountHL7Details.OnlineSchedulingAppointmentTypesRemove(types);
         }
         public OnlineSchedulingAppointmentTypesContainer OnlineSchedulingAppointmentTypesRetrieveById(int accountId, int apptTypeId)
         {
             // Unlike the other members, this one reads through SiteProvider.AccountHL7Details
-            // rather than the static PELVELIN.DAL.AccountHL7Details class, so a change to the DAL
+            // rather than the static AccountHL7Details class, so a change to the DAL
             // class alone does not reach this lookup.
             return SiteProvider.AccountHL7Details.OnlineSchedulingAppointmentTypesRetrieveById(accountId, apptTypeId);
         }
         public List<OnlineSchedulingAppointmentTypesContainer> OnlineSchedulingAppointmentTypesRetrieveByAccountId(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.OnlineSchedulingAppointmentTypesRetrieveByAccountId(accountId);
+            return AccountHL7Details.OnlineSchedulingAppointmentTypesRetrieveByAccountId(accountId);
         }
         public bool OnlineSchedulingAppointmentTypesRetrieveCheckAccount(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.OnlineSchedulingAppointmentTypesRetrieveCheckAccount(accountId);
+            return AccountHL7Details.OnlineSchedulingAppointmentTypesRetrieveCheckAccount(accountId);
         }
         /// <summary>
         /// The user id is passed along with the new status, so the data layer can attribute the
@@ -348,23 +348,23 @@ namespace PELVELIN.BLL.AccountHL7Details
         /// </summary>
         public void OnlineSchedulingStatusUpdate(int accountId, int userId, int newStatus)
         {
-            PELVELIN.DAL.AccountHL7Details.OnlineSchedulingStatusUpdate(accountId, userId, newStatus);
+            AccountHL7Details.OnlineSchedulingStatusUpdate(accountId, userId, newStatus);
         }
         public void OnlineSchedulingUpdateDefaultCalendarType(int accountId, string apptCal)
         {
-            PELVELIN.DAL.AccountHL7Details.OnlineSchedulingUpdateDefaultCalendarType(accountId, apptCal);
+            AccountHL7Details.OnlineSchedulingUpdateDefaultCalendarType(accountId, apptCal);
         }
         public string OnlineSchedulingRetrieveDefaultCalendarType(int accountId)
         {
-            return PELVELIN.DAL.AccountHL7Details.OnlineSchedulingRetrieveDefaultCalendarType(accountId);
+            return AccountHL7Details.OnlineSchedulingRetrieveDefaultCalendarType(accountId);
         }
         public void OnlineSchedulingUpdateDefaultDoctorId(int accountId, int doctorId)
         {
-            PELVELIN.DAL.AccountHL7Details.OnlineSchedulingUpdateDefaultDoctorId(accountId, doctorId);
+            AccountHL7Details.OnlineSchedulingUpdateDefaultDoctorId(accountId, doctorId);
         }
         public void OnlineSchedulingUpdateDefaultLocationId(int accountId, int locationId)
         {
-            PELVELIN.DAL.AccountHL7Details.OnlineSchedulingUpdateDefaultLocationId(accountId, locationId);
+            AccountHL7Details.OnlineSchedulingUpdateDefaultLocationId(accountId, locationId);
         }
     }
 }

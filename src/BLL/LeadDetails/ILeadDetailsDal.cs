@@ -261,3 +261,14 @@ namespace PELVELIN.BLL.LeadDetails {
         List<HTMLEncodeDecodeContainer> GetHTMLEncodeDecode();
     }
 }
+
+namespace PELVELIN.BLL.LeadDetails
+{
+    /// <summary>
+    /// The lead type of a lead requested through a web form (LeadOriginTypes.Web).
+    /// </summary>
+    public enum LeadTypeEnum
+    {
+        Request = LeadOriginTypes.Web
+    }
+}

@@ -122,24 +122,24 @@ namespace PELVELIN.BLL.LeadQueue
 
         public List<UniqueItemContainer> RetrieveUniqueProcedures(int accountId)
         {
-            // Each RetrieveUnique member shares one query and passes the UniqueItemType cast to
+            // Each RetrieveUnique member shares one query and passes the UniqueItemTypes cast to
             // int. Any new enum member needs its own wrapper here to be reachable.
-            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemType.Procedure);
+            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemTypes.Procedure);
         }
 
         public List<UniqueItemContainer> RetrieveUniqueAppointmentTypes(int accountId)
         {
-            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemType.AppointmentType);
+            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemTypes.AppointmentType);
         }
 
         public List<UniqueItemContainer> RetrieveUniqueLocations(int accountId)
         {
-            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemType.Location);
+            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemTypes.Location);
         }
 
         public List<UniqueItemContainer> RetrieveUniqueDoctors(int accountId)
         {
-            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemType.Doctor);
+            return BLL.LeadQueue.LeadQueue.RetrieveUniqueByType(accountId, (int)UniqueItemTypes.Doctors);
         }
     }
 }

@@ -35,28 +35,28 @@ namespace PELVELIN.BLL.MarketingCampaign
                         case (int)CampaignTypes.Newsletter:
                             value = "Newletter";
                             break;
-                        case (int)CampaignTypes.Birthday:
+                        case (int)CampaignTypes.Birthdays:
                             value = "Birthdays";
                             break;
-                        case (int)CampaignTypes.Confirmation:
+                        case (int)CampaignTypes.Confirmations:
                             value = "Confirmations (not used)";
                             break;
-                        case (int)CampaignTypes.Reminder:
+                        case (int)CampaignTypes.Reminders:
                             value = "Reminders (not used)";
                             break;
                         case (int)CampaignTypes.Feedback:
                             value = "Feedback (not used)";
                             break;
-                        case (int)CampaignTypes.PostConsult:
+                        case (int)CampaignTypes.PostConsultation:
                             value = "Post Consultation";
                             break;
-                        case (int)CampaignTypes.PreConsult:
+                        case (int)CampaignTypes.PreConsultation:
                             value = "Pre-Consultation";
                             break;
-                        case (int)CampaignTypes.PostSurgical:
+                        case (int)CampaignTypes.PostProcedure:
                             value = "Post Op";
                             break;
-                        case (int)CampaignTypes.PreSurgical:
+                        case (int)CampaignTypes.PreProcedure:
                             value = "Pre Op";
                             break;
                         case (int)CampaignTypes.Blast:
@@ -86,22 +86,22 @@ namespace PELVELIN.BLL.MarketingCampaign
                         case (int)CampaignTypes.Newsletter:
                             value = "Sends out a single communication on a pre-selected date";
                             break;
-                        case (int)CampaignTypes.Birthday:
+                        case (int)CampaignTypes.Birthdays:
                             value = "This type of Campaign targets Patients who have a Birthday today or X days in the future.";
                             break;
                         case (int)CampaignTypes.Blast:
                             value = "Campaign publish successfully. Existing Leads will not be placed within the campaign immediately. Please allow some time for our system to evaluate and send the campaign. For large blasts the system will take longer (ie Text - 10,000 per hour). Large text blasts are subject to additional charges.";
                             break;
-                        case (int)CampaignTypes.PreConsult:
+                        case (int)CampaignTypes.PreConsultation:
                             value = "Allows you to configure a set of Communications before a Consultation";
                             break;
-                        case (int)CampaignTypes.PostConsult:
+                        case (int)CampaignTypes.PostConsultation:
                             value = "Allows you to configure a set of Communications after a Consultation";
                             break;
-                        case (int)CampaignTypes.PreSurgical:
+                        case (int)CampaignTypes.PreProcedure:
                             value = "Allows you to configure a set of Communications before a Procedure/Surgery";
                             break;
-                        case (int)CampaignTypes.PostSurgical:
+                        case (int)CampaignTypes.PostProcedure:
                             value = "Allows you to configure a set of Communications after a Procedure/Surgery";
                             break;
                         default:

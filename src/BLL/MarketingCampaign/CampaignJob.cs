@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using PELVELIN.DAL;
-using PELVELIN.DAL.SiteProvider;
 
 namespace PELVELIN.BLL.MarketingCampaign
 {	

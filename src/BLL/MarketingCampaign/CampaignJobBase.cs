@@ -1,7 +1,6 @@
 using System;
 using System.Web;
 using PELVELIN.DAL;
-using PELVELIN.DAL.SiteProvider;
 
 namespace PELVELIN.BLL.MarketingCampaign
 {

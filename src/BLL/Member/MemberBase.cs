@@ -1,6 +1,5 @@
 using System;
 using PELVELIN.DAL;
-using PELVELIN.Common;
 using System.Web.Caching;
 
 namespace PELVELIN.BLL.Member
@@ -76,5 +75,22 @@ namespace PELVELIN.BLL.Member
                 Cache.Insert(key, data, null, DateTime.Now.AddSeconds(Settings.CacheDuration), TimeSpan.Zero);
             }
         } 
+    }
+}
+
+namespace PELVELIN.BLL.Member
+{
+    /// <summary>
+    /// A member of a practice account, as its container holds it.
+    /// </summary>
+    public class AccountMember : DAL.AccountMemberContainer
+    {
+    }
+
+    /// <summary>
+    /// An internal admin member, as its container holds it.
+    /// </summary>
+    public class AdminMember : DAL.AdminMemberContainer
+    {
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using PELVELIN.Common;
 
 namespace PELVELIN.BLL.Member
 {

@@ -1,4 +1,3 @@
-using PELVELIN.Contracts;
 using PELVELIN.DAL;
 using System;
 using System.Collections.Generic;

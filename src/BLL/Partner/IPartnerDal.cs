@@ -1,4 +1,3 @@
-using PELVELIN.Enums;
 
 using System;
 using System.Collections.Generic;

@@ -10,51 +10,6 @@ using PELVELIN.DAL;
 
 namespace PELVELIN.BLL.Procedure
 {
-	/// <summary>
-	/// Summary description for ProcedureDal
-	/// </summary>
-    public interface IProcedureDal
-    {
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveNoCacheByAccountId(int accountId);
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveByAccountId(int accountId);
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveByAccountId(int accountId, int medicalFieldId);
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveDefaults();
-        List<PELVELIN.DAL.ProcedureContainer> RetrieveGlobalProcedures(int accountId);
-        PELVELIN.DAL.ProcedureContainer RetrieveByName(int accountId, string procedureName);
-        PELVELIN.BLL.Procedure.Procedure RetrieveByProcedureId(int procedureId);
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveByLeadId(long leadId);
-        List<PELVELIN.BLL.Procedure.Procedure> RetrieveByAppointmentId(long appointmentId);
-        List<PELVELIN.BLL.Procedure.ProcedureMapping> RetrieveMappingsByAccountId(int accountId);
-        List<PELVELIN.BLL.Procedure.ProcedureTypeMapping> RetrieveTypesByAccountId(int accountId);
-        int SaveUpdateMapping(int procedureId, int accountId, string mappingString);
-        int SaveUpdateType(int accountId, string mappingString, int mappingTypeId);
-        int SaveLeadProcedures(long leadId, string procedureData);
-        int ProcedureMarketingActiveCampaignsByProcedureId(int accountId, int procedureId);
-
-        int Insert(PELVELIN.DAL.ProcedureContainer proc);
-        void AddToAccount(int accountId, int procId);
-        void RemoveFromAccount(int accountId, int procId);
-        bool ProcedureOfInterestCheck(long leadId, int procedureId);
-        bool ProcedureOfInterestAdd(long leadId, int procedureId);
-        int SaveProcedureMapping(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        void ProcedureMappingsAdd(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        void ProcedureMappingsRemove(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        List<PELVELIN.DAL.ProcedureMappingContainer> ProcedureMappingsRetrieveByAccount(int accountId);
-        void ProcedureMappingsRemoveByAccountId(int accountId);
-        int OutboundProcedureTypeMappingPersist(PELVELIN.DAL.ProcedureTypeOutboundMappingContainer mapping);
-        bool OutboundProcedureTypeMappingsRemove(ProcedureTypeOutboundMappingContainer mapping);
-        bool OutboundProcedureTypeMappingsUpdateSelected(int accountId, int mappingId);
-        List<PELVELIN.DAL.ProcedureTypeOutboundMappingContainer> OutboundProcedureTypeMappingRetrieveByProcedureId(int accountId, int procedureId);
-        List<PELVELIN.DAL.ProcedureTypeOutboundMappingContainer> OutboundProcedureTypeMappingRetrieveByAccountId(int accountId);
-        int OutgoingProcedureMappingPersist(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        void OutgoingProcedureMappingsRemove(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        PELVELIN.DAL.ProcedureMappingContainer OutgoingProcedureMappingRetrieveByProcedure(int accountId, int ProcedureId);
-        void WebProcedureMappingsAdd(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        void WebProcedureMappingsRemove(PELVELIN.DAL.ProcedureMappingContainer mapping);
-        List<PELVELIN.DAL.ProcedureMappingContainer> WebProcedureMappingsRetrieveByAccount(int accountId);
-
-    }
-
     /// <summary>
     /// Adapter over the static Procedure methods; only the two save methods add argument checks of
     /// their own.

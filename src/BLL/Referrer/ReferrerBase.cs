@@ -10,16 +10,6 @@ using PELVELIN.DAL;
 
 namespace PELVELIN.BLL.Referrer
 {
-	/// <summary>
-	/// Data Access Layer class for Referrer
-	/// </summary>
-    public interface IReferrerDal
-    {
-        #region referrer methods
-        List<PELVELIN.BLL.Referrer.Referrer> RetrieveByDomain(string domainName);
-        #endregion
-    }
-
     /// <summary>
     /// Thin adapter so callers can depend on IReferrerDal instead of the static Referrer methods.
     /// </summary>

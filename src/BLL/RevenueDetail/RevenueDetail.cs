@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using PELVELIN.BLL.Accounts;
 using PELVELIN.DAL;
 
 namespace PELVELIN.BLL.RevenueDetail

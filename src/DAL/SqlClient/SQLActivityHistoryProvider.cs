@@ -3,11 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data;
-using CoreBusinessEntities.Account;
-using CoreBusinessEntities.Attributes;
-using CoreBusinessEntities.Enums;
-using CoreBusinessEntities.Activity;
-using PELVELINAudit.Enums;
 
 namespace PELVELIN.DAL.SqlClient
 {

@@ -3,9 +3,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Generic;
 
-using PELVELIN.Enumerations;
-using PELVELIN.Utilities;
-using PELVELIN.Containers;
 
 namespace PELVELIN.DAL.SqlClient
 {

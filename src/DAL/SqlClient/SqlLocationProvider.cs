@@ -9,8 +9,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using Utilities;
-using PELVELIN.Contracts;
 
 namespace PELVELIN.DAL.SqlClient
 {

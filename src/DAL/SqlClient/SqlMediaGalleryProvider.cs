@@ -4,10 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 
-using PELVELIN.Common.Constants;
-using PELVELIN.Contracts;
-using PELVELIN.Contracts.Containers;
-using PELVELIN.Enumerators;
 
 namespace PELVELIN.DAL.SqlClient
 {

@@ -1,4 +1,3 @@
-using PELVELIN.Contracts;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;

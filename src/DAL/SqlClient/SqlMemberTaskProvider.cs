@@ -4,11 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 
-using PELVELIN.Common.Constants;
-using PELVELIN.Enumerators;
-using PELVELIN.Contracts;
-using PELVELIN.Contracts.Binders;
-using PELVELIN.Contracts.Containers;
 
 namespace PELVELIN.DAL.SqlClient
 {
