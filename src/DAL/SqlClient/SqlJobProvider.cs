@@ -144,7 +144,12 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(tcParam);
                 connection.Open();
 
-                return GetJobContainerCollectionFromDataReader(ExecuteReader(command));
+                // The total comes back once the reader is closed.
+                IDataReader reader = ExecuteReader(command);
+                List<JobContainer> jobs = GetJobContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)tcParam.Value;
+                return jobs;
 
             }
         }
@@ -182,7 +187,12 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(tcParam);
                 connection.Open();
 
-                return GetJobContainerCollectionFromDataReader(ExecuteReader(command));
+                // The total comes back once the reader is closed.
+                IDataReader reader = ExecuteReader(command);
+                List<JobContainer> jobs = GetJobContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)tcParam.Value;
+                return jobs;
 
             }
         }
@@ -220,7 +230,12 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(tcParam);
                 connection.Open();
 
-                return GetJobContainerCollectionFromDataReader(ExecuteReader(command));
+                // The total comes back once the reader is closed.
+                IDataReader reader = ExecuteReader(command);
+                List<JobContainer> jobs = GetJobContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)tcParam.Value;
+                return jobs;
 
             }
         }
