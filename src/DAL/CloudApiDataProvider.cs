@@ -504,9 +504,10 @@ namespace PELVELIN.DAL
 
         /// <summary>
         /// Expects the template row to be followed by a result set of brief blueprints. The
-        /// result-set order from storage must match this read order.
+        /// result-set order from storage must match this read order. A list of templates
+        /// (withBluePrints false) has no such set: its rows are read in turn and BluePrints stays empty.
         /// </summary>
-        protected virtual HL7TemplateContainer GetHL7TemplateContainerFromDataReader(IDataReader reader)
+        protected virtual HL7TemplateContainer GetHL7TemplateContainerFromDataReader(IDataReader reader, bool withBluePrints = true)
         {
             HL7TemplateContainer container = new HL7TemplateContainer();
 
@@ -526,8 +527,12 @@ namespace PELVELIN.DAL
             container.IsActive = GetBoolean(reader, "IsActive");
 
             //blue prints
-            reader.NextResult();
-            container.BluePrints = this.GetHL7MessageBluePrintContainerBriefCollectionFromDataReader(reader);
+            container.BluePrints = new List<HL7MessageBluePrintContainer>();
+            if (withBluePrints)
+            {
+                reader.NextResult();
+                container.BluePrints = this.GetHL7MessageBluePrintContainerBriefCollectionFromDataReader(reader);
+            }
 
             return container;
         }
@@ -537,7 +542,7 @@ namespace PELVELIN.DAL
             List<HL7TemplateContainer> containers = new List<HL7TemplateContainer>();
             while (reader.Read())
             {
-                containers.Add(this.GetHL7TemplateContainerFromDataReader(reader));
+                containers.Add(this.GetHL7TemplateContainerFromDataReader(reader, false));
             }
 
             return containers;

@@ -638,8 +638,7 @@ namespace PELVELIN.DAL.SqlClient
         }
 
         /// <summary>
-        /// reader.Read() is called before the reader is handed to the collection helper. Whether
-        /// that helper reads again before its first item is up to its own code.
+        /// The blueprints come in brief form (identifiers in HL7MessageTypes, no properties).
         /// </summary>
         public override List<HL7MessageBluePrintContainer> HL7BluePrintRetrieveAll(HL7TemplateRequest request)
         {
@@ -659,10 +658,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 if (reader.HasRows)
                 {
-                    // This moves the reader to the first row before the collection helper runs.
-                    reader.Read();
-
-                    blueprints = GetHL7MessageBluePrintContainerCollectionFromDataReader(reader);
+                    blueprints = GetHL7MessageBluePrintContainerBriefCollectionFromDataReader(reader);
                 }
             }
 
@@ -879,10 +875,6 @@ namespace PELVELIN.DAL.SqlClient
             return retVal != 0;
         }
 
-        /// <summary>
-        /// As in HL7BluePrintRetrieveAll, the first row is read before the collection helper
-        /// receives the reader.
-        /// </summary>
         public override List<HL7BluePrintMappingContainer> HL7BluePrintMappingRetrieve(int bluePrintId)
         {
             List<HL7BluePrintMappingContainer> mappings = new List<HL7BluePrintMappingContainer>();
@@ -899,8 +891,6 @@ namespace PELVELIN.DAL.SqlClient
 
                 if (reader.HasRows)
                 {
-                    reader.Read();
-
                     mappings = GetHL7BluePrintMappingContainerCollectionFromDataReader(reader);
                 }
             }
