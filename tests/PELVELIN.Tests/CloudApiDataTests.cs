@@ -574,12 +574,12 @@ namespace PELVELIN.Tests
         public void RecentMessagesOfNoAccountAreThePendingOnesCappedAt100()
         {
             int accountId = Db.NewId();
-            for (int i = 0; i < 3; i++) Api.HL7MessageQueueInsert(new HL7MessageQueueContainer { AccountId = accountId, HL7 = "MSH|" + i, MessageTypeId = "ADT^A04" });
+            for (int i = 0; i < 101; i++) Api.HL7MessageQueueInsert(new HL7MessageQueueContainer { AccountId = accountId, HL7 = "MSH|" + i, MessageTypeId = "ADT^A04" });
 
             var capped = Api.HL7MessageQueueRetrieveRecent(0, 250);
             var two = Api.HL7MessageQueueRetrieveRecent(0, 2);
 
-            Assert.True(capped.Count <= 100);
+            Assert.Equal(100, capped.Count);
             Assert.Equal(2, two.Count);
             Assert.All(capped.Concat(two), m => Assert.False(m.IsProcessed));
         }
