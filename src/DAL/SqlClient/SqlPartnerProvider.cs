@@ -80,7 +80,7 @@ namespace PELVELIN.DAL.SqlClient
                 SqlCommand cmd = new SqlCommand("SP_PELVELIN_Partner_AddOrUpdate", conn);
                 cmd.CommandType = System.Data.CommandType.StoredProcedure;
                 cmd.Parameters.Add(new SqlParameter("@partnerId", partner.PartnerId));
-                cmd.Parameters.Add(new SqlParameter("@name", partner.PartnerId));
+                cmd.Parameters.Add(new SqlParameter("@name", partner.PartnerName));
                 conn.Open();
                 SqlDataReader dr = (SqlDataReader)ExecuteReader(cmd);
                 if (dr.HasRows)

@@ -1,0 +1,15 @@
+-- Leads (SqlLeadDetailsProvider). Minimal: only the columns the lead source and partner procedures
+-- read, spelled as the mappers of src/DAL/LeadDetailsProvider.cs read them.
+CREATE TABLE Lead (
+    intLeadId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    intAccountId INT,
+    intLeadSourceId INT,
+    intReferrer INT,
+    strCustomerFirstName VARCHAR(100),
+    intLeadStatus INT,
+    intConsultStatus INT,
+    ResponseTime INT,
+    CallCount INT,
+    EmailCount INT,
+    dtLeadPosted DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
