@@ -179,7 +179,7 @@ namespace PELVELIN.DAL.SqlClient
         {
             using (SqlConnection conn = new SqlConnection(ConnectionString))
             {
-                SqlCommand cmd = new SqlCommand("SP_PELVELIN_OnlineSchedule_FormTemplatesRetrieveById", conn);
+                SqlCommand cmd = new SqlCommand("SP_PELVELIN_OnlineSchedule_FormDesignRetrieveById", conn);
                 cmd.Parameters.Add(new SqlParameter("@id", id));
                 cmd.CommandType = CommandType.StoredProcedure;
 
