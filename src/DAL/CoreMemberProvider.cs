@@ -421,6 +421,8 @@ namespace PELVELIN.DAL
 
         public abstract bool ChangePassword(string username, string oldPassword, string newPassword);
 
+        public abstract bool PartnerUpdatePassword(int userId, string oldPassword, string newPassword);
+
         public abstract bool ChangeEmailAddress(int memberId, string newEmailAddress);
 
         public abstract AccountMemberContainer RetrieveAccountMember(int memberId, int accountId);
@@ -655,7 +657,7 @@ namespace PELVELIN.DAL
                 InitiatorId = GetInteger(reader, "InitiatorId"),
                 InitiatorFirstName = GetString(reader, "InitiatorFirstName"),
                 InitiatorLastName = GetString(reader, "InitiatorLastName"),
-                EncryptedAuthentication = GetString(reader, "ExpirationTimeStamp"),
+                EncryptedAuthentication = GetString(reader, "EncryptedAuthentication"),
                 IPAddress = GetString(reader, "IPAddress"),
                 Expiration = GetDateTime(reader, "ExpirationTimeStamp")
             };

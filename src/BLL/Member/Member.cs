@@ -132,7 +132,7 @@ namespace PELVELIN.BLL.Member
         }
         public static bool PartnerUpdatePassword(int userId, string oldPassword, string newPassword)
         {
-            return false;
+            return SiteProvider.Member.PartnerUpdatePassword(userId, oldPassword, newPassword);
         }
         /// <summary>
         /// Retrieves AcccountReps.by accountId

@@ -136,6 +136,7 @@ namespace PELVELIN.DAL.SqlClient
                 SqlCommand command = new SqlCommand(sp, connection);
 
                 command.Parameters.Add(new SqlParameter("@accountId", accountId));
+                command.Parameters.Add(new SqlParameter("@memberTypeId", memberTypeId));
                 command.Parameters.Add(new SqlParameter("@email", emailAddress));
                 command.Parameters.Add(new SqlParameter("@password", hashedPassword));
                 command.Parameters.Add(new SqlParameter("@salt", salt));
@@ -178,6 +179,7 @@ namespace PELVELIN.DAL.SqlClient
                 SqlCommand command = new SqlCommand(sp, connection);
 
                 command.Parameters.Add(new SqlParameter("@accountId", accountId));
+                command.Parameters.Add(new SqlParameter("@memberTypeId", memberTypeId));
                 command.Parameters.Add(new SqlParameter("@email", emailAddress));
                 command.Parameters.Add(new SqlParameter("@password", hashedPassword));
                 command.Parameters.Add(new SqlParameter("@salt", salt));
@@ -650,6 +652,24 @@ namespace PELVELIN.DAL.SqlClient
                 // Success depends on the procedure selecting a positive number. A wrong old
                 // password must make it select 0 rather than no row, because a missing row would
                 // make the cast throw.
+                int result = (int)this.ExecuteScalar(command);
+                return result > 0;
+            }
+        }
+
+        public override bool PartnerUpdatePassword(int userId, string oldPassword, string newPassword)
+        {
+            using (SqlConnection connection = new SqlConnection(this.ConnectionString))
+            {
+                SqlCommand command = new SqlCommand("SP_PELVELIN_Partners_UpdatePassword", connection);
+                command.Parameters.Add(new SqlParameter("@userId", userId));
+                command.Parameters.Add(new SqlParameter("@oldPassword", oldPassword));
+                command.Parameters.Add(new SqlParameter("@newPassword", newPassword));
+
+                command.CommandType = CommandType.StoredProcedure;
+
+                connection.Open();
+
                 int result = (int)this.ExecuteScalar(command);
                 return result > 0;
             }

@@ -1,0 +1,7 @@
+-- Leads (SqlLeadDetailsProvider). Columns spelled as the mappers of src/DAL/LeadDetailsProvider.cs read them.
+CREATE TABLE `Lead` (
+    intLeadId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    intAccountId INT,
+    strCustomerFirstName VARCHAR(100),
+    strCustomerLastName VARCHAR(100)
+);
