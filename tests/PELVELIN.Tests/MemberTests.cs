@@ -209,7 +209,7 @@ namespace PELVELIN.Tests
         public void AdminsAreKeptApartFromAccountMembers()
         {
             string email = NewEmail();
-            Member admin = Add(0, MemberTypes.Internal_Admin, "Tia", "Xu", email, "a1");
+            Member admin = Member.InsertMember(0, (int)MemberTypes.Internal_Admin, "Tia", "Xu", "Tia Xu", email, "a1", "salt", "Signature", "User");
 
             Assert.Equal("Internal_Admin", admin.Type);
             Assert.Equal(0, Member.RetrieveByEmailAddress(email).MemberId);
