@@ -1,9 +1,10 @@
 -- Partners (SqlPartnerProvider): companies that bring leads through lead sources of theirs, and
 -- the leads that came in through those sources. Columns spelled as the mappers of
--- src/DAL/PartnerProvider.cs read them; intStatus is a BLL.Partner.PartnerStatus (0 Active).
+-- src/DAL/PartnerProvider.cs and the partner login mapper of src/DAL/CoreMemberProvider.cs read them; intStatus is a BLL.Partner.PartnerStatus (0 Active).
 CREATE TABLE Partner (
     intPartnerID INT AUTO_INCREMENT PRIMARY KEY,
     strPartnerName VARCHAR(200),
+    chrPartnerLogo VARCHAR(500),
     intStatus INT NOT NULL DEFAULT 0,
     dtCreateDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
 );
