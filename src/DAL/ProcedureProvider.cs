@@ -62,8 +62,8 @@ namespace PELVELIN.DAL
                 GetInteger(reader, "intAccountId"),
                 GetInteger(reader, "intProcedureID"),
                 GetString(reader, "strProcedureName"),
-                GetInteger(reader, "strMedicalFieldName"),
-                GetString(reader, "strProcedureName"),
+                GetInteger(reader, "intMedicalFieldId"),
+                GetString(reader, "strMedicalFieldName"),
                 GetBoolean(reader, "IsPELVELINVerified"),
                 GetInteger(reader, "intIsDeleted"));
             return container;

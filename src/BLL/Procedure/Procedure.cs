@@ -120,13 +120,8 @@ namespace PELVELIN.BLL.Procedure
         public List<ProcedureMappingContainer> ProcedureMappingsRetrieveByAccount(int accountId)
         { return Procedure.ProcedureMappingsRetrieveByAccount(accountId); }
 
-        /// <summary>
-        /// The body is empty, so nothing is removed through this adapter; the static
-        /// Procedure.ProcedureMappingsRemoveByAccountId is not called.
-        /// </summary>
         public void ProcedureMappingsRemoveByAccountId(int accountId)
-        {
-        }
+        { Procedure.ProcedureMappingsRemoveByAccountId(accountId); }
 
         public int OutboundProcedureTypeMappingPersist(ProcedureTypeOutboundMappingContainer mapping)
         { return Procedure.OutboundProcedureTypeMappingPersist(mapping); }

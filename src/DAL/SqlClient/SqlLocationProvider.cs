@@ -162,6 +162,8 @@ namespace PELVELIN.DAL.SqlClient
                             cmd.Parameters.Add(new SqlParameter("@stateId", stateId.Value));
                         if (!string.IsNullOrEmpty(phoneNumber))
                             cmd.Parameters.Add(new SqlParameter("@phoneNumber", phoneNumber));
+                        if (!string.IsNullOrEmpty(phoneExt))
+                            cmd.Parameters.Add(new SqlParameter("@phoneExt", phoneExt));
                         if (!string.IsNullOrEmpty(mapUrl))
                             cmd.Parameters.Add(new SqlParameter("@mapUrl", mapUrl));
                         if (!string.IsNullOrEmpty(hl7Mapping))
@@ -172,7 +174,7 @@ namespace PELVELIN.DAL.SqlClient
                             cmd.Parameters.Add(new SqlParameter("@status", status.Value));
 
                         conn.Open();
-                        ExecuteNonQuery(cmd);
+                        result = ExecuteNonQuery(cmd) > 0;
                         return result;
                     }
                 }
