@@ -866,7 +866,7 @@ namespace PELVELIN.BLL.LeadDetails
         public static Results GetResultsFromContainer(ResultsContainer container)
         {
             if (container == null) return null;
-            return new Results(container.LeadId, container.ActivityId, container.LeadSourceId, container.AccountId, container.CallId, container.TimeStamp);
+            return new Results(container.LeadId, container.LeadSourceId, container.ActivityId, container.AccountId, container.CallId, container.TimeStamp);
         }
 
         public static LeadCommPreferences GetLeadCommPreferencesFromContainer(LeadCommPreferenceContainer container)

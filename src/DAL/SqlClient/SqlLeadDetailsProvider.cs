@@ -265,7 +265,9 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(new SqlParameter("@phoneNumber", phoneNumber));
                 cmd.CommandType = CommandType.StoredProcedure;
                 conn.Open();
-                return GetLeadDetailsContainerFromDataReader(ExecuteReader(cmd));
+                IDataReader dr = ExecuteReader(cmd);
+                dr.Read();
+                return GetLeadDetailsContainerFromDataReader(dr);
             }
         }
 
@@ -299,9 +301,11 @@ namespace PELVELIN.DAL.SqlClient
 
                     if (dr.HasRows)
                     {
-                        dr.Read();
                         list = GetLeadDetailsContainerCollectionFromDataReader(dr);
                     }
+                    // The total comes back once the reader is closed.
+                    dr.Close();
+                    totalCount = (int)totalCountParam.Value;
             }
             return list;
         }
@@ -338,7 +342,6 @@ namespace PELVELIN.DAL.SqlClient
 
                     if (dr.HasRows)
                     {
-                        dr.Read();
                         list = GetLeadDetailsContainerCollectionFromDataReader(dr);
                     }
             }
@@ -520,7 +523,11 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(totalCountParam);
                 conn.Open();
 
-                return GetCloneDetailsContainerCollectionFromDataReader(ExecuteReader(cmd));
+                IDataReader dr = ExecuteReader(cmd);
+                List<CloneDetailsContainer> list = GetCloneDetailsContainerCollectionFromDataReader(dr);
+                dr.Close();
+                totalCount = (int)totalCountParam.Value;
+                return list;
             }
         }
 
@@ -565,9 +572,15 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(new SqlParameter("@ViewOption", viewOption));
                 cmd.Parameters.Add(new SqlParameter("@Pag", pageIndex));
                 cmd.Parameters.Add(new SqlParameter("@Records", pageSize));
+                var totalCountParam = new SqlParameter("@totalCount", totalCount) { Direction = ParameterDirection.Output };
+                cmd.Parameters.Add(totalCountParam);
                 conn.Open();
 
-                return GetLeadDetailsContainerCollectionFromDataReader(ExecuteReader(cmd));
+                IDataReader dr = ExecuteReader(cmd);
+                List<LeadDetailsContainer> list = GetLeadDetailsContainerCollectionFromDataReader(dr);
+                dr.Close();
+                totalCount = (int)totalCountParam.Value;
+                return list;
             }
         }
 
@@ -584,7 +597,6 @@ namespace PELVELIN.DAL.SqlClient
 
                 if (dr.HasRows)
                 {
-                    dr.Read();
                     list = GetLeadDetailsContainerCollectionFromDataReader(dr);
                 }
             }
@@ -1730,7 +1742,7 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(r0);
                 conn.Open();
                 ExecuteNonQuery(cmd);
-                return tmpDelete;
+                return Convert.ToBoolean(r0.Value);
             }
         }
         #endregion
@@ -1751,7 +1763,7 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(r0);
                 conn.Open();
                 ExecuteNonQuery(cmd);
-                return tmpDelete;
+                return Convert.ToBoolean(r0.Value);
             }
         }
 
