@@ -5,5 +5,6 @@ CREATE TABLE Account (
     intAccountId INT AUTO_INCREMENT PRIMARY KEY,
     strNameOfPractice VARCHAR(200),
     HL7MRSSystemType INT,
-    RemoteClientId VARCHAR(200)
+    RemoteClientId VARCHAR(200),
+    LeadPassword VARBINARY(100)
 );

@@ -29,7 +29,8 @@ CREATE TABLE Member (
     intLoginAttempts INT NOT NULL DEFAULT 0,
     dtLastLogin DATETIME,
     dtCreateDate DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
-    dtLastModified DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+    dtLastModified DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
+    strClickToCallDefaultNo VARCHAR(50)
 );
 
 -- The account's members' notification preferences (MemberPreferences), by channel.

@@ -88,7 +88,7 @@ CREATE PROCEDURE PartnerLead_Retrieve(p_accountId INT, p_leadSourceId INT, p_par
     p_start DATETIME, p_end DATETIME)
 BEGIN
     SELECT l.intAccountId, a.strNameOfPractice, l.intLeadId, l.intLeadSourceId, s.strSourceName AS strLeadSourceName,
-           l.intReferrer AS intReferrerId, r.strReferrerName, l.intConsultStatus, l.intLeadStatus,
+           l.intReferrerId, r.strReferrerName, l.intConsultStatus, l.intLeadStatus,
            IFNULL(l.CallCount, 0) AS NumOfCalls, IFNULL(l.EmailCount, 0) AS OutgoingEmails,
            IFNULL(l.CallCount, 0) + IFNULL(l.EmailCount, 0) > 0 AS bitIsContacted, l.ResponseTime,
            l.dtLeadPosted AS dtTimeStamp,
@@ -97,7 +97,7 @@ BEGIN
     FROM Lead l
     LEFT JOIN Account a ON a.intAccountId = l.intAccountId
     LEFT JOIN LeadSource s ON s.intSourceID = l.intLeadSourceId
-    LEFT JOIN Referrer r ON r.intReferrerId = l.intReferrer
+    LEFT JOIN Referrer r ON r.intReferrerId = l.intReferrerId
     WHERE (p_accountId IS NULL OR l.intAccountId = p_accountId)
       AND (p_leadSourceId IS NULL OR l.intLeadSourceId = p_leadSourceId)
       AND (p_start IS NULL OR l.dtLeadPosted >= p_start) AND (p_end IS NULL OR l.dtLeadPosted <= p_end)
