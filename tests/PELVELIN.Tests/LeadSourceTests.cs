@@ -15,7 +15,7 @@ namespace PELVELIN.Tests
 
         internal static long PostLead(int accountId, int leadSourceId, DateTime posted, int referrerId = 0, int calls = 0, int emails = 0)
         {
-            return Db.Insert("INSERT INTO Lead (intAccountId, intLeadSourceId, intReferrer, intLeadStatus, intConsultStatus, ResponseTime, CallCount, EmailCount, dtLeadPosted) VALUES (@a, @s, @r, 2, 1, 15, @c, @e, @p)",
+            return Db.Insert("INSERT INTO Lead (intAccountId, intLeadSourceId, intReferrerId, intLeadStatus, intConsultStatus, ResponseTime, CallCount, EmailCount, dtLeadPosted) VALUES (@a, @s, @r, 2, 1, 15, @c, @e, @p)",
                 ("@a", accountId), ("@s", leadSourceId), ("@r", referrerId), ("@c", calls), ("@e", emails), ("@p", posted));
         }
 
