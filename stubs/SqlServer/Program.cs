@@ -7,7 +7,7 @@
 //  - MariaDB connection string: second argument, else $SQLSTANDIN_MARIADB, else the unix socket
 //    /run/mysqld/mysqld.sock as root (unix_socket auth) on database PELVELIN. One MariaDB connection
 //    per client connection.
-//  - An RPC for `dbo.name` becomes `CALL name(...)`: each procedure parameter p_x (from
+//  - An RPC for `dbo.name` becomes `CALL name(...)` (a name past MariaDB's 64 characters is cut there): each procedure parameter p_x (from
 //    information_schema.PARAMETERS) gets the RPC parameter @x, matched without regard to case; one the
 //    caller didn't send is NULL; one the procedure lacks is an error, as on SQL Server. OUT/INOUT
 //    parameters go through session variables and come back as RETURNVALUE with the name and the type
@@ -244,6 +244,7 @@ sealed class Session(TcpClient client)
     void CallProcedure(string rpcName, List<Param> ps)
     {
         string proc = rpcName.Split('.')[^1].Trim('[', ']', '`', '"');
+        if (proc.Length > 64) proc = proc[..64];       // MariaDB's names hold 64 characters at most
         var formal = ProcedureParameters(proc); // null: no such procedure, CALL lets MariaDB say so
         using var cmd = new MySqlCommand { Connection = db };
         var args = new List<string>();
