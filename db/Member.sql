@@ -7,5 +7,6 @@ CREATE TABLE Member (
     strLastName VARCHAR(100),
     strEmail VARCHAR(200),
     strPhone VARCHAR(50),
-    strMobile VARCHAR(50)
+    strMobile VARCHAR(50),
+    intContactType INT
 );

@@ -53,6 +53,7 @@ namespace PELVELIN.DAL
         public abstract void UpdateAccountPrefUserConversionReport(int accountId, bool onOff);
 
         public abstract void UpdateAccountPrefConsentRequired(int accountId, bool onOff);
+        public abstract void UpdateAccountFreeMint(int accountId, int minutes);
         public abstract int GeneralAccountPreferencesUpdate(GeneralAccountPreferencesContainer container);
         public abstract GeneralAccountPreferencesContainer RetrieveGeneralAccountPreferences(int accountId);
         /// <summary>
@@ -684,29 +685,29 @@ namespace PELVELIN.DAL
         {
             return new AccountLeadContainer
             {
-                AccountId = GetInteger(reader, "zoneID"),
-                Address = GetString(reader, "timezone"),
-                City = GetString(reader, "timezone"),
-                ContactId = GetInteger(reader, "zoneID"),
-                ContactName = GetString(reader, "timezone"),
-                LastContact = GetDateTime(reader, "timediff"),
-                CreateDate = GetDateTime(reader, "timediff"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                Address = GetString(reader, "strAddress"),
+                City = GetString(reader, "strCity"),
+                ContactId = GetInteger(reader, "ContactId"),
+                ContactName = GetString(reader, "ContactName"),
+                LastContact = GetDateTime(reader, "LastContact"),
+                CreateDate = GetDateTime(reader, "CreateDate"),
                 EMRId = GetInteger(reader, "SchedulingSystemID"),
                 EMRName = GetString(reader, "PM_EMR"),
                 IndustryId = GetInteger(reader, "intPracticeField"),
                 Interests = new List<int>(),
                 LeadSource = GetString(reader, "PrimaryAcc"),
                 LeadSourceTwo = GetString(reader, "SecondaryAcc"),
-                MonthlyFeeQuote = GetDouble(reader, "timediff"),
-                Name = GetString(reader, "timezone"),
-                StateId = GetInteger(reader, "zoneID"),
-                StateName = GetString(reader, "timezone"),
-                StatusId = GetInteger(reader, "zoneID"),
-                RatingId = GetInteger(reader, "zoneID"),
+                MonthlyFeeQuote = GetDouble(reader, "MonthlyFeeQuote"),
+                Name = GetString(reader, "strNameOfPractice"),
+                StateId = GetInteger(reader, "intState"),
+                StateName = GetString(reader, "StateName"),
+                StatusId = GetInteger(reader, "intStatus"),
+                RatingId = GetInteger(reader, "intRating"),
                 Website = GetString(reader, "strWebsite"),
-                SetupFeeQuote = GetDouble(reader, "timediff"),
-                TimeZoneId = GetInteger(reader, "zoneID"),
-                TimeZoneName = GetString(reader, "timezone"),
+                SetupFeeQuote = GetDouble(reader, "SetupFeeQuote"),
+                TimeZoneId = GetInteger(reader, "intTimeZone"),
+                TimeZoneName = GetString(reader, "TimeZoneName"),
                 TypeId = GetInteger(reader, "intLeadType"),
 		};
         }

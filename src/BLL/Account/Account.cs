@@ -888,6 +888,13 @@ namespace PELVELIN.BLL.Account
             SiteProvider.Account.UpdateAccountPrefUserConversionReport(accountId, onOff);
         }
         /// <summary>
+        /// Sets the account's monthly free call minutes
+        /// </summary>
+        public static void UpdateAccountFreeMint(int accountId, int minutes)
+        {
+            SiteProvider.Account.UpdateAccountFreeMint(accountId, minutes);
+        }
+        /// <summary>
         /// Updates the Account Preferences - Require Consent
         /// </summary>
         public static void UpdateAccountPrefConsentRequired(int accountId, bool onOff)

@@ -11,12 +11,9 @@ namespace PELVELIN.BLL.Account
     /// </summary>
     public class AccountDal : IAccountDal
     {
-        /// <summary>
-        /// The body is empty, so the account's free minutes are never changed by this call and both
-        /// arguments are ignored.
-        /// </summary>
         public void UpdateAccountFreeMint(int accountId, int minutes)
         {
+            Account.UpdateAccountFreeMint(accountId, minutes);
         }
 
         public int AddOrUpdateAccount(AccountMercuryContainer account)

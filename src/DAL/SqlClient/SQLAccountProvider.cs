@@ -729,6 +729,21 @@ namespace PELVELIN.DAL.SqlClient
         }
         #endregion                
 
+        #region UpdateAccountFreeMint
+        public override void UpdateAccountFreeMint(int accountId, int minutes)
+        {
+            using (var con = new SqlConnection(ConnectionString))
+            {
+                SqlCommand cmd = new SqlCommand("SP_PELVELIN_Account_UpdateFreeMinutes", con);
+                cmd.Parameters.Add(new SqlParameter("@accountId", accountId));
+                cmd.Parameters.Add(new SqlParameter("@minutes", minutes));
+                cmd.CommandType = CommandType.StoredProcedure;
+                con.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+        #endregion
+
         #region RetrieveAccountLeads
         /// <summary>
         /// Returns one page of account leads. totalCount receives the full row count across all

@@ -1,0 +1,8 @@
+-- Leads (SqlLeadDetailsProvider). Columns spelled as the mappers of src/DAL/LeadDetailsProvider.cs read them.
+CREATE TABLE Lead (
+    intLeadId BIGINT AUTO_INCREMENT PRIMARY KEY,
+    intAccountId INT,
+    intLeadStatus INT,
+    intConsultStatus INT,
+    dtLeadPosted DATETIME
+);
