@@ -318,6 +318,7 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { id, 2, 1, 2, 2, 1, 1 }, new[] { funnel.AccountId, funnel.NewCount, funnel.FollowupCount, funnel.ScheduledCount,
                 funnel.ConsultedCount, funnel.CompletedCount, funnel.NotQualifiedCount });
             Assert.Equal(3, new AccountDal().FunnelRetrieveByAccountId(id, false, new DateTime(2000, 1, 1), DateTime.Now).NewCount);
+            Assert.Equal(3, Account.AccountFunnelRetrieveByAccountId(id).NewCount);
         }
 
         [Fact]

@@ -698,9 +698,9 @@ namespace PELVELIN.BLL.Account
         /// <returns>AccountFunnel</returns>
         public static AccountFunnel AccountFunnelRetrieveByAccountId(int accountId)
         {
-            // MinValue and MaxValue make the range cover every date, i.e. the account's whole
-            // funnel.
-            return AccountFunnelRetrieveByAccountId(accountId, false, DateTime.MinValue, DateTime.MaxValue);
+            // The SQL datetime range's MinValue and MaxValue make the range cover every date, i.e.
+            // the account's whole funnel.
+            return AccountFunnelRetrieveByAccountId(accountId, false, System.Data.SqlTypes.SqlDateTime.MinValue.Value, System.Data.SqlTypes.SqlDateTime.MaxValue.Value);
         }
         /// <summary>
         /// Retrieves account funnel information by Id
