@@ -698,9 +698,9 @@ namespace PELVELIN.BLL.Account
         /// <returns>AccountFunnel</returns>
         public static AccountFunnel AccountFunnelRetrieveByAccountId(int accountId)
         {
-            // MinValue and MaxValue make the range cover every date, i.e. the account's whole
-            // funnel.
-            return AccountFunnelRetrieveByAccountId(accountId, false, DateTime.MinValue, DateTime.MaxValue);
+            // The SQL datetime range's MinValue and MaxValue make the range cover every date, i.e.
+            // the account's whole funnel.
+            return AccountFunnelRetrieveByAccountId(accountId, false, System.Data.SqlTypes.SqlDateTime.MinValue.Value, System.Data.SqlTypes.SqlDateTime.MaxValue.Value);
         }
         /// <summary>
         /// Retrieves account funnel information by Id
@@ -886,6 +886,13 @@ namespace PELVELIN.BLL.Account
         public static void UpdateAccountPrefUserConversionReport(int accountId, bool onOff)
         {
             SiteProvider.Account.UpdateAccountPrefUserConversionReport(accountId, onOff);
+        }
+        /// <summary>
+        /// Sets the account's monthly free call minutes
+        /// </summary>
+        public static void UpdateAccountFreeMint(int accountId, int minutes)
+        {
+            SiteProvider.Account.UpdateAccountFreeMint(accountId, minutes);
         }
         /// <summary>
         /// Updates the Account Preferences - Require Consent
