@@ -616,10 +616,7 @@ BEGIN
     SELECT zoneID, timezone, TimeZoneAbb, timediff, StandardName FROM TimeZone WHERE TimeZoneAbb = p_abbr ORDER BY zoneID LIMIT 1;
 END //
 
-CREATE PROCEDURE SP_PELVELIN_States_GET_Id(p_state VARCHAR(100), OUT p_stateId INT)
-BEGIN
-    SET p_stateId = IFNULL((SELECT MIN(intStateId) FROM State WHERE strStateName = p_state OR strStateCode = p_state), 0);
-END //
+-- SP_PELVELIN_States_GET_Id, which the location provider calls too, is in db/Location.sql.
 
 -- The account's leads by stage, posted between p_start and p_end: lead status 1 new, 2 contacted
 -- (follow-up), 3 and 4 scheduled, 6 not qualified; consult status 1 consulted, 2 procedure done.

@@ -22,11 +22,7 @@ CREATE TABLE Location (
     intPhoneId INT
 );
 
-CREATE TABLE State (
-    intStateId INT AUTO_INCREMENT PRIMARY KEY,
-    strStateCode VARCHAR(10),
-    strStateName VARCHAR(50)
-);
+-- The states (State) are in db/Account.sql.
 
 -- Incoming EMR mappings: a string an EMR sends names one of the account's locations.
 CREATE TABLE LocationMapping (

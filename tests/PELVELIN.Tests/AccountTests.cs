@@ -146,7 +146,8 @@ namespace PELVELIN.Tests
         public void AutoCompleteMatchesTheFieldsItIsAskedTo()
         {
             string tag = "Zq" + Db.NewId();
-            int byName = NewAccount(tag + " Eye Care", phone: "5125550123");
+            string phone = (5120000000L + Db.NewId() % 10000000).ToString();
+            int byName = NewAccount(tag + " Eye Care", phone: phone);
             int byMember = NewAccount(Unique("Member Match"));
             Member(byMember, "Dana", tag, tag + "@example.com");
             int deleted = NewAccount(tag + " Closed", (int)AccountStatus.Delete);
@@ -155,12 +156,12 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { byName, deleted }, Account.AutoComplete(tag, true, false, false, false, true).Select(a => a.AccountId));
             Assert.Equal(new[] { byMember }, Account.AutoComplete(tag + "@", false, false, true, false, false).Select(a => a.AccountId));
             Assert.Equal(new[] { byMember }, Account.AutoComplete("Dana " + tag, false, true, false, false, false).Select(a => a.AccountId));
-            Assert.Equal(new[] { byName }, Account.AutoComplete("5125550123", false, false, false, true, false).Select(a => a.AccountId));
+            Assert.Equal(new[] { byName }, Account.AutoComplete(phone, false, false, false, true, false).Select(a => a.AccountId));
             Assert.Empty(Account.AutoComplete(tag, false, false, false, false, true));
 
             var items = new AccountDal().AutoCompleteByName(tag);
             Assert.Equal(new[] { deleted, byName }, items.Select(a => a.AccountId));
-            Assert.Equal("(512) 555-0123", items[1].PhoneNumber);
+            Assert.Equal($"({phone.Substring(0, 3)}) {phone.Substring(3, 3)}-{phone.Substring(6)}", items[1].PhoneNumber);
         }
 
         [Fact]
@@ -433,7 +434,7 @@ namespace PELVELIN.Tests
             int doctor = Member(id, "Lee", "Park", contactType: 1);
             int[] sites = Enumerable.Range(0, 3).Select(i => Db.Insert("INSERT INTO ReviewSite (SiteName, SiteLink, TrackOwnReview) VALUES (@n, @l, 1)",
                 ("@n", "Site " + i), ("@l", "https://site" + i + ".example"))).ToArray();
-            int botox = Db.Insert("INSERT INTO `Procedure` (intAccountId, strProcedureName) VALUES (@a, 'Botox')", ("@a", id));
+            int botox = Db.Insert("INSERT INTO Procedures (intAccountId, strProcedureName) VALUES (@a, 'Botox')", ("@a", id));
 
             Account.ReviewSetup2_23_Save(new ReviewSetupContainer { AccountID = id, SiteType = 1, ReviewSites = $"{sites[0]},{sites[1]}" });
             Account.ReviewSetup2_23_Save(new ReviewSetupContainer { AccountID = id, SiteType = 1, ReviewSites = $"{sites[0]},{sites[2]}", reviewSiteOrder = "2,1" });
