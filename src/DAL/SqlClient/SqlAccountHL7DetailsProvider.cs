@@ -620,7 +620,6 @@ namespace PELVELIN.DAL.SqlClient
                 cn.Open();
 
                 SqlDataReader dr = (SqlDataReader)ExecuteReader(cmd);
-                dr.Read();
                 result = GetCloudEMRConfirmAppointmentPushRequestCollectionFromDataReader(dr);
 
             }
@@ -1033,8 +1032,24 @@ namespace PELVELIN.DAL.SqlClient
 
         public override Boolean AppointmentTypeOutboundMappingsCheckAccount(int accountId)
         {
-            Boolean result = SiteProvider.AccountHL7Details.AppointmentTypeOutboundMappingsCheckAccount(accountId);
-            return result;
+            Boolean result = false;
+            using (SqlConnection cn = new SqlConnection(ConnectionString))
+            {
+                SqlCommand cmd = new SqlCommand("SP_PELVELIN_EMRMappings_OutgoingAppointmentTypeMappingsCheck", cn);
+                cmd.Parameters.Add(new SqlParameter("@accountId", accountId));
+                cmd.CommandType = CommandType.StoredProcedure;
+
+                cn.Open();
+
+                SqlDataReader dr = (SqlDataReader)ExecuteReader(cmd);
+                if (dr.HasRows)
+                {
+                    dr.Read();
+                    result = GetBoolean(dr, "Result");
+                }
+
+                return result;
+            }
         }
 
         /* 
