@@ -276,13 +276,16 @@ BEGIN
     CALL Account_SelectMatch();
 END //
 
--- Filtered: only the active accounts (Live or Trial). SqlAccountHL7DetailsProvider calls this
--- procedure too, with @onlyActive.
+-- Called by SqlAccountProvider (@filterByStatus: Live and Trial accounts) and SqlAccountHL7DetailsProvider
+-- (@onlyActive: Live accounts): every account with its HL7 preferences (db/AccountHL7Details.sql).
 CREATE PROCEDURE SP_PELVELIN_AccountDetails_RetrieveAll(p_filterByStatus BOOLEAN, p_onlyActive BOOLEAN)
 BEGIN
-    CREATE OR REPLACE TEMPORARY TABLE Account_Match AS SELECT intAccountId FROM Account
-        WHERE NOT IFNULL(p_filterByStatus, p_onlyActive) OR intStatus IN (1, 2);
-    CALL Account_SelectMatch();
+    IF IFNULL(p_filterByStatus, FALSE) THEN
+        CREATE OR REPLACE TEMPORARY TABLE Account_Match AS SELECT intAccountId FROM Account WHERE intStatus IN (1, 2);
+        CALL Account_SelectMatch();
+    ELSE
+        CALL AccountHL7Preferences_Select(NULL, NULL, p_onlyActive);
+    END IF;
 END //
 
 -- The accounts that text: a default texting number is set, and the account isn't deleted.

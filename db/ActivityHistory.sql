@@ -12,5 +12,6 @@ CREATE TABLE LeadActivity (
     boolReminder BOOLEAN NOT NULL DEFAULT 0,
     dtReminder DATETIME,
     strReminderSubject VARCHAR(500),
-    boolReminderCompleted BOOLEAN NOT NULL DEFAULT 0
+    boolReminderCompleted BOOLEAN NOT NULL DEFAULT 0,
+    HL7Id VARCHAR(100)
 );

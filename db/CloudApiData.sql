@@ -157,7 +157,7 @@ CREATE TABLE HL7MessageRenderTemplate (
 );
 
 -- HL7 messages received from an account's EMR, and those sent to it.
-CREATE TABLE HL7MessageQueue (
+CREATE TABLE HL7MessageReceivedQueue (
     Id BIGINT AUTO_INCREMENT PRIMARY KEY,
     AccountId INT,
     HL7Message MEDIUMTEXT,
@@ -671,23 +671,23 @@ END //
 
 CREATE PROCEDURE SP_PELVELIN_HL7MessageQueueInsert(p_accountId INT, p_hl7Message MEDIUMTEXT, p_hl7MessageTypeId VARCHAR(100))
 BEGIN
-    INSERT INTO HL7MessageQueue (AccountId, HL7Message, MessageTypeId) VALUES (p_accountId, p_hl7Message, p_hl7MessageTypeId);
+    INSERT INTO HL7MessageReceivedQueue (AccountId, HL7Message, MessageTypeId) VALUES (p_accountId, p_hl7Message, p_hl7MessageTypeId);
 END //
 
 -- A processed message gets its processed time; one set back to pending loses it.
 CREATE PROCEDURE SP_PELVELIN_HL7MessageQueueUpdateStatus(p_Id BIGINT, p_isProcessed BOOLEAN)
 BEGIN
-    UPDATE HL7MessageQueue SET IsProcessed = p_isProcessed, ProcessedTimeStamp = IF(p_isProcessed, NOW(), NULL)
+    UPDATE HL7MessageReceivedQueue SET IsProcessed = p_isProcessed, ProcessedTimeStamp = IF(p_isProcessed, NOW(), NULL)
     WHERE Id = p_Id;
 END //
 
 -- Received messages with their account and its EMR type: p_pending (oldest first) or all of
 -- p_accountId (newest first), at most p_last of them when given.
-CREATE PROCEDURE HL7MessageQueue_Select(p_pending BOOLEAN, p_accountId INT, p_last INT)
+CREATE PROCEDURE HL7MessageReceivedQueue_Select(p_pending BOOLEAN, p_accountId INT, p_last INT)
 BEGIN
     SELECT q.Id, q.AccountId, a.strNameOfPractice, q.HL7Message, q.MessageTypeId, a.HL7MRSSystemType AS EMRTypeId,
            CloudApi_EMRName(a.HL7MRSSystemType) AS EMRName, q.IsProcessed, q.TimeStamp, q.ProcessedTimeStamp
-    FROM HL7MessageQueue q LEFT JOIN Account a ON a.intAccountId = q.AccountId
+    FROM HL7MessageReceivedQueue q LEFT JOIN Account a ON a.intAccountId = q.AccountId
     WHERE IF(p_pending, NOT q.IsProcessed, q.AccountId = p_accountId)
     ORDER BY IF(p_pending, q.Id, -q.Id)
     LIMIT p_last;
@@ -695,12 +695,12 @@ END //
 
 CREATE PROCEDURE SP_PELVELIN_HL7MessageQueueRetrievePending(p_last INT)
 BEGIN
-    CALL HL7MessageQueue_Select(TRUE, NULL, IFNULL(p_last, 2147483647));
+    CALL HL7MessageReceivedQueue_Select(TRUE, NULL, IFNULL(p_last, 2147483647));
 END //
 
 CREATE PROCEDURE SP_PELVELIN_HL7MessageQueueRetrieveRecentByAccount(p_accountId INT, p_last INT)
 BEGIN
-    CALL HL7MessageQueue_Select(FALSE, p_accountId, IFNULL(p_last, 2147483647));
+    CALL HL7MessageReceivedQueue_Select(FALSE, p_accountId, IFNULL(p_last, 2147483647));
 END //
 
 CREATE PROCEDURE SP_PELVELIN_HL7MessageSentQueueInsert(p_accountId INT, p_templateId INT, p_messageId VARCHAR(200),
@@ -752,8 +752,8 @@ END //
 
 CREATE PROCEDURE SP_PELVELIN_HL7MessageQueueMetrics(p_accountId INT)
 BEGIN
-    DECLARE v_total INT DEFAULT (SELECT COUNT(*) FROM HL7MessageQueue WHERE AccountId = p_accountId);
-    DECLARE v_done INT DEFAULT (SELECT COUNT(*) FROM HL7MessageQueue WHERE AccountId = p_accountId AND IsProcessed);
+    DECLARE v_total INT DEFAULT (SELECT COUNT(*) FROM HL7MessageReceivedQueue WHERE AccountId = p_accountId);
+    DECLARE v_done INT DEFAULT (SELECT COUNT(*) FROM HL7MessageReceivedQueue WHERE AccountId = p_accountId AND IsProcessed);
     CALL HL7Message_Metrics(p_accountId, v_total, v_done);
 END //
 
