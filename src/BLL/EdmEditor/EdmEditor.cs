@@ -79,12 +79,9 @@ namespace PELVELIN.BLL.EdmEditor
             DAL.SiteProvider.EdmEditor.PersistAuthToken(accountId, authToken, expiry);
         }
 
-        /// <summary>
-        /// Returns 0 without touching the provider, so callers get no saved id from this method.
-        /// </summary>
         public static int PersistEdmEditorEmail(DAL.EdmEditorEmailContainer edm)
         {
-            return 0;
+            return DAL.SiteProvider.EdmEditor.PersistEmail(edm);
         }
 
 

@@ -67,12 +67,9 @@ namespace PELVELIN.BLL.EdmEditor
             return EdmEditor.DeleteEmailTemplates(userId, templateId);
         }
 
-        /// <summary>
-        /// Nothing is stored here; every call returns 0 whatever the container holds.
-        /// </summary>
         public int PersistEdmEditorEmail(DAL.EdmEditorEmailContainer edm)
         {
-            return 0;
+            return EdmEditor.PersistEdmEditorEmail(edm);
         }
     }
 }

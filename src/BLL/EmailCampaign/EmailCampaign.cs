@@ -36,60 +36,68 @@ namespace PELVELIN.BLL.EmailCampaign
 
         public static Int32 AddUpdateCampaign(EmailCampaignContainer container)
         {
-            return 0;
+            return SiteProvider.EmailCampaign.AddUpdateCampaign(container);
         }
 
         public static Boolean UpdateCampaignStatus(Int32 campaignId, Int32 status)
         {
-            return false;
+            return SiteProvider.EmailCampaign.UpdateCampaignStatus(campaignId, status);
         }
 
         public static Boolean UpdateTemplateStatus(Int32 templateId, Int32 status)
         {
-            return false;
+            return SiteProvider.EmailCampaign.UpdateTemplateStatus(templateId, status);
 
         }
 
         public static Int32 AddUpdateEmailBody(EmailBodyContainer emailBody)
         {
-            return 0;
+            return SiteProvider.EmailCampaign.AddUpdateEmailBody(emailBody);
+        }
+
+        /// <summary>
+        /// The attachment overload, as the provider's: adds or updates a file attachment.
+        /// </summary>
+        public static Int32 AddUpdateEmailBody(EmailAttachmentContainer attachment)
+        {
+            return SiteProvider.EmailCampaign.AddUpdateEmailBody(attachment);
         }
 
         public static Int32 CreateTemplate(EmailTemplateContainer emailTemplate)
         {
-            return 0;
+            return SiteProvider.EmailCampaign.CreateTemplate(emailTemplate);
         }
         public static Boolean AddTemplateToCampaign(EmailCampaignContainer campaign, EmailTemplateContainer template)
         {
-            return false;
+            return SiteProvider.EmailCampaign.AddTemplateToCampaign(campaign, template);
         }
 
         public static Int32 AddUpdateTemplate(EmailTemplateContainer container)
         {
-            return 0;
+            return SiteProvider.EmailCampaign.AddUpdateTemplate(container);
         }
 
 
         public static List<EmailCampaign> RetrieveEmailCampaign(Int32 accountId, bool includeDeleted, Int32 index, Int32 size)
         {
-            return new List<EmailCampaign>();
+            return GetEmailCampaignCollectionFromContainerCollection(SiteProvider.EmailCampaign.RetrieveEmailCampaign(accountId, includeDeleted, index, size));
         }
 
         public static EmailCampaign RetrieveEmailCampaignById(Int32 campaignId)
-        { return new EmailCampaign(); }
+        { return GetEmailCampaignFromContainer(SiteProvider.EmailCampaign.RetrieveEmailCampaignById(campaignId)); }
         public static List<EmailBody> RetrieveEmailBodies(Int32 accountId, bool includeDeleted, Int32 index, Int32 size)
-        { return new List<EmailBody>(); }
+        { return GetEmailBodyContainerCollectionFromDataReader(SiteProvider.EmailCampaign.RetrieveEmailBodies(accountId, includeDeleted, index, size)); }
         public EmailBody RetrieveEmailBodyById(Int32 campaignId)
-        { return new EmailBody(); }
+        { return GetEmailBodyContainerFromDataReader(SiteProvider.EmailCampaign.RetrieveEmailBodyById(campaignId)); }
 
         public static List<EmailTemplate> RetrieveTemplates(Int32 accountId, int campaignId, bool includePublic, Int32 index, Int32 size)
         {
-            return new List<EmailTemplate>();
+            return GetEmailTemplateContainerCollectionFromDataReader(SiteProvider.EmailCampaign.RetrieveTemplates(accountId, campaignId, includePublic, index, size));
         }
 
         public static EmailTemplate RetrieveEmailTemplateById(Int32 accountId, Int32 templateId)
         {
-            return new EmailTemplate();
+            return GetEmailTemplateContainerFromDataReader(SiteProvider.EmailCampaign.RetrieveEmailTemplateById(accountId, templateId));
         }
 
         /// <summary>

@@ -4,217 +4,120 @@ using PELVELIN.DAL;
 namespace PELVELIN.BLL.EmailCampaign
 {
     /// <summary>
-    /// Implements the campaign data-access interface. Every method returns a fixed value, whatever
-    /// arguments are passed.
+    /// Implements the campaign data-access interface over the static EmailCampaign calls. The sent
+    /// counts and the leads of a template have no provider call and return fixed values.
     /// </summary>
     public class EmailCampaignDal : IEmailCampaignDal
     {
         public Int32 AddUpdateEmailCampaign(EmailCampaign container)
         {
-            return 1;
+            return EmailCampaign.AddUpdateCampaign(new EmailCampaignContainer
+            {
+                CampaignId = container.CampaignId, AccountId = container.AccountId, Name = container.Name, Status = container.Status,
+                TypeId = container.TypeId, TemplateCount = container.TemplateCount, StartDate = container.StartDate,
+                ExpirationDate = container.ExpirationDate
+            });
         }
 
         public Boolean UpdateEmailCampaignStatus(Int32 campaignId, Int32 status)
         {
-            return false;
+            return EmailCampaign.UpdateCampaignStatus(campaignId, status);
         }
 
         public Int32 AddUpdateEmailTemplate(EmailAttachment emailBody)
         {
-            return 0;
+            return EmailCampaign.AddUpdateEmailBody(new EmailAttachmentContainer
+            {
+                AttachmentId = emailBody.AttachmentId, AccountId = emailBody.AccountId, FileId = emailBody.FileId,
+                FileName = emailBody.FileName, FileLocation = emailBody.FileLocation
+            });
         }
 
         public Boolean UpdateEmailTemplateStatus(Int32 templateId,  Int32 status)
         {
-            return false;
+            return EmailCampaign.UpdateTemplateStatus(templateId, status);
         }
 
         public Int32 AddUpdateEmailBody(EmailBody emailBody)
         {
-            return 0;
+            return EmailCampaign.AddUpdateEmailBody(new EmailBodyContainer
+            {
+                BodyId = emailBody.BodyId, AccountId = emailBody.AccountId, Name = emailBody.Name, Status = emailBody.Status,
+                AuthorId = emailBody.AuthorId, AuthorName = emailBody.AuthorName, CreateDate = emailBody.CreateDate,
+                LastUpdated = emailBody.LastUpdated, EdmProjectId = emailBody.EdmProjectId, EdmId = emailBody.EdmId, Body = emailBody.Body
+            });
         }
 
+        /// <summary>
+        /// Saves the stored body with the new status; false when there is no body with this id.
+        /// </summary>
         public Boolean UpdateEmailBodyStatus(Int32 bodyId, Int32 status)
         {
-            return false;
+            EmailBody body = new EmailCampaign().RetrieveEmailBodyById(bodyId);
+            body.Status = status;
+            return body.BodyId > 0 && AddUpdateEmailBody(body) == bodyId;
         }
 
         public Boolean AddTemplateToCampaign(EmailCampaign campaign, EmailTemplate template)
         {
-            return false;
+            return AddTemplateToCampaign(campaign.CampaignId, template.TemplateId);
         }
         
         public Boolean AddTemplateToCampaign(Int32 campaignId, Int32 templateId)
         {
-            return false;
+            return EmailCampaign.AddTemplateToCampaign(new EmailCampaignContainer { CampaignId = campaignId }, new EmailTemplateContainer { TemplateId = templateId });
         }
         
-        /// <summary>
-        /// Ignores every argument. It always returns the same nine campaigns, with ids 100 to 108,
-        /// all active and all on the same account.
-        /// </summary>
         public List<EmailCampaign> RetrieveEmailCampaigns(Int32 accountId, bool includeDeleted, Int32 index, Int32 size)
         {
-
-            return new List<EmailCampaign>(){
-            new EmailCampaign
-            {
-                    CampaignId = 100,
-                    Name = "Default",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-            new EmailCampaign {
-                    CampaignId = 101,
-                    Name = "Botox Special",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-            new EmailCampaign {
-                    CampaignId = 102,
-                    Name = "Annual Reminder",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign{
-                    CampaignId = 103,
-                    Name = "Breast Augmentation Special",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign {
-                    CampaignId = 104,
-                    Name = "Spring Spa Treatments",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign{
-                    CampaignId = 105,
-                    Name = "Face Lift Procedures",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign{
-                    CampaignId = 106,
-                    Name = "Rhinoplasty Special",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign {
-                    CampaignId = 107,
-                    Name = "Browlift Special",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                },
-                new EmailCampaign {
-                    CampaignId = 108,
-                    Name = "Tummy Tuck Special",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978}
-
-                    };
-            
+            return EmailCampaign.RetrieveEmailCampaign(accountId, includeDeleted, index, size);
         }
-
 
         public List<EmailTemplate> RetrieveEmailTemplatesByCampaign(Int32 accountId, Int32 campaignId, Int32 index, Int32 size)
         {
-
-            return new List<EmailTemplate>
-            {
-                  
-
-            };
+            return EmailCampaign.RetrieveTemplates(accountId, campaignId, false, index, size);
         }
 
         public List<EmailTemplate> RetrieveEmailTemplates(Int32 accountId, Int32 campaignId, 
             Int32 index, Int32 size)
         {
-            return new List<EmailTemplate>
-            {
-    
-            };
+            return EmailCampaign.RetrieveTemplates(accountId, campaignId, false, index, size);
         }
+
+        /// <summary>
+        /// The account's templates of every campaign; deleted templates are never listed, whatever
+        /// includeDeleted says.
+        /// </summary>
         public List<EmailTemplate> RetrieveAllEmailTemplates(Int32 accountId, bool includeDeleted, Int32 index, Int32 size)
         {
-      
-            return new List<EmailTemplate> {};
+            return EmailCampaign.RetrieveTemplates(accountId, 0, false, index, size);
         }
 
         public List<EmailBody> RetrieveAllEmailBodies(Int32 accountId, bool includeDeleted, Int32 index, Int32 size)
         {
-            return new List<EmailBody>
-            {
-               
-
-            };
+            return EmailCampaign.RetrieveEmailBodies(accountId, includeDeleted, index, size);
         }
 
-
         /// <summary>
-        /// Ignores both ids. It always returns the campaign with id 100, matching the first entry
-        /// returned by RetrieveEmailCampaigns.
+        /// The campaign id alone identifies the campaign.
         /// </summary>
         public EmailCampaign RetrieveEmailCampaignById(Int32 accountId, Int32 campaignId)
         {
-            return new EmailCampaign
-                {
-                    CampaignId = 100,
-                    Name = "Default",
-                    TypeId = 0,
-                    Status = 1,
-                    TemplateCount = 1,
-                    StartDate = new DateTime(2014, 03, 01),
-                    ExpirationDate = new DateTime(2020, 01, 01),
-                    AccountId = 1978
-                };
-          }
+            return EmailCampaign.RetrieveEmailCampaignById(campaignId);
+        }
 
+        /// <summary>
+        /// With no account given (0), the template is found whichever account it belongs to.
+        /// </summary>
         public EmailTemplate RetrieveEmailTemplateById(Int32 templateId)
         {
-            return new EmailTemplate();
+            return EmailCampaign.RetrieveEmailTemplateById(0, templateId);
         }
 
 
         public EmailBody RetrieveEmailBody(Int32 accountId, Int32 bodyId)
         {
-            return new EmailBody();
+            return new EmailCampaign().RetrieveEmailBodyById(bodyId);
         }
 
         

@@ -213,9 +213,32 @@ namespace PELVELIN.DAL.SqlClient
             }
         }
 
+        /// <summary>
+        /// Logs a voice message sent to a lead and returns the procedure's bigint "result", as
+        /// PersistSentText does for texts.
+        /// </summary>
         public override long PersistSentVoice(CommunicationSentContainer container)
         {
-            return 0;
+            using (SqlConnection conn = new SqlConnection(ConnectionString))
+            {
+                SqlCommand cmd = new SqlCommand("SP_PELVELIN_LeadVoice_Sent", conn);
+                cmd.Parameters.Add(new SqlParameter("@leadId", container.LeadId));
+                cmd.Parameters.Add(new SqlParameter("@campaignId", container.CampaignId));
+                cmd.Parameters.Add(new SqlParameter("@accountId", container.AccountId));
+                cmd.Parameters.Add(new SqlParameter("@body", container.Body));
+                cmd.Parameters.Add(new SqlParameter("@fromPhone", container.From));
+                cmd.Parameters.Add(new SqlParameter("@toPhone", container.To));
+                var paramResult = new SqlParameter();
+                paramResult.Direction = ParameterDirection.Output;
+                paramResult.ParameterName = "result";
+                paramResult.DbType = DbType.Int64;
+                paramResult.Value = 0;
+                cmd.Parameters.Add(paramResult);
+                cmd.CommandType = CommandType.StoredProcedure;
+                conn.Open();
+                ExecuteScalar(cmd);
+                return (long)paramResult.Value;
+            }
         }
 
         /// <summary>
@@ -270,7 +293,7 @@ namespace PELVELIN.DAL.SqlClient
             {
                 SqlCommand cmd = new SqlCommand("SP_PELVELIN_SendGridEvent_UpdateStatus", conn);
                 cmd.Parameters.Add(new SqlParameter("@eventId", eventId));
-                cmd.Parameters.Add(new SqlParameter("@accountId", status));
+                cmd.Parameters.Add(new SqlParameter("@status", status));
 
                 var paramResult = new SqlParameter();
                 paramResult.Direction = ParameterDirection.Output;
