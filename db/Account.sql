@@ -5,5 +5,9 @@ CREATE TABLE Account (
     intAccountId INT AUTO_INCREMENT PRIMARY KEY,
     strNameOfPractice VARCHAR(200),
     HL7MRSSystemType INT,
-    RemoteClientId VARCHAR(200)
+    RemoteClientId VARCHAR(200),
+    -- Twilio sub-account: its SID, how many numbers and free minutes a month it has
+    strSID VARCHAR(100),
+    MaxTwilioNumber INT NOT NULL DEFAULT 0,
+    FreeMinutes INT NOT NULL DEFAULT 0
 );

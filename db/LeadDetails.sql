@@ -6,6 +6,8 @@ CREATE TABLE Lead (
     intLeadSourceId INT,
     intReferrer INT,
     strCustomerFirstName VARCHAR(100),
+    strCustomerLastName VARCHAR(100),
+    strPhone1 VARCHAR(50),
     intLeadStatus INT,
     intConsultStatus INT,
     ResponseTime INT,

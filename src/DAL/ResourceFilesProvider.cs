@@ -73,7 +73,7 @@ namespace PELVELIN.DAL
         #region MP3 files
 
         /// <summary>
-        /// IsActive is not read from the reader here, so it stays false unless a subclass sets it.
+        /// IsActive is read from "bitIsActive".
         /// </summary>
         protected virtual Mp3FileContainer GetMp3FileContainerFromDataReader(IDataReader reader)
         {
@@ -86,7 +86,7 @@ namespace PELVELIN.DAL
                 GetInteger(reader, "intAccountId"),
                 GetString(reader, "strNameOfPractice"),
                 GetDateTime(reader, "dtCreateDate"),
-                GetInteger(reader, "intUserId") );
+                GetInteger(reader, "intUserId") ) { IsActive = GetBoolean(reader, "bitIsActive") };
 
             return container;
 

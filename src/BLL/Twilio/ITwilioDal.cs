@@ -75,8 +75,8 @@ namespace PELVELIN.BLL.Twilio
         /// </summary>
         bool TwilioNumberUpdate(int phoneId, int accountId, int? leadSourceId, int? phoneTypeId, int? greetingId, string twilioNumber, string forwardedNumber, string areaCode, string stateAbbr, string subSourceName, int? locationId, bool greetingsOn, bool whispersOn, bool recordingsOn, int? referrerId, bool? enableText);
         bool TwilioNumberDelete(int phoneId, int accountId, int repId);
-        bool TwilioNumberAddGreeting(int phoneId, int accountId, int repId);
-        bool TwilioNumberRemoveGreeting(int phoneId, int accountId, int repId);
+        bool TwilioNumberAddGreeting(int phoneId, int greetingId, int accountId);
+        bool TwilioNumberRemoveGreeting(int phoneId, int greetingId, int accountId);
         /// <summary>
         /// Paged query. totalCount returns the number of matches across all pages, not just the
         /// page returned.

@@ -297,14 +297,14 @@ namespace PELVELIN.BLL.Twilio
 			return SiteProvider.Twilio.PhoneNumberDelete(phoneId, accountId, repId);
 		}
 
-		public static bool TwilioNumberAddGreeting(int phoneId, int accountId, int repId)
+		public static bool TwilioNumberAddGreeting(int phoneId, int greetingId, int accountId)
 		{
-			return SiteProvider.Twilio.PhoneNumberAddGreeting(phoneId, accountId, repId);
+			return SiteProvider.Twilio.PhoneNumberAddGreeting(phoneId, greetingId, accountId);
 		}
 
-		public static bool TwilioNumberRemoveGreeting(int phoneId, int accountId, int repId)
+		public static bool TwilioNumberRemoveGreeting(int phoneId, int greetingId, int accountId)
 		{
-			return SiteProvider.Twilio.PhoneNumberRemoveGreeting(phoneId, accountId, repId);
+			return SiteProvider.Twilio.PhoneNumberRemoveGreeting(phoneId, greetingId, accountId);
 		}
 
 		public static List<TwilioPhoneNumberSummary> QueryForPhoneNumbers(
@@ -384,15 +384,13 @@ namespace PELVELIN.BLL.Twilio
 
 		public static int TwilioGreetingInsert(int accountId, int repId, string greetingName, int greetingTypeId, int scheduleTypeId, int renderTypeId, int? fileId, string greetingText)
 		{
-			// GreetingAdd takes the schedule type before the greeting type. The arguments are
-			// reordered here to match, so keep that order if either signature changes.
-			return SiteProvider.Twilio.GreetingAdd(accountId, repId, greetingName, scheduleTypeId, greetingTypeId, renderTypeId, fileId, greetingText);
+			return SiteProvider.Twilio.GreetingAdd(accountId, repId, greetingName, greetingTypeId, scheduleTypeId, renderTypeId, fileId, greetingText);
 		}
 
 		public static int TwilioGreetingInsert(int accountId, int repId, string greetingName, int greetingTypeId, int renderTypeId, int? fileId, string greetingText)
 		{
 			// This overload always uses schedule type 1.
-			return SiteProvider.Twilio.GreetingAdd(accountId, repId, greetingName, 1, greetingTypeId, renderTypeId, fileId, greetingText);
+			return SiteProvider.Twilio.GreetingAdd(accountId, repId, greetingName, greetingTypeId, 1, renderTypeId, fileId, greetingText);
 		}
 
 
@@ -920,7 +918,8 @@ namespace PELVELIN.BLL.Twilio
 				DisplayName = container.DisplayName,
 				FileId = container.FileId,
 				FileName = container.FileName,
-				RelativeFilePath = container.RelativeFilePath
+				RelativeFilePath = container.RelativeFilePath,
+				Text = container.Text
 			};
 
 			return entity;

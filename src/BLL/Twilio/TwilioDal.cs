@@ -201,14 +201,14 @@ namespace PELVELIN.BLL.Twilio { public class TwilioDal : ITwilioDal { public Lis
             return Twilio.TwilioNumberDelete(phoneId, accountId, repId);
         }
 
-        public bool TwilioNumberAddGreeting(int phoneId, int accountId, int repId)
+        public bool TwilioNumberAddGreeting(int phoneId, int greetingId, int accountId)
         {
-            return Twilio.TwilioNumberAddGreeting(phoneId, accountId, repId);
+            return Twilio.TwilioNumberAddGreeting(phoneId, greetingId, accountId);
         }
 
-        public bool TwilioNumberRemoveGreeting(int phoneId, int accountId, int repId)
+        public bool TwilioNumberRemoveGreeting(int phoneId, int greetingId, int accountId)
         {
-            return Twilio.TwilioNumberRemoveGreeting(phoneId, accountId, repId);
+            return Twilio.TwilioNumberRemoveGreeting(phoneId, greetingId, accountId);
         }
 
         public List<TwilioPhoneNumberSummary> QueryForPhoneNumbers(int accountId, int? leadSourceId, string twilioNumber, string forwardedNumber, string locationName, int phoneTypeId, string areaCode, bool? greetings, bool? whispers, bool? recordings, int sortBy, bool isDesc, int pageIndex, int pageSize, out int totalCount)

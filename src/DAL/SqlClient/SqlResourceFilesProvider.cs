@@ -27,8 +27,7 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(new SqlParameter("typeId", container.TypeId));
                 cmd.Parameters.Add(new SqlParameter("relativePath", container.RelativePath));
                 cmd.Parameters.Add(new SqlParameter("status", container.Status));
-                // Passes container.Status under the accountId parameter name.
-                cmd.Parameters.Add(new SqlParameter("accountId", container.Status));
+                cmd.Parameters.Add(new SqlParameter("accountId", container.AccountId));
                 cmd.Parameters.Add(new SqlParameter("userId", container.CreatedById));
 
                 conn.Open();
@@ -121,8 +120,7 @@ namespace PELVELIN.DAL.SqlClient
         #region Retrieve greetings
 
         /// <summary>
-        /// Returns whatever the mapper builds from the reader, with no HasRows check here, so an
-        /// empty result is handled by GetMp3FileContainerFromDataReader.
+        /// Returns the account's active greeting, or null when it has none.
         /// </summary>
         public override Mp3FileContainer GetActiveGreeting(int accountId)
         {
@@ -134,7 +132,8 @@ namespace PELVELIN.DAL.SqlClient
 
                 conn.Open();
 
-                return GetMp3FileContainerFromDataReader(ExecuteReader(cmd));
+                IDataReader reader = ExecuteReader(cmd);
+                return reader.Read() ? GetMp3FileContainerFromDataReader(reader) : null;
             }
         }
 

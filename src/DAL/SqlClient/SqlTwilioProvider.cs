@@ -358,7 +358,7 @@ namespace PELVELIN.DAL.SqlClient
                 if (enableText.HasValue) cmd.Parameters.Add(new SqlParameter("@OutboundTextEnabled", enableText));
 
                 connection.Open();
-                ExecuteNonQuery(cmd);
+                isSuccess = ExecuteNonQuery(cmd) > 0;
                 return isSuccess;
             }
         }
@@ -514,7 +514,10 @@ namespace PELVELIN.DAL.SqlClient
 
                 connection.Open();
                 IDataReader reader = ExecuteReader(cmd);
-                return GetTwilioPhoneNumberSummaryContainerCollectionFromDataReader(reader);
+                returnList = GetTwilioPhoneNumberSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)outputParam.Value;
+                return returnList;
             }
         }
 
@@ -634,7 +637,7 @@ namespace PELVELIN.DAL.SqlClient
                 if (!string.IsNullOrEmpty(greetingText)) cmd.Parameters.Add(new SqlParameter("@greetingText", greetingText));
 
                 connection.Open();
-                ExecuteNonQuery(cmd);
+                isSuccess = ExecuteNonQuery(cmd) > 0;
                 return isSuccess;
             }
         }
@@ -697,8 +700,7 @@ namespace PELVELIN.DAL.SqlClient
         }
 
         /// <summary>
-        /// Returns the active greeting details for a number SID under an account SID. The mapper
-        /// reads the result set itself.
+        /// Returns the active greeting details for a number SID under an account SID.
         /// </summary>
         public override TwilioGreetingDetailsContainer GreetingRetrieve(string phoneSid, string accountSid)
         {
@@ -712,6 +714,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 connection.Open();
                 IDataReader reader = ExecuteReader(cmd);
+                reader.Read();
                 return GetTwilioGreetingDetailsContainerFromDataReader(reader);
             }
         }
@@ -745,7 +748,10 @@ namespace PELVELIN.DAL.SqlClient
 
                 connection.Open();
                 IDataReader reader = ExecuteReader(cmd);
-                return GetTwilioGreetingContainerCollectionFromDataReader(reader);
+                returnList = GetTwilioGreetingContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)outputParam.Value;
+                return returnList;
             }
         }
 
@@ -815,7 +821,7 @@ namespace PELVELIN.DAL.SqlClient
                 if (!string.IsNullOrEmpty(callSID))
                     cmd.Parameters.Add(new SqlParameter("@callSID", callSID));
                 if (leadActivityId > 0)
-                    cmd.Parameters.Add(new SqlParameter("@accountId", leadActivityId));
+                    cmd.Parameters.Add(new SqlParameter("@leadActivityId", leadActivityId));
 
                 if (start > DateTime.MinValue)
                     cmd.Parameters.Add(new SqlParameter("@start", start));
@@ -938,7 +944,9 @@ namespace PELVELIN.DAL.SqlClient
                     cmd.Parameters.Add(new SqlParameter("@timeStamp", timeStamp));
 
                 connection.Open();
-                TwilioPhoneCallContainer ret = GetTwilioPhoneCallContainerFromDataReader(ExecuteReader(cmd));
+                IDataReader reader = ExecuteReader(cmd);
+                reader.Read();
+                TwilioPhoneCallContainer ret = GetTwilioPhoneCallContainerFromDataReader(reader);
                 // Yields 0 both when no container comes back and when its Id is 0, so 0 is the
                 // single "not inserted" result.
                 return ret == null ? 0 : ret.Id == 0 ? 0 : ret.Id;
