@@ -6,6 +6,7 @@ CREATE TABLE LeadActivity (
     intLeadID BIGINT,
     intRepID INT,
     intActivityType INT,
+    intContactStatus INT,
     strStaffComments TEXT,
     dtCalled DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP,
     dtScheduleDateTime DATETIME,
