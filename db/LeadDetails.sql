@@ -6,10 +6,20 @@ CREATE TABLE Lead (
     intLeadSourceId INT,
     intReferrer INT,
     strCustomerFirstName VARCHAR(100),
+    strCustomerLastName VARCHAR(100),
+    HL7PatientId VARCHAR(100),
+    intRevenueAmount INT,
     intLeadStatus INT,
     intConsultStatus INT,
     ResponseTime INT,
     CallCount INT,
     EmailCount INT,
     dtLeadPosted DATETIME NOT NULL DEFAULT CURRENT_TIMESTAMP
+);
+
+-- The lead's scheduled appointment settings (the "maintenance" row), one per lead.
+CREATE TABLE LeadMaintenance (
+    intLeadID BIGINT PRIMARY KEY,
+    NeedSchTextReminder BOOLEAN,
+    SchTextMobile VARCHAR(50)
 );

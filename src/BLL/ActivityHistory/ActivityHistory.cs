@@ -283,12 +283,12 @@ namespace PELVELIN.BLL.ActivityHistory
 
 		public static List<ActivityHistoryContainer> RetrieveAppointmentForSingleDay(long leadId, DateTime date)
 		{
-			return RetrieveAppointmentForSingleDay(leadId,date);
+			return SiteProvider.ActivityHistory.RetrieveAppointmentForSingleDay(leadId, date);
 		}
 
 		public static List<ActivityHistory> RetrieveAppointmentsForSingleDay(int accountId, DateTime date)
 		{
-			return RetrieveAppointmentsForSingleDay(accountId,date);
+			return GetActivityHistoryCollectionFromContainerCollection(SiteProvider.ActivityHistory.RetrieveAppointmentsForSingleDay(accountId, date));
 		}
 
 		/// <summary>

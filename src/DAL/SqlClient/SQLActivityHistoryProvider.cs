@@ -305,8 +305,7 @@ namespace PELVELIN.DAL.SqlClient
                 oReturnValue.ParameterName = "ReturnValue";
                 oReturnValue.DbType = DbType.Int64;
                 oReturnValue.Value = 0L;
-
-
+                oCommand.Parameters.Add(oReturnValue);
 
                 oCommand.CommandType = CommandType.StoredProcedure;
                 ConnectionSollanex.Open();

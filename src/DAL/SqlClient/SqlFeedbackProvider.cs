@@ -144,9 +144,6 @@ namespace PELVELIN.DAL.SqlClient
                 var myReader = (SqlDataReader)this.ExecuteReader(myCommand);
                 if (myReader.HasRows)
                 {
-                    // The reader is advanced once before the collection mapper runs. What that
-                    // means for the first row depends on how the mapper reads.
-                    myReader.Read();
                     retVal = this.GetLegacyFeedbackContainerCollectionFromDataReader(myReader);
                 }
             }
