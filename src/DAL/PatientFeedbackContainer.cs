@@ -185,6 +185,7 @@ namespace PELVELIN.DAL
             LeadLastName = leadLastName;
             Name = name;
             EmailAddress = emailAddress;
+            LeadSourceName = leadSourceName;
             DrFirstName = drFirstName;
             DrLastName = drLastName;
             Status = status;
