@@ -54,6 +54,7 @@ CREATE TABLE Lead (
     boolSpanish BOOLEAN NOT NULL DEFAULT 0,
     boolNewsletter BOOLEAN NOT NULL DEFAULT 0,
     strCommPrefUpdateFrom VARCHAR(100),
+    intRevenueAmount INT,
     ResponseTime INT,
     CallCount INT,
     EmailCount INT,
