@@ -526,8 +526,8 @@ BEGIN
     ORDER BY p.PrefId;
 END //
 
--- The provider calls SP_PELVELIN_AppointmentCommunicationPreferences_RetrieveByAccount, 65 characters:
--- MariaDB names hold 64, so this is that name cut to 64, for a stand-in that cuts long names the same way.
+-- CREATE PROCEDURE SP_PELVELIN_AppointmentCommunicationPreferences_RetrieveByAccount: MariaDB names hold 64 characters, so it stands below under
+-- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_AppointmentCommunicationPreferences_RetrieveByAccoun(p_accountId INT)
 BEGIN
     CALL SP_PELVELIN_AccountPreferences_Communications_Get(p_accountId);

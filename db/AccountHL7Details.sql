@@ -242,6 +242,8 @@ BEGIN
     UPDATE AccountHL7Preferences SET strDefaultAppointmentStatus = p_status WHERE intAccountId = p_accountId;
 END //
 
+-- CREATE PROCEDURE SP_PELVELIN_AccountHL7Preferences_RetrieveAppointmentStatusDefault: MariaDB names hold 64 characters, so it stands below under
+-- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_AccountHL7Preferences_RetrieveAppointmentStatusDefau(p_accountId INT)
 BEGIN
     SELECT strDefaultAppointmentStatus FROM AccountHL7Preferences WHERE intAccountId = p_accountId;
@@ -495,11 +497,15 @@ BEGIN
     WHERE AccountId = p_accountId AND IF(p_mappingId > 0, Id = p_mappingId, AppointmentType = p_typeId);
 END //
 
+-- CREATE PROCEDURE SP_PELVELIN_EMRMappings_OutgoingAppointmentTypeMappingByAccountId: MariaDB names hold 64 characters, so it stands below under
+-- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_EMRMappings_OutgoingAppointmentTypeMappingByAccountI(p_accountId INT)
 BEGIN
     SELECT Id, AccountId, Mapping, AppointmentType FROM OutgoingAppointmentTypeMapping WHERE AccountId = p_accountId ORDER BY Id;
 END //
 
+-- CREATE PROCEDURE SP_PELVELIN_EMRMappings_OutgoingAppointmentTypeMappingByAppointmentTypeId: MariaDB names hold 64 characters, so it stands below under
+-- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_EMRMappings_OutgoingAppointmentTypeMappingByAppointm(p_accountId INT, p_typeId INT)
 BEGIN
     SELECT Id, AccountId, Mapping, AppointmentType FROM OutgoingAppointmentTypeMapping
@@ -668,6 +674,8 @@ BEGIN
 END //
 
 -- Three result sets: the types, their doctors, their locations.
+-- CREATE PROCEDURE SP_PELVELIN_OnlineScheduling_AppointmentTypes_RetrieveByAccountId: MariaDB names hold 64 characters, so it stands below under
+-- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_OnlineScheduling_AppointmentTypes_RetrieveByAccountI(p_accountId INT)
 BEGIN
     CALL OnlineSchedulingAppointmentType_Select(p_accountId, NULL);
