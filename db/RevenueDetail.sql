@@ -117,8 +117,6 @@ BEGIN
     SET p_result = ROW_COUNT();
 END //
 
--- The provider calls SP_PELVELIN_RevenueDetail_PaymentReconciliationsRetrieveByRevenueHL7Id, 70 characters: MariaDB names hold 64,
--- so this is that name cut to 64, for a stand-in that cuts long names the same way (this one doesn't yet).
 -- CREATE PROCEDURE SP_PELVELIN_RevenueDetail_PaymentReconciliationsRetrieveByRevenueHL7Id: MariaDB names hold 64 characters, so it stands below under
 -- its first 64, the name the stand-in calls for it.
 CREATE PROCEDURE SP_PELVELIN_RevenueDetail_PaymentReconciliationsRetrieveByRevenu(p_accountId INT, p_revenueHL7Id VARCHAR(100))

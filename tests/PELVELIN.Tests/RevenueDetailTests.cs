@@ -114,7 +114,7 @@ namespace PELVELIN.Tests
         }
 
         [Fact]
-        public void AReconciliationIdIsAddedOncePerPayment()
+        public void AReconciliationIdIsAddedOncePerPaymentAndListedByIt()
         {
             int accountId = Db.NewId();
             string payment = "R" + Db.NewId();
@@ -123,6 +123,8 @@ namespace PELVELIN.Tests
             Assert.True(RevenueDetail.PaymentReconciliationAdd(accountId, payment, "REC-2"));
             Assert.False(RevenueDetail.PaymentReconciliationAdd(accountId, payment, "REC-1"));
             Assert.True(RevenueDetail.PaymentReconciliationAdd(Db.NewId(), payment, "REC-1"));
+            Assert.Equal(new[] { "REC-1", "REC-2" }, RevenueDetail.PaymentReconciliationRetrieveByPaymentHL7Id(accountId, payment));
+            Assert.Empty(RevenueDetail.PaymentReconciliationRetrieveByPaymentHL7Id(accountId, "R" + Db.NewId()));
         }
     }
 }
