@@ -325,7 +325,7 @@ namespace PELVELIN.DAL
                 PhoneId = GetInteger(reader, "PhoneId"),
                 StatusId = GetInteger(reader, "StatusId"),
                 ConsentStatusId = GetInteger(reader, "TextConsentStatus"),
-                ConsentActivityId = GetLong(reader, "intLeadId"),
+                ConsentActivityId = GetLong(reader, "TextConsentActivityId"),
                 ConsentResponseTimeStamp = GetDateTime(reader, "ConsentResponseTimeStamp"),
                 ConsentSentTimeStamp = GetDateTime(reader, "ConsentTimestamp"),
                 RepId = GetInteger(reader, "intContactId"),

@@ -1000,7 +1000,7 @@ namespace PELVELIN.DAL.SqlClient
                 var sp_comm = new SqlCommand("TextMessage_CheckForNewByLead", sp_conn);
                 sp_comm.CommandType = CommandType.StoredProcedure;
 
-                sp_comm.Parameters.Add(new SqlParameter("@leadId", container.AccountId));
+                sp_comm.Parameters.Add(new SqlParameter("@leadId", container.LeadId));
                 sp_comm.Parameters.Add(new SqlParameter("@lastMessageId", container.TextMessageId));
 
                 sp_conn.Open();
@@ -1029,7 +1029,7 @@ namespace PELVELIN.DAL.SqlClient
                 var sp_comm = new SqlCommand("TextMessage_CheckForNewByConversion", sp_conn);
                 sp_comm.CommandType = CommandType.StoredProcedure;
 
-                sp_comm.Parameters.Add(new SqlParameter("@leadId", container.AccountId));
+                sp_comm.Parameters.Add(new SqlParameter("@conversationId", container.ConversationId));
                 sp_comm.Parameters.Add(new SqlParameter("@lastMessageId", container.TextMessageId));
 
                 sp_conn.Open();
@@ -1072,7 +1072,7 @@ namespace PELVELIN.DAL.SqlClient
             {
                 var sp_comm = new SqlCommand("SP_PELVELIN_TextMessageBrief_RetrieveByConversationId", sp_conn);
                 sp_comm.Parameters.Add(new SqlParameter("@accountId", container.AccountId));
-                sp_comm.Parameters.Add(new SqlParameter("@conversationId", container.LeadId));
+                sp_comm.Parameters.Add(new SqlParameter("@conversationId", container.ConversationId));
                 sp_comm.Parameters.Add(new SqlParameter("@include", container.IncludeConsentRequestMessages));
                 sp_comm.Parameters.Add(new SqlParameter("@pageIndex", container.PageIndex));
                 sp_comm.Parameters.Add(new SqlParameter("@pageSize", container.PageSize));
