@@ -45,6 +45,8 @@ CREATE TABLE Account (
     PrefCancelEmail BOOLEAN NOT NULL DEFAULT 0,
     PrefCancelSms BOOLEAN NOT NULL DEFAULT 0,
     PrefFeedbackEmail BOOLEAN NOT NULL DEFAULT 0,
+    PrefConfirmationVoice BOOLEAN NOT NULL DEFAULT 0,
+    PrefReminderVoice BOOLEAN NOT NULL DEFAULT 0,
     bitVerifyRecipientOfTexts BOOLEAN NOT NULL DEFAULT 0,
     IsSurgeryMail BOOLEAN NOT NULL DEFAULT 0,
     IsRescMgmt BOOLEAN NOT NULL DEFAULT 0,

@@ -81,6 +81,8 @@ namespace PELVELIN.DAL
         public abstract int AppointmentConfirmationLog_Create(SmsCommunicationLogContainer container);
         public abstract List<SmsCommunicationLogContainer> AppointmentConfirmationLogRetrieve(int accountId, DateTime start, DateTime end);
         public abstract List<SmsCommunicationLogContainer> AppointmentConfirmationLogsRetrieveByLeadId(int accountId, long leadId);
+        public abstract List<SmsCommunicationLogContainer> AppointmentConfirmationLogsRetrieveByAppointmentId(int accountId, long appointmentId);
+        public abstract int RescheduleCommunicationsByAppointmentId(long appointmentId, DateTime communicationTimeStamp);
         public abstract bool AutomatedCommunicationsReset_InsertJob(int accountId);
         public abstract bool AutomatedCommunicationsReset_DoReset(int accountId);
         public abstract bool AutomatedCommunicationsReset_UpdateStatus(int accountId, int statusId);

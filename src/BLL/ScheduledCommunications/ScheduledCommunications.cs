@@ -111,7 +111,7 @@ namespace PELVELIN.BLL.ScheduledCommunications
 
         public static int CancelCommunicationsByAppointmentId(Int64 activityId)
         {
-            return 0;
+            return (int)SiteProvider.ScheduledCommunications.AppointmentConfirmationJob_AppointmentCanceled(activityId);
         }
 
         /// <summary>
@@ -190,7 +190,7 @@ namespace PELVELIN.BLL.ScheduledCommunications
 
         public static int RescheduleCommunicationsByAppointmentId(Int64 activityId, DateTime communicationTimeStamp)
         {
-            return 0;
+            return SiteProvider.ScheduledCommunications.RescheduleCommunicationsByAppointmentId(activityId, communicationTimeStamp);
         }
 
         /// <summary>
@@ -402,7 +402,7 @@ namespace PELVELIN.BLL.ScheduledCommunications
 
         public static List<SmsCommunicationLogContainer> AppointmentConfirmationLogsRetrieveByAppointmentId(int accountId, Int64 appointmentId)
         {
-            return new List<SmsCommunicationLogContainer>();
+            return SiteProvider.ScheduledCommunications.AppointmentConfirmationLogsRetrieveByAppointmentId(accountId, appointmentId);
         }
 
         /// <summary>
@@ -510,8 +510,7 @@ namespace PELVELIN.BLL.ScheduledCommunications
 
         public static CommunicationSession CommunicationSessionByDetails(int accountId, Int64 appointmentId, string leadContactDetails)
         {
-            // Only accountId and leadContactDetails reach the provider lookup.
-            return GetCommunicationSessionFromContainer(SiteProvider.ScheduledCommunications.CommunicationSessionByDetails(accountId, leadContactDetails));
+            return GetCommunicationSessionFromContainer(SiteProvider.ScheduledCommunications.CommunicationSessionByDetails(accountId, appointmentId, leadContactDetails));
         }
 
         public static CommunicationSession CommunicationSessionById(Int64 id)

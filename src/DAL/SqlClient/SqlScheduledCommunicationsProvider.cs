@@ -850,6 +850,44 @@ namespace PELVELIN.DAL.SqlClient
             }
         }
 
+        public override List<SmsCommunicationLogContainer> AppointmentConfirmationLogsRetrieveByAppointmentId(int accountId, long appointmentId)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString))
+            {
+                SqlCommand SelectCommand = new SqlCommand("SP_PELVELIN_AppointmentConfirmationLog_RetrieveByAppointmentId", connection);
+                SelectCommand.Parameters.Add(new SqlParameter("@accountId", accountId));
+                SelectCommand.Parameters.Add(new SqlParameter("@appointmentId", appointmentId));
+                SelectCommand.CommandType = CommandType.StoredProcedure;
+                connection.Open();
+                SqlDataReader rdr = (SqlDataReader)base.ExecuteReader(SelectCommand);
+                if (rdr.HasRows)
+                {
+                    return base.GetSmsCommunicationLogContainerCollectionFromDataReader(rdr);
+                }
+                else
+                {
+                    return new List<SmsCommunicationLogContainer>();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Moves the appointment's unsent communications to the given time and returns how many
+        /// were moved.
+        /// </summary>
+        public override int RescheduleCommunicationsByAppointmentId(long appointmentId, DateTime communicationTimeStamp)
+        {
+            using (SqlConnection connection = new SqlConnection(ConnectionString))
+            {
+                SqlCommand SelectCommand = new SqlCommand("SP_PELVELIN_ScheduledComm_RescheduleByAppointmentId", connection);
+                SelectCommand.Parameters.Add(new SqlParameter("@appointmentId", appointmentId));
+                SelectCommand.Parameters.Add(new SqlParameter("@dateTime", communicationTimeStamp));
+                SelectCommand.CommandType = CommandType.StoredProcedure;
+                connection.Open();
+                return base.ExecuteNonQuery(SelectCommand);
+            }
+        }
+
         /// <summary>
         /// These reset methods report success as "rows affected &gt; 0". That makes them depend on
         /// the procedure leaving row counts on.
