@@ -130,11 +130,11 @@ BEGIN
     FROM Feedback WHERE intAccountId = p_accountId AND intStatus = 0;
 END //
 
--- The account's feedback mails (EmailFeedback scheduled communications) of p_ReportDate's day, in status
+-- The account's (its leads') feedback mails (EmailFeedback scheduled communications) of p_ReportDate's day, in status
 -- p_Status (0: any), with the appointment, its doctor and the lead; CommStatus names the status.
 CREATE PROCEDURE SP_PELVELIN_FeedbackMailSentReport(p_AccountID INT, p_ReportDate VARCHAR(30), p_Status INT)
 BEGIN
-    SELECT c.ScheduledCommId, c.AppointmentId, c.intAccountId AS intAccountID, c.LeadId AS intLeadID, l.strCustomerFirstName,
+    SELECT c.ScheduledCommId, c.AppointmentId, l.intAccountId AS intAccountID, c.LeadId AS intLeadID, l.strCustomerFirstName,
            l.strCustomerLastName, c.`DateTime`, a.dtScheduleDateTime, a.intSchedulePhyician, d.strFirstName AS ProviderFirstName,
            d.strLastName AS ProviderLastName, c.StatusId,
            ELT(c.StatusId, 'Sent', 'Complete', 'Hold', 'Active', 'Rep_Send', 'Rep_DoNot_Send', 'Deleted', 'Error',
@@ -143,7 +143,7 @@ BEGIN
     LEFT JOIN Lead l ON l.intLeadId = c.LeadId
     LEFT JOIN LeadActivity a ON a.intLeadActivityID = c.AppointmentId
     LEFT JOIN Member d ON d.intContactID = a.intSchedulePhyician
-    WHERE c.intAccountId = p_AccountID AND c.SchedCommTypeId = 5 AND DATE(c.`DateTime`) = DATE(p_ReportDate)
+    WHERE l.intAccountId = p_AccountID AND c.SchedCommTypeId = 5 AND DATE(c.`DateTime`) = DATE(p_ReportDate)
       AND (IFNULL(p_Status, 0) = 0 OR c.StatusId = p_Status)
     ORDER BY c.`DateTime`, c.ScheduledCommId;
 END //

@@ -82,8 +82,8 @@ namespace PELVELIN.Tests
 
         static int FeedbackMail(int accountId, long leadId, long appointmentId, DateTime when, int status)
         {
-            return Db.Insert("INSERT INTO ScheduledComm (intAccountId, LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@a, @l, @ap, 5, @s, @d)",
-                ("@a", accountId), ("@l", leadId), ("@ap", appointmentId), ("@s", status), ("@d", when));
+            return Db.Insert("INSERT INTO ScheduledComm (LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, @ap, 5, @s, @d)",
+                ("@l", leadId), ("@ap", appointmentId), ("@s", status), ("@d", when));
         }
 
         [Fact]
@@ -96,8 +96,8 @@ namespace PELVELIN.Tests
             int sent = FeedbackMail(accountId, leadId, appt, day.AddHours(10), 1);
             int held = FeedbackMail(accountId, leadId, appt, day.AddHours(11), 3);
             int moved = FeedbackMail(accountId, leadId, appt, day.AddDays(-5), 1);
-            Db.Insert("INSERT INTO ScheduledComm (intAccountId, LeadId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@a, @l, 4, 1, @d)",
-                ("@a", accountId), ("@l", leadId), ("@d", day.AddHours(9)));
+            Db.Insert("INSERT INTO ScheduledComm (LeadId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, 4, 1, @d)",
+                ("@l", leadId), ("@d", day.AddHours(9)));
 
             ActivityHistory.UpdateCommunicationDateTime(moved, day.AddHours(12));
 
