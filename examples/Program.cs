@@ -1,16 +1,20 @@
-// The start: schedules two reminders for a rep through PELVELIN.BLL.Job, then prints the rep's
-// future reminders and the pending ones as the database holds them.
+// The start: adds a practice and its rep, schedules two reminders for the rep through
+// PELVELIN.BLL.Job, then prints the rep's future reminders and the pending ones as the database holds them.
 using System;
 using System.Collections.Generic;
+using PELVELIN.BLL.Account;
 using PELVELIN.BLL.Job;
+using PELVELIN.BLL.Member;
 using PELVELIN.DAL;
 
 class Program
 {
     static void Main(string[] args)
     {
-        int accountId = args.Length > 0 ? int.Parse(args[0]) : 1;
-        int repId = args.Length > 1 ? int.Parse(args[1]) : 1;
+        int accountId = Account.AddOrUpdate(new AccountSummary { Name = "Lakeside Dermatology", Status = (int)AccountStatus.Live });
+        int repId = Member.InsertMember(accountId, (int)MemberTypes.Rep, "Ana", "Ruiz", "Ana Ruiz", $"ana.{accountId}@example.com",
+            "hashed-password", "salt", "Rep").MemberId;
+        Console.WriteLine($"practice {accountId}, rep {repId}");
 
         foreach (var (hours, message) in new[] { (2, "Call back about the consultation"), (26, "Confirm tomorrow's appointment") })
         {
@@ -37,7 +41,7 @@ class Program
     {
         foreach (JobContainer job in jobs)
         {
-            Console.WriteLine($"  #{job.Id} account {job.AccountId} at {job.TimeStamp:yyyy-MM-dd HH:mm}: {job.Message}");
+            Console.WriteLine($"  #{job.Id} {job.AccountName} ({job.RepFirstName} {job.RepLastName}) at {job.TimeStamp:yyyy-MM-dd HH:mm}: {job.Message}");
         }
     }
 }
