@@ -224,17 +224,7 @@ BEGIN
     SELECT ROW_COUNT() > 0 AS result;
 END //
 
--- The account's live campaigns whose lead view has a live Procedures filter (CampaignViewFilterTypes
--- .Procedures = 0, CampaignViewFilterStatus.Live = 0) with the procedure among its values. Also
--- called by SQLCampaignProvider, hence OR REPLACE.
-CREATE OR REPLACE PROCEDURE SP_PELVELIN_Campaign_ActiveProcedureMarketingByProcedureId(p_accountId INT, p_procedureId INT, INOUT p_result INT)
-BEGIN
-    SELECT COUNT(DISTINCT c.CampaignId) INTO p_result
-    FROM Campaign c
-    JOIN LeadViewFilter f ON f.LeadViewId = c.ViewId AND f.TypeId = 0 AND f.Status = 0
-    JOIN LeadViewFilterValue v ON v.FilterId = f.Id
-    WHERE c.AccountId = p_accountId AND c.Status = 1 AND v.Value = CAST(p_procedureId AS CHAR);
-END //
+-- SP_PELVELIN_Campaign_ActiveProcedureMarketingByProcedureId (also called here) is in db/Campaign.sql.
 
 -- Incoming procedure mappings.
 CREATE PROCEDURE SP_PELVELIN_ProcedureMapping_Add(p_procedureId INT, p_accountId INT, p_mappingString VARCHAR(200), INOUT p_result INT)

@@ -183,6 +183,8 @@ namespace PELVELIN.DAL
 
 		public abstract bool CampaignFlowChartItemsMarkForDeletion(int campaignId, bool pendingVersion);
 
+		public abstract bool FlowChartItemUpdatePendingItemsToNewItems(int campaignId, int oldId, int newId);
+
 		#endregion
 
 		public abstract CampaignFlowChartContainer RetrieveCampaignFlowChartItemsByItemId(long ItemId, bool pendingVersion);

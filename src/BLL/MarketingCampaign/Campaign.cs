@@ -877,6 +877,11 @@ namespace PELVELIN.BLL.MarketingCampaign
             return SiteProvider.Campaign.CampaignFlowChartItemsDelete(campaignId, false);
         }
 
+        public static bool FlowChartItemUpdatePendingItemsToNewItems(int campaignId, int oldId, int newId)
+        {
+            return SiteProvider.Campaign.FlowChartItemUpdatePendingItemsToNewItems(campaignId, oldId, newId);
+        }
+
         public static CampaignFlowChartContainer RetrieveCampaignFlowChartItemsByItemId(long ItemId, bool pendingVersion)
         {
             return SiteProvider.Campaign.RetrieveCampaignFlowChartItemsByItemId(ItemId, pendingVersion);

@@ -82,13 +82,9 @@ namespace PELVELIN.BLL.MarketingCampaign
             return PELVELIN.DAL.SiteProvider.CampaignJob.RetrieveActionJobByDetails(leadId, accountId, campaignId, flowChartItemId);
         }
 
-        /// <summary>
-        /// Returns a new empty list without calling the data layer, so the account, type and
-        /// include flags have no effect. Callers always get a non-null, empty list.
-        /// </summary>
         public static List<CampaignJobContainer> RetrieveJobsByType(int accountId, int campaignJobTypeId, bool includeProcessed, bool includeDeleted)
         {
-            return new List<CampaignJobContainer>();
+            return PELVELIN.DAL.SiteProvider.CampaignJob.RetrieveJobsByType(accountId, campaignJobTypeId, includeProcessed, includeDeleted);
         }
 
         /// <summary>

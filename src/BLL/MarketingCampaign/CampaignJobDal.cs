@@ -81,10 +81,6 @@ namespace PELVELIN.BLL.MarketingCampaign
             return CampaignJob.RetrieveActionJobByDetails(leadId, accountId, campaignId, flowChartItemId);
         }
 
-        /// <summary>
-        /// Goes through CampaignJob.RetrieveJobsByType, which returns a new empty list for any
-        /// arguments, so this never yields jobs.
-        /// </summary>
         public System.Collections.Generic.List<CampaignJobContainer> RetrieveJobsByType(int accountId, int campaignJobTypeId, bool includeProcessed, bool includeDeleted)
         {
             return CampaignJob.RetrieveJobsByType(accountId, campaignJobTypeId, includeProcessed, includeDeleted);

@@ -714,7 +714,7 @@ namespace PELVELIN.BLL.MarketingCampaign
 
         public bool FlowChartItemUpdatePendingItemsToNewItems(int campaignId, int oldId, int newId)
         {
-            return false;   
+            return Campaign.FlowChartItemUpdatePendingItemsToNewItems(campaignId, oldId, newId);
         }
 
         public bool DeleteLiveCampaignFlowChartItems(int campaignId)

@@ -911,6 +911,26 @@ namespace PELVELIN.DAL.SqlClient
             return true;
         }
 
+        public override bool FlowChartItemUpdatePendingItemsToNewItems(int campaignId, int oldId, int newId)
+        {
+            using (SqlConnection sqliConnection = new SqlConnection(base.ConnectionString))
+            {
+                SqlCommand cmdSave = new SqlCommand("SP_PELVELIN_CampaignMessage_Pending_UpdateToNewItems", sqliConnection);
+                cmdSave.Parameters.Add(new SqlParameter("@campaignId", campaignId));
+                cmdSave.Parameters.Add(new SqlParameter("@oldId", oldId));
+                cmdSave.Parameters.Add(new SqlParameter("@newId", newId));
+                SqlParameter paramResultId = new SqlParameter();
+                paramResultId.Direction = ParameterDirection.Output;
+                paramResultId.ParameterName = "result";
+                paramResultId.Value = 0;
+                cmdSave.Parameters.Add(paramResultId);
+                cmdSave.CommandType = CommandType.StoredProcedure;
+                sqliConnection.Open();
+                this.ExecuteScalar(cmdSave);
+                return (int)paramResultId.Value > 0;
+            }
+        }
+
         public override CampaignFlowChartContainer RetrieveCampaignFlowChartItemsByItemId(long ItemId, bool pendingVersion)
         {                        
             CampaignFlowChartContainer campaignFlowChartContainer = new CampaignFlowChartContainer();

@@ -288,6 +288,7 @@ namespace PELVELIN.DAL.SqlClient
 			{
 				SqlCommand comm = new SqlCommand("SP_PELVELIN_CampaignActionJob_RemoveLeadFromCampaign", conn);
 				comm.Parameters.Add(new SqlParameter("@leadId", leadId));
+				comm.Parameters.Add(new SqlParameter("@appointmentId", appointmentId));
 				comm.Parameters.Add(new SqlParameter("@campaignId", campaignId));
 				comm.Parameters.Add(new SqlParameter("@newStatus", newStatus));
 
