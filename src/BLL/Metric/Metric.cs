@@ -623,6 +623,8 @@ public static List<LeadSourceConversionMetric> RetrieveReferrerConversionsByDate
                     AppointmentStatus = container.AppointmentStatus,
                     EmailStatus = container.EmailStatus,
                     TextStatus = container.TextStatus,
+                    Start = container.Start,
+                    End = container.End,
                     ScheduleLocation = container.ScheduleLocation,
                     Phone1 = container.Phone1,
                     Phone2 = container.Phone2,
