@@ -287,13 +287,14 @@ namespace PELVELIN.BLL.LeadSearch
         }
 
         /// <summary>
-        /// Always returns 0 and ignores every argument. Real counts come from the totalCount out
-        /// parameter of Query.
+        /// The number of leads Query finds for the same arguments (its totalCount).
         /// </summary>
         public static int QueryCount(object query, int accountId, int sortById, int filterById, bool descending,
             DateTime start, DateTime end, int pageIndex, int pageSize)
         {
-            return 0;
+            int totalCount;
+            Query(query, accountId, sortById, filterById, descending, start, end, pageIndex, pageSize, out totalCount);
+            return totalCount;
         }
 
         /// <summary>

@@ -77,15 +77,8 @@ namespace PELVELIN.DAL.SqlClient
                 connection.Open();
                 IDataReader dataReader = this.ExecuteReader(command);
                 var leadSearchSummaryContainers = GetLeadSearchSummaryContainerCollectionFromDataReader(dataReader);
-
-                try
-                {
-                    dataReader.Read();
-                    totalCount = Convert.ToInt32(dataReader["@totalCount"]);
-                }
-                catch
-                {
-                }
+                dataReader.Close();
+                totalCount = (int)totalCountParameter.Value;
 
                 return leadSearchSummaryContainers;
             }
@@ -119,7 +112,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -138,7 +135,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -170,7 +171,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchExportContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchExportContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -190,7 +195,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchExportContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchExportContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -222,7 +231,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -252,7 +265,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -278,7 +295,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -292,6 +313,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 totalCount = 0;
                 command.Parameters.Add(new SqlParameter("@accountId", accountId));
+                command.Parameters.Add(new SqlParameter("@procedureId", procedureId));
                 command.Parameters.Add(new SqlParameter("@sortBy", sortById));
                 command.Parameters.Add(new SqlParameter("@descending", descending));
                 if (start > DateTime.MinValue) command.Parameters.Add(new SqlParameter("@startDate", start));
@@ -303,7 +325,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -328,7 +354,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -354,7 +384,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
 
@@ -379,7 +413,11 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(totalCountParameter);
 
                 connection.Open();
-                return GetLeadSearchSummaryContainerCollectionFromDataReader(this.ExecuteReader(command));
+                IDataReader reader = this.ExecuteReader(command);
+                var containers = GetLeadSearchSummaryContainerCollectionFromDataReader(reader);
+                reader.Close();
+                totalCount = (int)totalCountParameter.Value;
+                return containers;
             }
         }
     }
