@@ -4,7 +4,8 @@
 -- a filter left out (NULL) doesn't filter. A lead's calls are its LeadActivity rows of type 1
 -- (outbound call) and 2 (inbound call), with their seconds in TwilioPhoneCall; its emails are in
 -- LeadMailSendDetails, its texts in LeadTextSent; its procedures in LeadProcedure (the first by name
--- is shown); its status name is the text BLL.Twilio.TwilioCallDetails gives a lead status.
+-- is shown); its status name is the text BLL.Twilio.TwilioCallDetails gives a lead status; it is
+-- parent-completed once transferred to the parent account (an activity of type 32, Transfer_Lead_To_Parent).
 
 DELIMITER //
 
