@@ -349,8 +349,8 @@ namespace PELVELIN.Tests
         // ------------------------------------------------------------ appointment confirmations
 
         static int Communication(int accountId, long leadId, long appointmentId, CommunicationTypesForTest type, int status, DateTime when) =>
-            Db.Insert("INSERT INTO ScheduledComm (intAccountId, LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@a, @l, @ap, @t, @s, @d)",
-                ("@a", accountId), ("@l", leadId), ("@ap", appointmentId), ("@t", (int)type), ("@s", status), ("@d", when));
+            Db.Insert("INSERT INTO ScheduledComm (LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, @ap, @t, @s, @d)",
+                ("@l", leadId), ("@ap", appointmentId), ("@t", (int)type), ("@s", status), ("@d", when));
 
         enum CommunicationTypesForTest { SMSConfirmation = 1, EmailConfirmation = 3 }
 
