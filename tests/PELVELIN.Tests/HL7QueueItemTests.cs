@@ -70,8 +70,8 @@ namespace PELVELIN.Tests
             Queue(account, c, HL7MessageTypes.New_Patient, idC);
             HL7QueueItem Item(long entity) => HL7QueueItem.Retrieve(account, entity, (int)HL7MessageTypes.New_Patient);
 
-            HL7QueueItem.MarkSent(account, Item(a).QueueMessageId);
-            HL7QueueItem.MarkSent(Db.NewId(), idB);
+            Assert.True(HL7QueueItem.MarkSent(account, Item(a).QueueMessageId));
+            Assert.False(HL7QueueItem.MarkSent(Db.NewId(), idB));
             Assert.False(Item(b).SentFlag);
             HL7QueueItem.MarkSent(account, idB);
             HL7QueueItem.MarkSent(idC);
@@ -118,9 +118,9 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { 0, apptQueue, 0 }, queued.Select(p => p.AppointmentQueueId));
             Assert.All(queued, p => Assert.Equal(("", 0), (p.ProcessId, p.RequeueAttempts)));
 
-            HL7QueueItem.MarkCloudSent(account, queued[0].QueueId);
-            HL7QueueItem.MarkCloudNotSent(account, queued[1].QueueId);
-            HL7QueueItem.MarkCloudSent(Db.NewId(), queued[2].QueueId);
+            Assert.True(HL7QueueItem.MarkCloudSent(account, queued[0].QueueId));
+            Assert.True(HL7QueueItem.MarkCloudNotSent(account, queued[1].QueueId));
+            Assert.False(HL7QueueItem.MarkCloudSent(Db.NewId(), queued[2].QueueId));
 
             Assert.Equal(new[] { lead3 }, Pushes(account).Select(p => p.LeadId));
         }
@@ -132,8 +132,8 @@ namespace PELVELIN.Tests
             HL7QueueItem.InsertLeadPushItem(account, Db.NewId(), Db.NewId(), 0);
             var item = Pushes(account).Single();
 
-            HL7QueueItem.MarkCloudInProcess(account, item.QueueId, "worker-a");
-            HL7QueueItem.MarkCloudInProcess(account, item.QueueId, "worker-b");
+            Assert.True(HL7QueueItem.MarkCloudInProcess(account, item.QueueId, "worker-a"));
+            Assert.False(HL7QueueItem.MarkCloudInProcess(account, item.QueueId, "worker-b"));
 
             Assert.Equal("worker-a", HL7QueueItem.LeadPushItemRetrieveProcessId(account, item.QueueId));
             Assert.Empty(Pushes(account));
@@ -141,7 +141,7 @@ namespace PELVELIN.Tests
 
             item.DateRequeued = May1;
             item.RequeueAttempts = 1;
-            HL7QueueItem.MarkCloudRequeued(item);
+            Assert.True(HL7QueueItem.MarkCloudRequeued(item));
 
             var requeued = Pushes(account).Single();
             Assert.Equal((item.QueueId, (DateTime?)May1, 1, ""), (requeued.QueueId, requeued.DateRequeued, requeued.RequeueAttempts, requeued.ProcessId));
@@ -174,8 +174,8 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { 1, 3 }, active.Select(c => c.ConfirmationStatusId));
             Assert.All(active, c => Assert.Equal(((long)lead, "PAT-9", (int)PELVELIN.BLL.Account.EMRTypes.NexTech, 0), (c.LeadId, c.LeadHL7Id, c.EMRTypeId, c.StatusId)));
 
-            HL7QueueItem.MarkAppointmentConfirmationAsProcessed(Db.NewId(), active[0].Id);
-            HL7QueueItem.MarkAppointmentConfirmationAsProcessed(account, active[1].Id);
+            Assert.False(HL7QueueItem.MarkAppointmentConfirmationAsProcessed(Db.NewId(), active[0].Id));
+            Assert.True(HL7QueueItem.MarkAppointmentConfirmationAsProcessed(account, active[1].Id));
 
             Assert.Equal(new[] { appt1 }, Mine().Select(c => c.AppointmentId));
         }

@@ -67,8 +67,7 @@ namespace PELVELIN.DAL.SqlClient
 
         public override bool MarkAsSent(int accountId, string hl7MessageId)
         {
-            // Stays false on every path. An exception, not the return value, is the only sign that
-            // the call failed.
+            // True when the procedure marked a message; a failing call throws.
             bool success = false;
 
             string storedProcName = "SP_PELVELIN_HL7_MessageQueueMarkSent";
@@ -82,7 +81,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@hl7MessageId", hl7MessageId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -103,7 +102,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@queueId", queueId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -269,7 +268,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@queueId", queueId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -290,7 +289,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@queueId", queueId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -317,7 +316,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@requeueAttempts", item.RequeueAttempts));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -343,7 +342,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@processId", processId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
@@ -440,7 +439,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@Id", confirmationRequestId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                success = this.ExecuteNonQuery(command) > 0;
             }
 
             return success;
