@@ -239,6 +239,22 @@ CREATE TABLE FeedbackApptTypePref (intAccountID INT, intContactID INT NOT NULL D
 CREATE TABLE FeedbackApptTypeDaysPref (intAccountID INT, intContactID INT NOT NULL DEFAULT 0, ApptTypeId INT, DaysPref INT);
 CREATE TABLE FeedbackApptTypeMonthsPref (intAccountID INT, intContactID INT NOT NULL DEFAULT 0, ApptTypeId INT, MonthsPref INT);
 
+-- The account's patient communication preferences, one row each: PrefTypeId 1 email, 2 text; PrefValue
+-- is the account's column named PrefName.
+CREATE VIEW AccountCommunicationPreference AS
+SELECT a.intAccountId, a.strNameOfPractice, p.PrefId, p.PrefName, p.PrefTypeId,
+       CASE p.PrefId WHEN 1 THEN a.PrefConfirmationEmail WHEN 2 THEN a.PrefConfirmationSms
+            WHEN 3 THEN a.PrefReminderEmail WHEN 4 THEN a.PrefReminderSms WHEN 5 THEN a.PrefScheduledEmail
+            WHEN 6 THEN a.PrefScheduledSms WHEN 7 THEN a.PrefRescheduledEmail WHEN 8 THEN a.PrefRescheduledSms
+            WHEN 9 THEN a.PrefCancelEmail WHEN 10 THEN a.PrefCancelSms WHEN 11 THEN a.PrefFeedbackEmail END AS PrefValue
+FROM Account a
+CROSS JOIN (SELECT 1 AS PrefId, 'PrefConfirmationEmail' AS PrefName, 1 AS PrefTypeId
+    UNION ALL SELECT 2, 'PrefConfirmationSms', 2 UNION ALL SELECT 3, 'PrefReminderEmail', 1
+    UNION ALL SELECT 4, 'PrefReminderSms', 2 UNION ALL SELECT 5, 'PrefScheduledEmail', 1
+    UNION ALL SELECT 6, 'PrefScheduledSms', 2 UNION ALL SELECT 7, 'PrefRescheduledEmail', 1
+    UNION ALL SELECT 8, 'PrefRescheduledSms', 2 UNION ALL SELECT 9, 'PrefCancelEmail', 1
+    UNION ALL SELECT 10, 'PrefCancelSms', 2 UNION ALL SELECT 11, 'PrefFeedbackEmail', 1) p;
+
 DELIMITER //
 
 -- The account columns of AccountContainer for the accounts in Account_Match.
@@ -509,23 +525,11 @@ BEGIN
     SET p_result = ROW_COUNT();
 END //
 
--- The patient communication preferences of the account, one row each: PrefTypeId 1 email, 2 text.
+-- The patient communication preferences of the account, one row each (AccountCommunicationPreference).
 CREATE PROCEDURE SP_PELVELIN_AccountPreferences_Communications_Get(p_accountId INT)
 BEGIN
-    SELECT a.intAccountId, a.strNameOfPractice, 0 AS ParentId, p.PrefId, p.PrefName, p.PrefTypeId,
-           CASE p.PrefId WHEN 1 THEN a.PrefConfirmationEmail WHEN 2 THEN a.PrefConfirmationSms
-                WHEN 3 THEN a.PrefReminderEmail WHEN 4 THEN a.PrefReminderSms WHEN 5 THEN a.PrefScheduledEmail
-                WHEN 6 THEN a.PrefScheduledSms WHEN 7 THEN a.PrefRescheduledEmail WHEN 8 THEN a.PrefRescheduledSms
-                WHEN 9 THEN a.PrefCancelEmail WHEN 10 THEN a.PrefCancelSms WHEN 11 THEN a.PrefFeedbackEmail END AS PrefValue
-    FROM Account a
-    CROSS JOIN (SELECT 1 AS PrefId, 'PrefConfirmationEmail' AS PrefName, 1 AS PrefTypeId
-        UNION ALL SELECT 2, 'PrefConfirmationSms', 2 UNION ALL SELECT 3, 'PrefReminderEmail', 1
-        UNION ALL SELECT 4, 'PrefReminderSms', 2 UNION ALL SELECT 5, 'PrefScheduledEmail', 1
-        UNION ALL SELECT 6, 'PrefScheduledSms', 2 UNION ALL SELECT 7, 'PrefRescheduledEmail', 1
-        UNION ALL SELECT 8, 'PrefRescheduledSms', 2 UNION ALL SELECT 9, 'PrefCancelEmail', 1
-        UNION ALL SELECT 10, 'PrefCancelSms', 2 UNION ALL SELECT 11, 'PrefFeedbackEmail', 1) p
-    WHERE a.intAccountId = p_accountId
-    ORDER BY p.PrefId;
+    SELECT intAccountId, strNameOfPractice, 0 AS ParentId, PrefId, PrefName, PrefTypeId, PrefValue
+    FROM AccountCommunicationPreference WHERE intAccountId = p_accountId ORDER BY PrefId;
 END //
 
 -- CREATE PROCEDURE SP_PELVELIN_AppointmentCommunicationPreferences_RetrieveByAccount: MariaDB names hold 64 characters, so it stands below under

@@ -414,22 +414,13 @@ END //
 -- 1 email, 2 text; every row carries the channel switches and the default SMS phone.
 CREATE PROCEDURE SP_PELVELIN_AppointmentConfirmations_RetrieveSettings(p_accountId INT)
 BEGIN
-    SELECT p.PrefId AS Id, a.intAccountId AS AccountId, p.PrefName, p.PrefTypeId,
-           IF(p.PrefTypeId = 1, 'Email', 'Text') AS PrefTypeName,
-           CASE p.PrefId WHEN 1 THEN a.PrefConfirmationEmail WHEN 2 THEN a.PrefConfirmationSms
-                WHEN 3 THEN a.PrefReminderEmail WHEN 4 THEN a.PrefReminderSms WHEN 5 THEN a.PrefScheduledEmail
-                WHEN 6 THEN a.PrefScheduledSms WHEN 7 THEN a.PrefRescheduledEmail WHEN 8 THEN a.PrefRescheduledSms
-                WHEN 9 THEN a.PrefCancelEmail WHEN 10 THEN a.PrefCancelSms WHEN 11 THEN a.PrefFeedbackEmail END AS PrefValue,
+    SELECT p.PrefId AS Id, p.intAccountId AS AccountId, p.PrefName, p.PrefTypeId,
+           IF(p.PrefTypeId = 1, 'Email', 'Text') AS PrefTypeName, p.PrefValue,
            a.PrefConfirmationEmail, a.PrefConfirmationSms, a.PrefConfirmationVoice,
            a.PrefReminderEmail, a.PrefReminderSms, a.PrefReminderVoice, a.SMSDefaultPhone
-    FROM Account a
-    CROSS JOIN (SELECT 1 AS PrefId, 'PrefConfirmationEmail' AS PrefName, 1 AS PrefTypeId
-        UNION ALL SELECT 2, 'PrefConfirmationSms', 2 UNION ALL SELECT 3, 'PrefReminderEmail', 1
-        UNION ALL SELECT 4, 'PrefReminderSms', 2 UNION ALL SELECT 5, 'PrefScheduledEmail', 1
-        UNION ALL SELECT 6, 'PrefScheduledSms', 2 UNION ALL SELECT 7, 'PrefRescheduledEmail', 1
-        UNION ALL SELECT 8, 'PrefRescheduledSms', 2 UNION ALL SELECT 9, 'PrefCancelEmail', 1
-        UNION ALL SELECT 10, 'PrefCancelSms', 2 UNION ALL SELECT 11, 'PrefFeedbackEmail', 1) p
-    WHERE a.intAccountId = p_accountId
+    FROM AccountCommunicationPreference p
+    JOIN Account a ON a.intAccountId = p.intAccountId
+    WHERE p.intAccountId = p_accountId
     ORDER BY p.PrefId;
 END //
 

@@ -402,9 +402,6 @@ namespace PELVELIN.Tests
                 (details.OnlineSchedulingStatusId, details.OnlineSchedulingDefaultDoctorId, details.OnlineSchedulingDefaultLocationId));
         }
 
-        static int Member(int account, string first, string last) =>
-            Db.Insert("INSERT INTO Member (intAccountID, strFirstName, strLastName) VALUES (@a, @f, @l)", ("@a", account), ("@f", first), ("@l", last));
-
         static int Location(int account, string name) =>
             Db.Insert("INSERT INTO Location (intAccountId, strLocationName) VALUES (@a, @n)", ("@a", account), ("@n", name));
 
@@ -415,7 +412,7 @@ namespace PELVELIN.Tests
         {
             NeedsLongProcedureNames();
             int account = NewAccount();
-            int lane = Member(account, "Ada", "Lane"), moss = Member(account, "Ben", "Moss");
+            int lane = Db.Member(account, "Ada", "Lane"), moss = Db.Member(account, "Ben", "Moss");
             int north = Location(account, "North Office"), south = Location(account, "South Office");
             int procedure = Db.Insert("INSERT INTO Procedures (strProcedureName) VALUES (@n)", ("@n", "Rhinoplasty"));
 
@@ -451,7 +448,7 @@ namespace PELVELIN.Tests
         {
             NeedsLongProcedureNames();
             int account = NewAccount();
-            int lane = Member(account, "Ada", "Lane"), moss = Member(account, "Ben", "Moss");
+            int lane = Db.Member(account, "Ada", "Lane"), moss = Db.Member(account, "Ben", "Moss");
             int north = Location(account, "North Office");
             var type = new OnlineSchedulingAppointmentTypesContainer
             {
@@ -481,7 +478,7 @@ namespace PELVELIN.Tests
         public void TypeStatusChangesRecordWhoActivatedAndWhoRemoved()
         {
             int account = NewAccount();
-            int admin = Member(account, "Cara", "Diaz");
+            int admin = Db.Member(account, "Cara", "Diaz");
             int id = Details.OnlineSchedulingAppointmentTypesAddUpdate(new OnlineSchedulingAppointmentTypesContainer { AccountId = account, DisplayName = "Botox" });
             var pending = Details.OnlineSchedulingAppointmentTypesRetrieveById(account, id);
             Assert.Equal(((int)OnlineSchedulingAppointmentTypesStatus.Pending, "Botox"), (pending.StatusId, pending.DisplayName));

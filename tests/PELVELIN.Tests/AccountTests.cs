@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Linq;
 using PELVELIN.BLL.Account;
 using PELVELIN.DAL;
@@ -25,20 +23,6 @@ namespace PELVELIN.Tests
         {
             return Db.Insert("INSERT INTO Member (intAccountID, strFirstName, strLastName, strEmail, intContactType) VALUES (@a, @f, @l, @e, @t)",
                 ("@a", accountId), ("@f", first), ("@l", last), ("@e", (object)email ?? DBNull.Value), ("@t", contactType));
-        }
-
-        static object Scalar(string sql, params (string Name, object Value)[] values)
-        {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["PELVELIN"].ConnectionString))
-            {
-                var command = new SqlCommand(sql, connection);
-                foreach (var (name, value) in values)
-                {
-                    command.Parameters.AddWithValue(name, value);
-                }
-                connection.Open();
-                return command.ExecuteScalar();
-            }
         }
 
         static string Unique(string name) => name + " " + Db.NewId();
@@ -386,7 +370,7 @@ namespace PELVELIN.Tests
             int user = Db.NewId();
             Assert.Equal(1, Account.UpdateLightBoxTemplateUserFlag(user, 2));
             Assert.Equal(1, Account.UpdateLightBoxTemplateUserFlag(user, 3));
-            Assert.Equal(3, Convert.ToInt32(Scalar("SELECT UpdateFlag FROM AccountLightBoxTemplateContactFlag WHERE intContactID = @c", ("@c", user))));
+            Assert.Equal(3, Convert.ToInt32(Db.Scalar("SELECT UpdateFlag FROM AccountLightBoxTemplateContactFlag WHERE intContactID = @c", ("@c", user))));
         }
 
         [Fact]
@@ -496,7 +480,7 @@ namespace PELVELIN.Tests
             Assert.InRange(Account.LegacySchedulerLastPoll(), before, DateTime.Now.AddSeconds(2));
 
             new AccountDal().UpdateAccountFreeMint(id, 250);
-            Assert.Equal(250, Convert.ToInt32(Scalar("SELECT FreeMinutes FROM Account WHERE intAccountId = @a", ("@a", id))));
+            Assert.Equal(250, Convert.ToInt32(Db.Scalar("SELECT FreeMinutes FROM Account WHERE intAccountId = @a", ("@a", id))));
 
             Db.Insert("INSERT INTO Feedback (intAccountId, fltRating) VALUES (@a, 4), (@a, 5)", ("@a", id));
             var feedback = Account.RetrieveFeedbackCountAvg(id);

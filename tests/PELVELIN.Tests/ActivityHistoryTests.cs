@@ -14,11 +14,6 @@ namespace PELVELIN.Tests
                 ("@a", accountId), ("@f", first), ("@l", last), ("@s", status), ("@src", sourceId));
         }
 
-        internal static int Member(int accountId, string first, string last)
-        {
-            return Db.Insert("INSERT INTO Member (intAccountID, strFirstName, strLastName) VALUES (@a, @f, @l)", ("@a", accountId), ("@f", first), ("@l", last));
-        }
-
         internal static long Note(long leadId, int repId, string comments, int type = (int)ActivityHistoryTypes.Note, int contactStatus = 0)
         {
             return ActivityHistory.Insert(new ActivityHistoryContainer
@@ -43,7 +38,7 @@ namespace PELVELIN.Tests
         public void ActivitiesAreAddedUpdatedAndListedNewestFirstWithRepSourceAndLeadStatus()
         {
             int accountId = Db.NewId();
-            int repId = Member(accountId, "Ana", "Ruiz");
+            int repId = Db.Member(accountId, "Ana", "Ruiz");
             int sourceId = Db.Insert("INSERT INTO LeadSource (strSourceName) VALUES (@n)", ("@n", "Google Ads"));
             long leadId = Lead(accountId, status: 3);
             long call = ActivityHistory.Insert(new ActivityHistoryContainer
@@ -113,7 +108,7 @@ namespace PELVELIN.Tests
         [Fact]
         public void AppointmentsAreAddedUpdatedAndFoundByLeadAndHL7Id()
         {
-            int accountId = Db.NewId(), doctor = Member(accountId, "Sam", "Lee"), other = Member(accountId, "Kim", "Ono");
+            int accountId = Db.NewId(), doctor = Db.Member(accountId, "Sam", "Lee"), other = Db.Member(accountId, "Kim", "Ono");
             long leadId = Lead(accountId);
             string hl7 = "A" + Db.NewId();
             long later = Appointment(leadId, Day.AddDays(1).AddHours(9), doctor, type: (int)AppointmentTypes.Surgery);
@@ -169,7 +164,7 @@ namespace PELVELIN.Tests
         public void AppointmentsOfADayWithTheirDoctorLocationAndProcedure()
         {
             int accountId = Db.Insert("INSERT INTO Account (strNameOfPractice) VALUES (@n)", ("@n", "Bay Vision"));
-            int doctor = Member(accountId, "Sam", "Lee"), rep = Member(accountId, "Ana", "Ruiz");
+            int doctor = Db.Member(accountId, "Sam", "Lee"), rep = Db.Member(accountId, "Ana", "Ruiz");
             int location = Db.Insert("INSERT INTO Location (intAccountId, strLocationName) VALUES (@a, @n)", ("@a", accountId), ("@n", "Downtown"));
             int procedure = Db.Insert("INSERT INTO Procedures (intAccountId, strProcedureName) VALUES (@a, @n)", ("@a", accountId), ("@n", "LASIK"));
             long lena = Lead(accountId, "Lena", "Park", status: 5), omar = Lead(accountId, "Omar", "Diaz");
@@ -262,7 +257,7 @@ namespace PELVELIN.Tests
         public void SentMailIsLoggedAndNamedByItsActivity()
         {
             int accountId = Db.Insert("INSERT INTO Account (strNameOfPractice) VALUES (@n)", ("@n", "Lakeside Dermatology"));
-            int rep = Member(accountId, "Ana", "Ruiz");
+            int rep = Db.Member(accountId, "Ana", "Ruiz");
             long leadId = Lead(accountId, "Lena", "Park");
             long first = ActivityHistory.InsertOutgoingMailDetails(accountId, leadId, "Your visit", "<p>Hi</p>", "http://x/a.pdf",
                 "office@example.com", "lena@example.com", "", "", rep);

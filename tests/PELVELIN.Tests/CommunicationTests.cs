@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Linq;
 using PELVELIN.BLL;
 using PELVELIN.BLL.Communication;
@@ -9,32 +7,6 @@ using Xunit;
 
 namespace PELVELIN.Tests
 {
-    /// <summary>
-    /// Reads one stored value back with a parameterised query (for records that no BLL call reads).
-    /// </summary>
-    static class Stored
-    {
-        public static string Read(string sql, params (string Name, object Value)[] values)
-        {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["PELVELIN"].ConnectionString))
-            {
-                var command = new SqlCommand(sql, connection);
-                foreach (var (name, value) in values)
-                {
-                    command.Parameters.AddWithValue(name, value);
-                }
-                connection.Open();
-                return Convert.ToString(command.ExecuteScalar());
-            }
-        }
-
-        public static int Member(int accountId, string first, string last)
-        {
-            return Db.Insert("INSERT INTO Member (intAccountID, strFirstName, strLastName) VALUES (@a, @f, @l)",
-                ("@a", accountId), ("@f", first), ("@l", last));
-        }
-    }
-
     public class CommunicationTests
     {
         static CampaignEmailContainer Email(int accountId, string name, CommunicationMessageStatus status, int id = 0)
@@ -66,7 +38,7 @@ namespace PELVELIN.Tests
         public void EmailsAndTheirAttachmentsAreStoredAndListedByAccount()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz");
+            int author = Db.Member(accountId, "Ana", "Ruiz");
             int welcome = Communication.PersistEmail(author, Email(accountId, "Welcome", CommunicationMessageStatus.Active));
             int draft = Communication.PersistEmail(author, Email(accountId, "Draft", CommunicationMessageStatus.Pending));
             int pdf = Communication.PersistEmailAttachment(Attachment(accountId, welcome, "http://cdn/a.pdf", CommunicationMessageStatus.Active));
@@ -94,7 +66,7 @@ namespace PELVELIN.Tests
         public void AnEditRecordsItsUserADeleteHidesTheEmailAndAnotherAccountCannotEdit()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz"), editor = Stored.Member(accountId, "Ben", "Cole");
+            int author = Db.Member(accountId, "Ana", "Ruiz"), editor = Db.Member(accountId, "Ben", "Cole");
             int id = Communication.PersistEmail(author, Email(accountId, "Old", CommunicationMessageStatus.Active));
 
             Assert.Equal(id, Communication.PersistEmail(editor, Email(accountId, "New", CommunicationMessageStatus.Active, id)));
@@ -130,7 +102,7 @@ namespace PELVELIN.Tests
         public void TextsAreStoredWithTheirActiveFlagAndListedByAccountAndStatus()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz");
+            int author = Db.Member(accountId, "Ana", "Ruiz");
             int reminder = Communication.PersistText(author, new CampaignTextContainer
             {
                 AccountId = accountId, Name = "Reminder", Body = "See you tomorrow", CommunicationTypeId = (int)CommunicationTypes.Transactional,
@@ -156,7 +128,7 @@ namespace PELVELIN.Tests
         public void VoiceMessagesAreStoredEditedAndListedByAccount()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz");
+            int author = Db.Member(accountId, "Ana", "Ruiz");
             int greeting = Communication.PersistVoiceMessage(author, new CampaignVoiceMessageContainer
             {
                 AccountId = accountId, Name = "Greeting", Text = "Hello from the clinic", TypeId = 2, StatusId = (int)CommunicationMessageStatus.Active
@@ -201,10 +173,10 @@ namespace PELVELIN.Tests
             Assert.True(second > email);
             Assert.Equal(0, dal.PersistSentMessage(Sent((BusinessBase.CommunicationType)9, "nowhere")));
             Assert.Equal($"{accountId}|{leadId}|{campaignId}|Hello|5000|http://cdn/a.pdf|lead@example.com|cc@example.com|{repId}",
-                Stored.Read("SELECT CONCAT_WS('|', intAccountId, intLeadId, intCampaignId, strMailSubject, LENGTH(strMailBody), strAttachURL, strMailTo, strMailCC, intMailSendBy) FROM LeadMailSendDetails WHERE intMailSendId = @id", ("@id", email)));
+                Db.Read("SELECT CONCAT_WS('|', intAccountId, intLeadId, intCampaignId, strMailSubject, LENGTH(strMailBody), strAttachURL, strMailTo, strMailCC, intMailSendBy) FROM LeadMailSendDetails WHERE intMailSendId = @id", ("@id", email)));
             Assert.Equal($"{leadId}|{campaignId}|Your visit is at 10|clinic@example.com|lead@example.com",
-                Stored.Read("SELECT CONCAT_WS('|', LeadId, CampaignId, TextBody, FromPhone, ToPhone) FROM LeadTextSent WHERE Id = @id", ("@id", text)));
-            Assert.Equal($"{leadId}|Voice greeting", Stored.Read("SELECT CONCAT_WS('|', LeadId, Body) FROM LeadVoiceSent WHERE Id = @id", ("@id", voice)));
+                Db.Read("SELECT CONCAT_WS('|', LeadId, CampaignId, TextBody, FromPhone, ToPhone) FROM LeadTextSent WHERE Id = @id", ("@id", text)));
+            Assert.Equal($"{leadId}|Voice greeting", Db.Read("SELECT CONCAT_WS('|', LeadId, Body) FROM LeadVoiceSent WHERE Id = @id", ("@id", voice)));
         }
 
         [Fact]

@@ -61,16 +61,16 @@ namespace PELVELIN.Tests
 
             Assert.True(welcome > 0 && promo > welcome);
             Assert.Equal(welcome, edited);
-            Assert.Equal("13|Hello", Stored.Read("SELECT CONCAT_WS('|', EdmTemplateId, Subject) FROM EdmEditorEmail WHERE EmailId = @id", ("@id", welcome)));
+            Assert.Equal("13|Hello", Db.Read("SELECT CONCAT_WS('|', EdmTemplateId, Subject) FROM EdmEditorEmail WHERE EmailId = @id", ("@id", welcome)));
             Assert.Equal($"{accountId}|Promo|12|Sale",
-                Stored.Read("SELECT CONCAT_WS('|', AccountId, EmailName, EdmTemplateId, Subject) FROM EdmEditorEmail WHERE EmailId = @id", ("@id", promo)));
+                Db.Read("SELECT CONCAT_WS('|', AccountId, EmailName, EdmTemplateId, Subject) FROM EdmEditorEmail WHERE EmailId = @id", ("@id", promo)));
         }
 
         [Fact]
         public void TemplatesAndTheirAttachmentsAreStoredAndListedByAccount()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz"), editor = Stored.Member(accountId, "Ben", "Cole");
+            int author = Db.Member(accountId, "Ana", "Ruiz"), editor = Db.Member(accountId, "Ben", "Cole");
             int welcome = EdmEditor.AddEditEmailTemplates(author, Template(accountId, "Welcome"));
             int recall = EdmEditor.AddEditEmailTemplates(author, Template(accountId, "Recall"));
             EdmEditor.AddEditEmailTemplates(author, Template(Db.NewId(), "Elsewhere"));
@@ -95,7 +95,7 @@ namespace PELVELIN.Tests
         public void ADeletedTemplateLeavesTheAccountsListAndIsDeletedOnce()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz");
+            int author = Db.Member(accountId, "Ana", "Ruiz");
             int keep = EdmEditor.AddEditEmailTemplates(author, Template(accountId, "Keep"));
             int drop = EdmEditor.AddEditEmailTemplates(author, Template(accountId, "Drop"));
 

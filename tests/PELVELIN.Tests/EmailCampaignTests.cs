@@ -119,7 +119,7 @@ namespace PELVELIN.Tests
         public void BodiesAreStoredWithTheirAuthorAndADeletedOneIsListedOnlyWhenAskedFor()
         {
             int accountId = Db.NewId();
-            int author = Stored.Member(accountId, "Ana", "Ruiz");
+            int author = Db.Member(accountId, "Ana", "Ruiz");
             int welcome = EmailCampaign.AddUpdateEmailBody(new EmailBodyContainer
             {
                 AccountId = accountId, Name = "Welcome", Status = 1, AuthorId = author, EdmProjectId = "p-1", EdmId = "e-1", Body = new string('w', 6000)
@@ -162,7 +162,7 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { (template, 1), (other, 0) }, dal.RetrieveAllEmailTemplates(accountId, false, 0, 10).Select(t => (t.TemplateId, t.Status)));
             Assert.True(attachment > 0);
             Assert.Equal($"{accountId}|5|a.pdf|http://cdn/a.pdf",
-                Stored.Read("SELECT CONCAT_WS('|', intAccountId, intFileId, strFileName, strFileLocation) FROM EmailAttachment WHERE intAttachmentId = @id", ("@id", attachment)));
+                Db.Read("SELECT CONCAT_WS('|', intAccountId, intFileId, strFileName, strFileLocation) FROM EmailAttachment WHERE intAttachmentId = @id", ("@id", attachment)));
         }
     }
 }

@@ -22,7 +22,7 @@ namespace PELVELIN.Tests
         public void FeedbackFromTheFormComesBackWithLeadDoctorSourceAndProcedure()
         {
             int accountId = Db.NewId();
-            int doctor = ActivityHistoryTests.Member(accountId, "Sam", "Lee"), other = ActivityHistoryTests.Member(accountId, "Kim", "Ono");
+            int doctor = Db.Member(accountId, "Sam", "Lee"), other = Db.Member(accountId, "Kim", "Ono");
             int sourceId = Db.Insert("INSERT INTO LeadSource (strSourceName) VALUES (@n)", ("@n", "Referral"));
             int procedure = Db.Insert("INSERT INTO Procedures (intAccountId, strProcedureName) VALUES (@a, @n)", ("@a", accountId), ("@n", "LASIK"));
             long leadId = ActivityHistoryTests.Lead(accountId, "Lena", "Park", sourceId: sourceId);
@@ -80,7 +80,7 @@ namespace PELVELIN.Tests
             Assert.Equal(0, Feedback.RetrieveByAccountId(Db.NewId()).FeedbackCount);
         }
 
-        static int FeedbackMail(int accountId, long leadId, long appointmentId, DateTime when, int status)
+        static int FeedbackMail(long leadId, long appointmentId, DateTime when, int status)
         {
             return Db.Insert("INSERT INTO ScheduledComm (LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, @ap, 5, @s, @d)",
                 ("@l", leadId), ("@ap", appointmentId), ("@s", status), ("@d", when));
@@ -89,13 +89,13 @@ namespace PELVELIN.Tests
         [Fact]
         public void MailSentReportListsTheDaysFeedbackMailsAndAMovedMailFollowsItsNewTime()
         {
-            int accountId = Db.NewId(), doctor = ActivityHistoryTests.Member(accountId, "Sam", "Lee");
+            int accountId = Db.NewId(), doctor = Db.Member(accountId, "Sam", "Lee");
             long leadId = ActivityHistoryTests.Lead(accountId, "Lena", "Park");
             DateTime start = DateTime.Today.AddDays(-2).AddHours(9), day = DateTime.Today.AddDays(-1);
             long appt = ActivityHistoryTests.Appointment(leadId, start, doctor);
-            int sent = FeedbackMail(accountId, leadId, appt, day.AddHours(10), 1);
-            int held = FeedbackMail(accountId, leadId, appt, day.AddHours(11), 3);
-            int moved = FeedbackMail(accountId, leadId, appt, day.AddDays(-5), 1);
+            int sent = FeedbackMail(leadId, appt, day.AddHours(10), 1);
+            int held = FeedbackMail(leadId, appt, day.AddHours(11), 3);
+            int moved = FeedbackMail(leadId, appt, day.AddDays(-5), 1);
             Db.Insert("INSERT INTO ScheduledComm (LeadId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, 4, 1, @d)",
                 ("@l", leadId), ("@d", day.AddHours(9)));
 

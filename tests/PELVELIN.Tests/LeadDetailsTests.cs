@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Linq;
 using PELVELIN.BLL.Job;
 using PELVELIN.BLL.LeadDetails;
@@ -28,16 +26,7 @@ namespace PELVELIN.Tests
         }
 
         /// <summary>Reads one value of a lead column that no call of this area reads back.</summary>
-        static object Column(string sql, long id)
-        {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["PELVELIN"].ConnectionString))
-            {
-                var command = new SqlCommand(sql, connection);
-                command.Parameters.AddWithValue("@id", id);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
-        }
+        static object Column(string sql, long id) => Db.Scalar(sql, ("@id", id));
 
         [Fact]
         public void WebLeadsAreStoredAndReadBackByIdAndAccount()

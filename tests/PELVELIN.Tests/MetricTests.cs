@@ -32,9 +32,6 @@ namespace PELVELIN.Tests
 
         static int Referrer(string name) => Db.Insert("INSERT INTO Referrer (strReferrerName) VALUES (@n)", ("@n", name));
 
-        static int Member(int accountId, string first, string last) =>
-            Db.Insert("INSERT INTO Member (intAccountID, strFirstName, strLastName) VALUES (@a, @f, @l)", ("@a", accountId), ("@f", first), ("@l", last));
-
         static int Lead(int accountId, DateTime posted, int sourceId = 0, int status = 1, int consult = 0, int referrerId = 0, int repId = 0,
             string first = "Lena", string last = "Park")
         {
@@ -225,7 +222,7 @@ namespace PELVELIN.Tests
         public void UserConversionsGiveEveryMemberARowFromTheLeadsAssignedToIt()
         {
             int accountId = Account();
-            int ana = Member(accountId, "Ana", "Ruiz"), sam = Member(accountId, "Sam", "Lee"), kim = Member(accountId, "Kim", "Ono");
+            int ana = Db.Member(accountId, "Ana", "Ruiz"), sam = Db.Member(accountId, "Sam", "Lee"), kim = Db.Member(accountId, "Kim", "Ono");
             Appointment(Lead(accountId, Mar, repId: sam, consult: 2), Mar.AddDays(4), AppointmentTypes.Surgery);
             Appointment(Lead(accountId, Mar, repId: sam, status: 3), Mar.AddDays(5), AppointmentTypes.Consult);
             int paid = Lead(accountId, Mar, repId: ana, status: 6);
@@ -245,7 +242,7 @@ namespace PELVELIN.Tests
         public void RepPerformanceCountsEachRepsWorkInTheRangeAndPages()
         {
             int accountId = Account();
-            int ana = Member(accountId, "Ana", "Ruiz"), bo = Member(accountId, "Bo", "Adams");
+            int ana = Db.Member(accountId, "Ana", "Ruiz"), bo = Db.Member(accountId, "Bo", "Adams");
             DateTime now = Now(), start = now.AddDays(-1), end = now.AddHours(1);
             int first = Lead(accountId, now.AddMinutes(-30), repId: ana);
             int second = Lead(accountId, now.AddMinutes(-90), repId: ana);
@@ -270,7 +267,7 @@ namespace PELVELIN.Tests
         {
             int accountId = Account();
             int web = Source(accountId, "Website");
-            int ana = Member(accountId, "Ana", "Ruiz"), bo = Member(accountId, "Bo", "Adams");
+            int ana = Db.Member(accountId, "Ana", "Ruiz"), bo = Db.Member(accountId, "Bo", "Adams");
             DateTime now = Now(), start = now.AddDays(-1), end = now.AddHours(1);
             int quick = Lead(accountId, now.AddMinutes(-10), web, repId: ana, first: "Quinn", last: "Fast");
             int slow = Lead(accountId, now.AddMinutes(-50), web, repId: ana, first: "Sid", last: "Slow");
@@ -348,11 +345,9 @@ namespace PELVELIN.Tests
 
         // ------------------------------------------------------------ appointment confirmations
 
-        static int Communication(int accountId, long leadId, long appointmentId, CommunicationTypesForTest type, int status, DateTime when) =>
+        static int Communication(long leadId, long appointmentId, PELVELIN.BLL.ScheduledCommunications.CommunicationTypes type, int status, DateTime when) =>
             Db.Insert("INSERT INTO ScheduledComm (LeadId, AppointmentId, SchedCommTypeId, StatusId, `DateTime`) VALUES (@l, @ap, @t, @s, @d)",
                 ("@l", leadId), ("@ap", appointmentId), ("@t", (int)type), ("@s", status), ("@d", when));
-
-        enum CommunicationTypesForTest { SMSConfirmation = 1, EmailConfirmation = 3 }
 
         [Fact]
         public void AppointmentConfirmationListsTheDaysAppointmentsWithTheirConfirmationMessages()
@@ -364,9 +359,9 @@ namespace PELVELIN.Tests
             long late = Appointment(bo, day.AddHours(3), locationId: 8);
             long canceled = Appointment(ann, day.AddDays(1), status: AppointmentStatus.Canceled);
             Appointment(bo, day.AddDays(9));
-            int mail = Communication(accountId, ann, early, CommunicationTypesForTest.EmailConfirmation, 1, day.AddDays(-2));
-            int text = Communication(accountId, ann, early, CommunicationTypesForTest.SMSConfirmation, 2, day.AddDays(-1));
-            Communication(accountId, bo, late, CommunicationTypesForTest.EmailConfirmation, 8, day.AddDays(-2));
+            int mail = Communication(ann, early, PELVELIN.BLL.ScheduledCommunications.CommunicationTypes.EmailConfirmation, 1, day.AddDays(-2));
+            int text = Communication(ann, early, PELVELIN.BLL.ScheduledCommunications.CommunicationTypes.SMSConfirmation, 2, day.AddDays(-1));
+            Communication(bo, late, PELVELIN.BLL.ScheduledCommunications.CommunicationTypes.EmailConfirmation, 8, day.AddDays(-2));
 
             var list = M.RetrieveAppointmentConfirmation(accountId, "2025-06-02", "06/05/2025", 0, 0, false, 0, 50, 1, "ASC");
 

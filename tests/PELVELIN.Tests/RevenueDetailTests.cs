@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Linq;
 using PELVELIN.BLL.RevenueDetail;
 using PELVELIN.DAL;
@@ -21,16 +19,7 @@ namespace PELVELIN.Tests
             });
         }
 
-        static object LeadTotal(long leadId)
-        {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["PELVELIN"].ConnectionString))
-            {
-                var command = new SqlCommand("SELECT intRevenueAmount FROM Lead WHERE intLeadId = @id", connection);
-                command.Parameters.AddWithValue("@id", leadId);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
-        }
+        static object LeadTotal(long leadId) => Db.Scalar("SELECT intRevenueAmount FROM Lead WHERE intLeadId = @id", ("@id", leadId));
 
         [Fact]
         public void RevenuesAreStoredAndReadByLeadIdAndHL7Id()

@@ -303,7 +303,7 @@ namespace PELVELIN.Tests
             int second = SC.AppointmentConfirmationSession_Create(new SmsSessionLookupContainer { LeadId = lead, AppointmentId = appt, CommunicationActivityType = 2, ToPhone = "5550102", MessageBody = "See you tomorrow" });
 
             Assert.True(first > 0 && second > first);
-            Assert.Equal("5550102|See you tomorrow|2", Stored.Read("SELECT CONCAT_WS('|', ToPhone, MessageBody, TypeId) FROM AppointmentConfirmationSession WHERE Id = @id AND AppointmentId = @a", ("@id", second), ("@a", appt)));
+            Assert.Equal("5550102|See you tomorrow|2", Db.Read("SELECT CONCAT_WS('|', ToPhone, MessageBody, TypeId) FROM AppointmentConfirmationSession WHERE Id = @id AND AppointmentId = @a", ("@id", second), ("@a", appt)));
         }
 
         // ------------------------------------------------------------ confirmation logs
@@ -361,7 +361,7 @@ namespace PELVELIN.Tests
             Assert.Equal((int)AppointmentConfirmationResetJobStatus.InProgress, SC.AppointmentConfirmationResetJob_RetrieveActive().Single(j => j.Id == otherJob.Id).StatusId);
             SC.AppointmentConfirmationResetJob_MarkCompleted(otherJob);
             Assert.DoesNotContain(SC.AppointmentConfirmationResetJob_RetrieveActive(), j => j.Id == otherJob.Id);
-            Assert.Equal("1|1", Stored.Read("SELECT CONCAT(StatusId, '|', ProcessedTimeStamp IS NOT NULL) FROM AppointmentConfirmationResetJob WHERE Id = @id", ("@id", otherJob.Id)));
+            Assert.Equal("1|1", Db.Read("SELECT CONCAT(StatusId, '|', ProcessedTimeStamp IS NOT NULL) FROM AppointmentConfirmationResetJob WHERE Id = @id", ("@id", otherJob.Id)));
         }
 
         [Fact]

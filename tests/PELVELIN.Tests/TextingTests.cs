@@ -40,7 +40,7 @@ namespace PELVELIN.Tests
         public void ConversationsComeBackWithTheLeadTheNumberAndTheRep()
         {
             int account = Account();
-            int rep = Stored.Member(account, "Rita", "Moss");
+            int rep = Db.Member(account, "Rita", "Moss");
             int phone = Phone(account, "+15550001111");
             int ann = Lead(account, "Ann", "Lee", "(555) 201-0001"), bob = Lead(account, "Bob", "Kay", "555-201-0002");
             long first = Conversation(account, ann, phone, "5552010001", rep);
@@ -88,7 +88,7 @@ namespace PELVELIN.Tests
         public void AccountSearchFiltersByDateTypeRepAndNameAndPages()
         {
             int account = Account(), phone = Phone(account, "+15550003333");
-            int rep = Stored.Member(account, "Al", "Rep"), otherRep = Stored.Member(account, "Bo", "Rep");
+            int rep = Db.Member(account, "Al", "Rep"), otherRep = Db.Member(account, "Bo", "Rep");
             string Number(int i) => "55520300" + i.ToString("00");
             var ids = Enumerable.Range(1, 11).Select(i => Conversation(account, Lead(account, "Lead" + i, "Smith", Number(i)), phone, Number(i), i == 1 ? otherRep : rep)).ToList();
             Texting.TextConversationUpdateStatus(new TextConversationContainer { Id = ids[2], StatusId = (int)TextConversationStatus.Ended });
@@ -186,7 +186,7 @@ namespace PELVELIN.Tests
             Assert.Equal((int)TextConsentStatus.Accepted, ByConversation(account, yes).ConsentStatusId);
             Assert.NotEqual(DateTime.MinValue, ByConversation(account, yes).ConsentResponseTimeStamp);
             Assert.Equal((int)TextConsentStatus.Rejected, ByConversation(account, no).ConsentStatusId);
-            Assert.Equal("STOP", Stored.Read("SELECT ConsentResponseMessage FROM TextConversation WHERE ConversationId = @c", ("@c", no)));
+            Assert.Equal("STOP", Db.Read("SELECT ConsentResponseMessage FROM TextConversation WHERE ConversationId = @c", ("@c", no)));
 
             Assert.False(Texting.TextConversationUpdateConsentData(Update(0, 1, sentActivity)));
             Assert.False(Texting.TextConversationUpdateConsentData(Update(no, 0, sentActivity)));
@@ -270,7 +270,7 @@ namespace PELVELIN.Tests
         [Fact]
         public void MessagesAreListedNewestFirstByConversationAndLead()
         {
-            int account = Account(), rep = Stored.Member(account, "Kim", "Sender");
+            int account = Account(), rep = Db.Member(account, "Kim", "Sender");
             int location = Db.Insert("INSERT INTO Location (intAccountId, strLocationName) VALUES (@a, 'Downtown')", ("@a", account));
             int phone = Phone(account, "+15550008888", location);
             int lead = Lead(account, "Lou", "Texter", "5552080001");

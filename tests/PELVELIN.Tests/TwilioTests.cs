@@ -1,6 +1,4 @@
 using System;
-using System.Configuration;
-using System.Data.SqlClient;
 using System.Linq;
 using PELVELIN.BLL.Twilio;
 using PELVELIN.DAL;
@@ -35,17 +33,6 @@ namespace PELVELIN.Tests
         {
             return T.TwilioNumberInsert(accountId, 7, sourceId, (int)TwilioNumberType.Local, number, "+15550001111", phoneSid, areaCode, state,
                 "Sub " + phoneSid, locationId, greetings, false, true, null, null, "Whisper " + phoneSid, null, enableText);
-        }
-
-        static object Scalar(string sql, params (string, object)[] values)
-        {
-            using (var connection = new SqlConnection(ConfigurationManager.ConnectionStrings["PELVELIN"].ConnectionString))
-            {
-                var command = new SqlCommand(sql, connection);
-                foreach (var (name, value) in values) command.Parameters.AddWithValue(name, value);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
         }
 
         [Fact]
@@ -299,7 +286,7 @@ namespace PELVELIN.Tests
             Assert.Equal(80, byActivity.CallSecondsCharged);
             T.PhoneCallUpdateTwilioDetails(accountId, sid1, -0.0085, 95);
             Assert.Equal(95, T.PhoneCallRetrieveByCallSID(accountId, sid1).CallSecondsCharged);
-            Assert.Equal(0.0085, (double)Scalar("SELECT decCost FROM TwilioPhoneCall WHERE intCallId = @id", ("@id", call1)), 6);
+            Assert.Equal(0.0085, (double)Db.Scalar("SELECT decCost FROM TwilioPhoneCall WHERE intCallId = @id", ("@id", call1)), 6);
 
             var details = T.CallDetailsByLeadSourceId(accountId, sourceId, DateTime.MinValue, DateTime.MaxValue);
             Assert.Equal(new[] { call2, call1 }, details.Select(d => d.Id));
@@ -404,7 +391,7 @@ namespace PELVELIN.Tests
 
             Assert.True(T.AppointmentConfirmation_Update(lead, activity, appointment, 22, "C"));
             Assert.Equal(22, SiteProvider.Twilio.GetSessionByLeadPhoneNumber(phone, accountId).ActivityTypeId);
-            Assert.Equal("C", Scalar("SELECT strStaffComments FROM LeadActivity WHERE intLeadActivityID = @id", ("@id", activity)));
+            Assert.Equal("C", Db.Scalar("SELECT strStaffComments FROM LeadActivity WHERE intLeadActivityID = @id", ("@id", activity)));
             Assert.Equal(0, SiteProvider.Twilio.GetSessionByLeadPhoneNumber(phone, Db.NewId()).LeadId);
         }
 
