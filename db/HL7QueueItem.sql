@@ -51,6 +51,7 @@ CREATE PROCEDURE HL7MessageQueueAdd(p_MessageTypeId INT, p_AccountId INT, p_Enti
 BEGIN
     INSERT INTO HL7MessageQueue (MessageId, MessageTypeId, EntityId, AccountId, SentFlag, DateQueued, DateSent)
     VALUES (p_hl7MessageId, p_MessageTypeId, p_EntityId, p_AccountId, IFNULL(p_SentFlag, FALSE), IFNULL(p_DateQueued, NOW()), p_DateSent);
+    SELECT LAST_INSERT_ID() AS HL7MessageQueueID;
 END //
 
 CREATE PROCEDURE HL7MessageQueue_Select(p_accountId INT, p_entityId BIGINT, p_messageTypeId INT, p_messageId VARCHAR(200), p_unsentOnly BOOLEAN)
@@ -83,10 +84,13 @@ BEGIN
     CALL HL7MessageQueue_Select(p_accountID, NULL, NULL, IFNULL(p_messageId, ''), FALSE);
 END //
 
--- One more send of the latest message of that type about the entity.
+-- One more send of the latest message of that type about the entity; selects its new count.
 CREATE PROCEDURE SP_PELVELIN_HL7_MessageQueueUpdateCount(p_MessageTypeId INT, p_accountID INT, p_EntityId BIGINT)
 BEGIN
     UPDATE HL7MessageQueue SET RequeueAttempts = RequeueAttempts + 1, DateRequeued = NOW()
+    WHERE AccountId = p_accountID AND EntityId = p_EntityId AND MessageTypeId = p_MessageTypeId
+    ORDER BY HL7MessageQueueID DESC LIMIT 1;
+    SELECT RequeueAttempts FROM HL7MessageQueue
     WHERE AccountId = p_accountID AND EntityId = p_EntityId AND MessageTypeId = p_MessageTypeId
     ORDER BY HL7MessageQueueID DESC LIMIT 1;
 END //
@@ -106,6 +110,7 @@ END //
 CREATE PROCEDURE SP_PELVELIN_HL7_InsertLeadPushItem(p_accountId INT, p_leadId BIGINT, p_userId INT, p_apptQueueId BIGINT)
 BEGIN
     INSERT INTO LeadPushItem (AccountId, LeadId, UserId, AppointmentQueueId) VALUES (p_accountId, p_leadId, p_userId, p_apptQueueId);
+    SELECT LAST_INSERT_ID() AS Id;
 END //
 
 -- The queued items of every account, oldest first.
@@ -149,6 +154,7 @@ CREATE PROCEDURE SP_PELVELIN_HL7_AppointmentConfirmation_Insert(p_accountId INT,
 BEGIN
     INSERT INTO AppointmentConfirmationDetected (intAccountId, intLeadActivityId, ConfirmationStatusId)
     VALUES (p_accountId, p_appointmentId, p_confirmationStatusId);
+    SELECT LAST_INSERT_ID() AS Id;
 END //
 
 -- The active confirmations with their appointment's and lead's HL7 ids and the account's EMR type.

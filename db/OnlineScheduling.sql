@@ -88,13 +88,13 @@ END //
 
 CREATE PROCEDURE SP_PELVELIN_OnlineSchedule_FormDesignRetrieveById(p_id BIGINT)
 BEGIN
-    SELECT Id, AccountId, HtmlTemplate, CSSTemplate, JavascriptTemplate, StatusId
+    SELECT Id, AccountId, Name, HtmlTemplate, CSSTemplate, JavascriptTemplate, StatusId
     FROM OnlineFormDesign WHERE Id = p_id;
 END //
 
 CREATE PROCEDURE SP_PELVELIN_OnlineSchedule_FormDesignRetrieveByAccount(p_accountId INT)
 BEGIN
-    SELECT Id, AccountId, HtmlTemplate, CSSTemplate, JavascriptTemplate, StatusId
+    SELECT Id, AccountId, Name, HtmlTemplate, CSSTemplate, JavascriptTemplate, StatusId
     FROM OnlineFormDesign WHERE AccountId = p_accountId ORDER BY Id;
 END //
 

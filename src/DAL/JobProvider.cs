@@ -6,7 +6,7 @@ using System.Data.SqlClient;
 namespace PELVELIN.DAL
 {
     /// <summary>
-    /// Serializable. The mapper fills the job fields, the account name and the rep fields; RepId,
+    /// Serializable. The mapper fills the job fields, the account name and the rep fields;
     /// LeadFirstName, LeadLastName and TotalCount are not read by it.
     /// </summary>
     [Serializable]
@@ -135,6 +135,7 @@ namespace PELVELIN.DAL
                 Id = GetLong(reader, "Id"),
                 AccountId = GetInteger(reader, "AccountId"),
                 AccountName = GetString(reader, "strNameOfPractice"),
+                RepId = GetInteger(reader, "RepId"),
                 LeadId = GetLong(reader, "LeadId"),
                 ActivityId = GetLong(reader, "ActivityId"),
                 TimeStamp = GetDateTime(reader, "TimeStamp"),

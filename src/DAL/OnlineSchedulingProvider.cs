@@ -167,11 +167,11 @@ namespace PELVELIN.DAL
         protected virtual OnlineFormDesignContainer
                 GetOnlineDesignContainerFromDataReader(IDataReader reader)
         {
-            // Name is not read from the row, so it stays null.
             var item = new OnlineFormDesignContainer
             {
                 Id = base.GetInteger(reader, "Id"),
                 AccountId = base.GetInteger(reader, "AccountId"),
+                Name = base.GetString(reader, "Name"),
                 HtmlTemplate = base.GetString(reader, "HtmlTemplate"),
                 CssTemplate = base.GetString(reader, "CSSTemplate"),
                 JavascriptTemplate = base.GetString(reader, "JavascriptTemplate"),

@@ -332,7 +332,10 @@ namespace PELVELIN.DAL
                 RepFirstName = GetString(reader, "RepFirstName"),
                 RepLastName = GetString(reader, "RepLastName"),
                 StartTime = GetDateTime(reader, "StartTime"),
-                LastMessage = GetDateTime(reader, "EndTime")
+                LastMessage = GetDateTime(reader, "EndTime"),
+                IsRead = GetBoolean(reader, "IsRead"),
+                ReadBy = GetInteger(reader, "ReadBy"),
+                ReadTime = GetDateTime(reader, "ReadTime")
 
             });
 

@@ -304,6 +304,9 @@ namespace PELVELIN.Tests
                 funnel.ConsultedCount, funnel.CompletedCount, funnel.NotQualifiedCount });
             Assert.Equal(3, new AccountDal().FunnelRetrieveByAccountId(id, false, new DateTime(2000, 1, 1), DateTime.Now).NewCount);
             Assert.Equal(3, Account.AccountFunnelRetrieveByAccountId(id).NewCount);
+            var whole = Account.FunnelRetrieveByAccountId(id);
+            Assert.Equal(new[] { id, 3, 1, 2, 2, 1, 1 }, new[] { whole.AccountId, whole.NewCount, whole.FollowupCount, whole.ScheduledCount,
+                whole.ConsultedCount, whole.CompletedCount, whole.NotQualifiedCount });
         }
 
         [Fact]

@@ -11,10 +11,10 @@ namespace PELVELIN.Tests
     {
         static readonly DateTime May1 = new DateTime(2024, 5, 1, 9, 0, 0);
 
-        static void Queue(int account, long entity, HL7MessageTypes type, string messageId, DateTime? queued = null) =>
+        static int Queue(int account, long entity, HL7MessageTypes type, string messageId, DateTime? queued = null) =>
             Queue(account, entity, (int)type, messageId, queued);
 
-        static void Queue(int account, long entity, int type, string messageId, DateTime? queued = null) =>
+        static int Queue(int account, long entity, int type, string messageId, DateTime? queued = null) =>
             HL7QueueItem.Insert(new HL7QueueItemContainer
             {
                 AccountId = account, EntityId = entity, MessageTypeId = type, HL7MessageId = messageId, DateQueued = queued
@@ -25,8 +25,8 @@ namespace PELVELIN.Tests
         {
             int account = Db.NewId();
             long lead = Db.NewId(), appointment = Db.NewId();
-            Queue(account, lead, HL7MessageTypes.New_Patient, $"M{account}.{lead}", May1);
-            Queue(account, appointment, HL7MessageTypes.PullData_IndividualAppt, $"M{account}.{appointment}");
+            int patientId = Queue(account, lead, HL7MessageTypes.New_Patient, $"M{account}.{lead}", May1);
+            int apptId = Queue(account, appointment, HL7MessageTypes.PullData_IndividualAppt, $"M{account}.{appointment}");
 
             var patient = HL7QueueItem.Retrieve(account, lead, (int)HL7MessageTypes.New_Patient);
             var appt = HL7QueueItem.Retrieve(account, appointment, (int)HL7MessageTypes.PullData_IndividualAppt);
@@ -36,7 +36,8 @@ namespace PELVELIN.Tests
             Assert.Equal((int)HL7EntityTypes.Lead, patient.EntityTypeId);
             Assert.Equal($"M{account}.{appointment}", appt.HL7MessageId);
             Assert.InRange(appt.DateQueued.Value, DateTime.Now.AddMinutes(-5), DateTime.Now.AddMinutes(5));
-            Assert.True(patient.QueueMessageId > 0 && appt.QueueMessageId > patient.QueueMessageId);
+            Assert.True(patientId > 0 && apptId > patientId);
+            Assert.Equal(new long[] { patientId, apptId }, new[] { patient.QueueMessageId, appt.QueueMessageId });
             Assert.Equal(0, HL7QueueItem.Retrieve(account, lead, (int)HL7MessageTypes.PullData_IndividualAppt).QueueMessageId);
         }
 
@@ -48,8 +49,9 @@ namespace PELVELIN.Tests
             Queue(account, lead, HL7MessageTypes.New_Patient, "first");
             Queue(account, lead, HL7MessageTypes.New_Patient, "second");
 
-            HL7QueueItem.IncreaseSentCount(account, lead, (int)HL7MessageTypes.New_Patient);
-            HL7QueueItem.IncreaseSentCount(account, lead, (int)HL7MessageTypes.New_Patient);
+            Assert.Equal(1, HL7QueueItem.IncreaseSentCount(account, lead, (int)HL7MessageTypes.New_Patient));
+            Assert.Equal(2, HL7QueueItem.IncreaseSentCount(account, lead, (int)HL7MessageTypes.New_Patient));
+            Assert.Equal(0, HL7QueueItem.IncreaseSentCount(account, Db.NewId(), (int)HL7MessageTypes.New_Patient));
 
             var latest = HL7QueueItem.Retrieve(account, lead, (int)HL7MessageTypes.New_Patient);
             Assert.Equal(("second", 2), (latest.HL7MessageId, latest.RequeueAttempts));
@@ -109,11 +111,11 @@ namespace PELVELIN.Tests
         {
             int account = Db.NewId();
             long lead1 = Db.NewId(), lead2 = Db.NewId(), lead3 = Db.NewId(), apptQueue = Db.NewId();
-            HL7QueueItem.InsertLeadPushItem(account, lead1, Db.NewId(), 0);
-            HL7QueueItem.InsertLeadPushItem(account, lead2, Db.NewId(), apptQueue);
-            HL7QueueItem.InsertLeadPushItem(account, lead3, Db.NewId(), 0);
+            var ids = new[] { HL7QueueItem.InsertLeadPushItem(account, lead1, Db.NewId(), 0),
+                HL7QueueItem.InsertLeadPushItem(account, lead2, Db.NewId(), apptQueue), HL7QueueItem.InsertLeadPushItem(account, lead3, Db.NewId(), 0) };
 
             var queued = Pushes(account);
+            Assert.Equal(ids, queued.Select(p => p.QueueId));
             Assert.Equal(new[] { lead1, lead2, lead3 }, queued.Select(p => p.LeadId));
             Assert.Equal(new[] { 0, apptQueue, 0 }, queued.Select(p => p.AppointmentQueueId));
             Assert.All(queued, p => Assert.Equal(("", 0), (p.ProcessId, p.RequeueAttempts)));
@@ -157,11 +159,11 @@ namespace PELVELIN.Tests
             int lead = Db.Insert("INSERT INTO Lead (intAccountId, HL7PatientId) VALUES (@a, @h)", ("@a", account), ("@h", "PAT-9"));
             long appt1 = Db.Insert("INSERT INTO LeadActivity (intLeadID, HL7Id) VALUES (@l, @h)", ("@l", lead), ("@h", "APT-1"));
             long appt2 = Db.Insert("INSERT INTO LeadActivity (intLeadID, HL7Id) VALUES (@l, @h)", ("@l", lead), ("@h", "APT-2"));
-            HL7QueueItem.InsertAppointmentConfirmationDetected(new AppointmentConfirmationDetectedContainer
+            long id1 = HL7QueueItem.InsertAppointmentConfirmationDetected(new AppointmentConfirmationDetectedContainer
             {
                 AccountId = account, AppointmentId = appt1, ConfirmationStatusId = (int)AppointmentConfirmationStatus.Confirmed
             });
-            HL7QueueItem.InsertAppointmentConfirmationDetected(new AppointmentConfirmationDetectedContainer
+            long id2 = HL7QueueItem.InsertAppointmentConfirmationDetected(new AppointmentConfirmationDetectedContainer
             {
                 AccountId = account, AppointmentId = appt2, ConfirmationStatusId = (int)AppointmentConfirmationStatus.LeftMessage
             });
@@ -170,6 +172,7 @@ namespace PELVELIN.Tests
 
             var active = Mine();
             Assert.Equal(new[] { appt1, appt2 }, active.Select(c => c.AppointmentId));
+            Assert.Equal(new[] { id1, id2 }, active.Select(c => c.Id));
             Assert.Equal(new[] { "APT-1", "APT-2" }, active.Select(c => c.AppointmentHL7Id));
             Assert.Equal(new[] { 1, 3 }, active.Select(c => c.ConfirmationStatusId));
             Assert.All(active, c => Assert.Equal(((long)lead, "PAT-9", (int)PELVELIN.BLL.Account.EMRTypes.NexTech, 0), (c.LeadId, c.LeadHL7Id, c.EMRTypeId, c.StatusId)));

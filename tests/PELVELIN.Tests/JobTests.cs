@@ -42,6 +42,7 @@ namespace PELVELIN.Tests
             Assert.All(future, j => Assert.Equal((int)NotificationTypes.Text, j.NotificationTypeId));
             var pending = Job.RetrievePending().Where(j => j.AccountId == accountId).ToList();
             Assert.Equal(new long[] { first, second }, pending.Select(j => j.Id));
+            Assert.All(future.Concat(pending), j => Assert.Equal(repId, j.RepId));
         }
 
         [Fact]

@@ -219,7 +219,8 @@ namespace PELVELIN.Tests
         {
             int accountId = Db.NewId();
             var ids = new[] { "Ada", "Bea", "Cid" }.Select((n, i) => Web(accountId, n, "Nq", Phone(), hoursAfter: i)).ToList();
-            LeadDetails.MarkLeadsAsDeleted(ids.ToArray(), accountId, 1, 1, 0);
+            Assert.True(LeadDetails.MarkLeadsAsDeleted(ids.ToArray(), accountId, 1, 1, 0));
+            Assert.False(LeadDetails.MarkLeadsAsDeleted(ids.ToArray(), accountId, 1, 1, 0));
 
             var page1 = LeadDetails.NotQualifiedLead(0, accountId, 1, 1, 2, "2024-05-01", "2024-05-01", "strCustomerFirstName", "DESC", "");
             var page2 = LeadDetails.NotQualifiedLead(0, accountId, 1, 2, 2, "2024-05-01", "2024-05-01", "strCustomerFirstName", "DESC", "");

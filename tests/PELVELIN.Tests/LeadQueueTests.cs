@@ -59,8 +59,11 @@ namespace PELVELIN.Tests
             Assert.Null(pending[1].IsMale);
             Assert.False(a.IsProcessed);
 
-            Assert.True(LeadQueue.MarkLeadQueueAsProcessed(LeadQueue.GetLeadQueueContainerFromLeadQueue(a)));
-            Assert.True(LeadQueue.CheckStatus(LeadQueue.GetLeadQueueContainerFromLeadQueue(a)));
+            var queued = LeadQueue.GetLeadQueueContainerFromLeadQueue(a);
+            queued.MessageId = a.QueueId.ToString();
+            Assert.False(LeadQueue.CheckStatus(queued));
+            Assert.True(LeadQueue.MarkLeadQueueAsProcessed(queued));
+            Assert.True(LeadQueue.CheckStatus(queued));
             Assert.Equal(new[] { "Bob" }, LeadQueue.RetrieveLeadDataForProcessing().Where(m => m.AccountId == accountId).Select(m => m.FirstName));
             var processed = LeadQueue.RetrieveLastTenMessages(accountId).Single(m => m.QueueId == a.QueueId);
             Assert.True(processed.IsProcessed);
@@ -215,19 +218,20 @@ namespace PELVELIN.Tests
         {
             int accountId = Db.NewId();
             string key = "TK-" + accountId;
-            Assert.Equal(1, LeadQueue.WebApiInsert(new WebApiLeadContainer
+            long annId = LeadQueue.WebApiInsert(new WebApiLeadContainer
             {
                 AccountId = accountId, TransactionKey = key, FullName = "Ann Lee", Email = "ann@example.com", Phone1 = "5125550101",
                 Address = "1 Main St", City = "Austin", StateName = "TX", PostalCode = "78701", DateOfBirth = new DateTime(1980, 2, 3),
                 IsMale = 2, DefaultLocation = "7", DefaultDoctor = "9", PatientComments = "Botox please", HasCaptcha = true,
                 ProcedureData = "Botox", ReferringUrl = "http://ref", AppointmentStartTime = May1, AppointmentDoctorId = 9,
                 AppointmentLocationId = 7, AppointmentProcedureId = 3
-            }));
-            Assert.Equal(1, LeadQueue.WebApiInsert(new WebApiLeadContainer { AccountId = accountId, TransactionKey = key, FullName = "Bob Ray", AppointmentDoctorId = 9 }));
+            });
+            long bobId = LeadQueue.WebApiInsert(new WebApiLeadContainer { AccountId = accountId, TransactionKey = key, FullName = "Bob Ray", AppointmentDoctorId = 9 });
 
             var pending = LeadQueue.WebApiRetrievePending().Where(l => l.AccountId == accountId).ToList();
 
             Assert.Equal(new[] { "Ann Lee", "Bob Ray" }, pending.Select(l => l.FullName));
+            Assert.Equal(new[] { annId, bobId }, pending.Select(l => l.QueueId));
             var ann = LeadQueue.RetrieveById(pending[0].QueueId);
             Assert.Equal(new[] { key, "ann@example.com", "5125550101", "1 Main St", "Austin", "TX", "78701", "7", "9", "Botox please", "Botox", "http://ref" },
                 new[] { ann.TransactionKey, ann.Email, ann.Phone1, ann.Address, ann.City, ann.StateName, ann.PostalCode, ann.DefaultLocation,

@@ -70,11 +70,12 @@ namespace PELVELIN.Tests
 
             Assert.Equal(second, updated);
             var design = OnlineScheduling.OnlineDesignById(first);
-            Assert.Equal((first, accountId, "<form/>", "form{}", "go();", (int)OnlineFormDesignStatus.Live),
-                (design.Id, design.AccountId, design.HtmlTemplate, design.CssTemplate, design.JavascriptTemplate, design.StatusId));
+            Assert.Equal((first, accountId, "Classic", "<form/>", "form{}", "go();", (int)OnlineFormDesignStatus.Live),
+                (design.Id, design.AccountId, design.Name, design.HtmlTemplate, design.CssTemplate, design.JavascriptTemplate, design.StatusId));
             var all = OnlineScheduling.OnlineDesignByAccountId(accountId);
             Assert.Equal(new[] { first, second }, all.Select(d => d.Id));
             Assert.Equal(new[] { "<form/>", "<section/>" }, all.Select(d => d.HtmlTemplate));
+            Assert.Equal(new[] { "Classic", "Modern" }, all.Select(d => d.Name));
         }
 
         [Fact]

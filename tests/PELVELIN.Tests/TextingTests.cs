@@ -133,6 +133,8 @@ namespace PELVELIN.Tests
             Assert.Equal((true, reader, 1), (list[read].IsRead, list[read].ReadBy, list[read].StatusId));
             Assert.Equal((false, reader + 1, 0), (list[other].IsRead, list[other].ReadBy, list[other].StatusId));
             Assert.NotEqual(DateTime.MinValue, list[read].ReadTime);
+            var one = ByConversation(account, read);
+            Assert.Equal((true, reader, list[read].ReadTime), (one.IsRead, one.ReadBy, one.ReadTime));
         }
 
         [Fact]

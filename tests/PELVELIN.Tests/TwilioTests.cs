@@ -242,7 +242,10 @@ namespace PELVELIN.Tests
             DateTime t1 = DateTime.Today.AddDays(-3).AddHours(9), t2 = DateTime.Today.AddDays(-1).AddHours(9);
             T.PhoneCallInsertTemporaryInformation(accountId, sid1, number, t1);
             int call1 = T.InsertPhoneCall(lead, sourceId, "completed", 75, 60, sid1, "RE1", "http://rec/1.mp3", t1);
-            int call2 = T.InsertPhoneCall(otherLead, sourceId, "completed", 20, 0, sid2, null, null, t2);
+            int call2 = T.PhoneCallInsert(accountId, new TwilioPhoneCallContainer
+            {
+                LeadId = otherLead, LeadSourceId = sourceId, ContactStatusText = "completed", CallDuration = 20, CallSID = sid2, TimeStamp = t2
+            });
 
             Assert.True(call1 > 0 && call2 > call1);
             var byLead = T.PhoneCallsRetrieveByLeadId(accountId, lead);

@@ -486,14 +486,14 @@ namespace PELVELIN.BLL.LeadDetails
 
         /// <summary>
         /// Sends one MarkAsDeleted call per id, in array order. An earlier result does not stop the
-        /// loop, so every id is always attempted.
+        /// loop, so every id is always attempted. True when every lead was marked deleted.
         /// </summary>
         public static bool MarkLeadsAsDeleted(long[] leadIds, int accountId, int userId, int reason, int description)
         {
             bool retVal = true;
             foreach (var leadid in leadIds)
             {
-                if (SiteProvider.LeadDetails.MarkAsDeleted(leadid, accountId, userId, reason, description))
+                if (!SiteProvider.LeadDetails.MarkAsDeleted(leadid, accountId, userId, reason, description))
                     retVal = false;
             }
             return retVal;

@@ -281,14 +281,14 @@ namespace PELVELIN.BLL.LeadDetails
         /// </summary>
         public bool MarkLeadsAsDeleted(long[] leadIds, int accountId, int userId, int reason, int description)
         {
-            // The result starts as true, and every lead id is processed even after one of the
-            // calls has changed it. An empty array therefore returns true without making any
-            // calls.
+            // The result starts as true and turns false when a lead is not marked deleted; every
+            // lead id is processed even after that. An empty array therefore returns true without
+            // making any calls.
             var status = true;
 
             foreach (var leadId in leadIds)
             {
-                if (LeadDetails.MarkLeadAsDeleted(leadId, accountId, userId, reason, description))
+                if (!LeadDetails.MarkLeadAsDeleted(leadId, accountId, userId, reason, description))
                 {
                     status = false;
                 }

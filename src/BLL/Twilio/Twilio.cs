@@ -142,8 +142,9 @@ namespace PELVELIN.BLL.Twilio
 
 		public static int PhoneCallInsert(int accountId, TwilioPhoneCallContainer phoneCall)
 		{
-			int retVal = -1;
-			return retVal;
+			// The container holds no actual duration, so 0 is sent and the provider leaves it off.
+			return InsertPhoneCall((int)phoneCall.LeadId, phoneCall.LeadSourceId, phoneCall.ContactStatusText, phoneCall.CallDuration, 0,
+				phoneCall.CallSID, phoneCall.RecordingSID, phoneCall.RecordingUrl, phoneCall.TimeStamp);
 		}
 
 		public static bool PhoneCallUpdate(long leadId, int accountId, int activityId, int callId, int repId, string callSid, int callDuration, string recordingSid, string recordingUrl, int? status)

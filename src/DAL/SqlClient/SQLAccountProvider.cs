@@ -924,11 +924,12 @@ namespace PELVELIN.DAL.SqlClient
 
         #region FunnelByAccountId
         /// <summary>
-        /// Does not touch the database. It always returns a new, empty FunnelContainer.
+        /// The account's whole funnel: FunnelRetrieve over the full SQL datetime range.
         /// </summary>
         public override FunnelContainer FunnelByAccountId(int accountId)
         {
-            return new FunnelContainer();
+            AccountFunnelContainer f = FunnelRetrieve(accountId, System.Data.SqlTypes.SqlDateTime.MinValue.Value, System.Data.SqlTypes.SqlDateTime.MaxValue.Value);
+            return new FunnelContainer(f.AccountId, f.NewCount, f.FollowupCount, f.ScheduledCount, f.ConsultedCount, f.CompletedCount, f.NotQualifiedCount);
         }
         #endregion
 

@@ -16,8 +16,7 @@ namespace PELVELIN.DAL.SqlClient
 
         public override int AddHL7QueueItem(HL7QueueItemContainer container)
         {
-            // Stays 0: the procedure runs with ExecuteNonQuery and no output parameter is read, so
-            // every call returns 0.
+            // The new queue item's id, as the procedure selects it; 0 when none comes back.
             int newIdentity = 0;
             string storedProcName = "HL7MessageQueueAdd";
 
@@ -37,7 +36,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@hl7MessageId", container.HL7MessageId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                newIdentity = Convert.ToInt32(this.ExecuteScalar(command));
             }
 
             return newIdentity;
@@ -45,7 +44,7 @@ namespace PELVELIN.DAL.SqlClient
 
         public override int UpdateHL7QueueItemCount(int accountId, long entityId, int messageTypeId)
         {
-            // Returned as 0 after every call; the updated count is never read back.
+            // The message's new requeue count; 0 when no message matches.
             int queueCount = 0;
             string storedProcName = "SP_PELVELIN_HL7_MessageQueueUpdateCount";
 
@@ -59,7 +58,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@EntityId", entityId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                queueCount = Convert.ToInt32(this.ExecuteScalar(command));
             }
 
             return queueCount;
@@ -231,7 +230,7 @@ namespace PELVELIN.DAL.SqlClient
 
         public override long InsertLeadPushItem(int accountId, long leadId, int userId, long appointmentQueueId)
         {
-            // Always 0; the new queue id is not read back from the procedure.
+            // The new push item's id, as the procedure selects it.
             long queueId = 0;
 
             string storedProcName = "SP_PELVELIN_HL7_InsertLeadPushItem";
@@ -247,7 +246,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@apptQueueId", appointmentQueueId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                queueId = Convert.ToInt64(this.ExecuteScalar(command));
             }
 
             return (queueId);
@@ -402,7 +401,7 @@ namespace PELVELIN.DAL.SqlClient
 
         public override long InsertAppointmentConfirmationDetected(AppointmentConfirmationDetectedContainer appointmentConfirmationDetails)
         {
-            // Always returns 0; the id of the inserted row is not read.
+            // The id of the inserted row, as the procedure selects it.
             long queueId = 0;
 
             string storedProcName = "SP_PELVELIN_HL7_AppointmentConfirmation_Insert";
@@ -417,7 +416,7 @@ namespace PELVELIN.DAL.SqlClient
                 command.Parameters.Add(new SqlParameter("@confirmationStatusId", appointmentConfirmationDetails.ConfirmationStatusId));
 
                 cn.Open();
-                this.ExecuteNonQuery(command);
+                queueId = Convert.ToInt64(this.ExecuteScalar(command));
             }
 
             return (queueId);

@@ -512,12 +512,11 @@ namespace PELVELIN.DAL.SqlClient
 				cmd.Parameters.Add(new SqlParameter("@messageId", lead.MessageId));
 
 				conn.Open();
-				// This runs as a non-query and always returns true. Any status computed by the
-				// procedure is not read back.
-				ExecuteNonQuery(cmd);
+				// True when the procedure finds the message processed; false when it is pending or
+				// not found.
+				IDataReader reader = ExecuteReader(cmd);
+				return reader.Read() && GetBoolean(reader, "IsProcessed");
 			}
-
-			return true;
 		}
 
 
@@ -773,19 +772,10 @@ namespace PELVELIN.DAL.SqlClient
 
 				conn.Open();
 
-				// ExecuteScalar gives null when no row is returned, which is reported as 0. A
-				// DBNull value is not null, so it still counts as success.
+				// The new queue id; 0 when no id comes back.
 				var queueId = ExecuteScalar(cmd);
-				// Returns 1 or 0 as a success flag, not the new queue id, even though the return
-				// type is long.
-				var retVal = 1;
 
-				if (queueId == null)
-				{
-					retVal = 0;
-				}
-
-				return retVal;
+				return queueId == null || queueId == DBNull.Value ? 0 : Convert.ToInt64(queueId);
 			}
 		}
 
