@@ -87,12 +87,10 @@ END //
 -- One more send of the latest message of that type about the entity; selects its new count.
 CREATE PROCEDURE SP_PELVELIN_HL7_MessageQueueUpdateCount(p_MessageTypeId INT, p_accountID INT, p_EntityId BIGINT)
 BEGIN
-    UPDATE HL7MessageQueue SET RequeueAttempts = RequeueAttempts + 1, DateRequeued = NOW()
-    WHERE AccountId = p_accountID AND EntityId = p_EntityId AND MessageTypeId = p_MessageTypeId
-    ORDER BY HL7MessageQueueID DESC LIMIT 1;
-    SELECT RequeueAttempts FROM HL7MessageQueue
-    WHERE AccountId = p_accountID AND EntityId = p_EntityId AND MessageTypeId = p_MessageTypeId
-    ORDER BY HL7MessageQueueID DESC LIMIT 1;
+    DECLARE v_id BIGINT DEFAULT (SELECT MAX(HL7MessageQueueID) FROM HL7MessageQueue
+        WHERE AccountId = p_accountID AND EntityId = p_EntityId AND MessageTypeId = p_MessageTypeId);
+    UPDATE HL7MessageQueue SET RequeueAttempts = RequeueAttempts + 1, DateRequeued = NOW() WHERE HL7MessageQueueID = v_id;
+    SELECT RequeueAttempts FROM HL7MessageQueue WHERE HL7MessageQueueID = v_id;
 END //
 
 -- By queue id or by HL7 message id; account 0: any account.

@@ -146,17 +146,10 @@ END //
 
 CREATE PROCEDURE SP_TimeSlotPreferences_RetrieveByAccountId(p_accountId INT)
 BEGIN
-    SELECT AccountId, DoctorId, LocationId,
-        MondayStartHour, MondayEndHour, MondayOffStartHour, MondayOffEndHour,
-        TuesdayStartHour, TuesdayEndHour, TuesdayOffStartHour, TuesdayOffEndHour,
-        WednesdayStartHour, WednesdayEndHour, WednesdayOffStartHour, WednesdayOffEndHour,
-        ThursdayStartHour, ThursdayEndHour, ThursdayOffStartHour, ThursdayOffEndHour,
-        FridayStartHour, FridayEndHour, FridayOffStartHour, FridayOffEndHour,
-        SaturdayStartHour, SaturdayEndHour, SaturdayOffStartHour, SaturdayOffEndHour,
-        SundayStartHour, SundayEndHour, SundayOffStartHour, SundayOffEndHour
-    FROM TimeSlotPreference WHERE AccountId = p_accountId ORDER BY Id;
+    CALL SP_TimeSlotPreferences_Retrieve(p_accountId, NULL, NULL);
 END //
 
+-- A NULL doctor or location (only RetrieveByAccountId sends one) matches any.
 CREATE PROCEDURE SP_TimeSlotPreferences_Retrieve(p_accountId INT, p_doctorId INT, p_locationId INT)
 BEGIN
     SELECT AccountId, DoctorId, LocationId,
@@ -168,7 +161,9 @@ BEGIN
         SaturdayStartHour, SaturdayEndHour, SaturdayOffStartHour, SaturdayOffEndHour,
         SundayStartHour, SundayEndHour, SundayOffStartHour, SundayOffEndHour
     FROM TimeSlotPreference
-    WHERE AccountId = p_accountId AND DoctorId = p_doctorId AND LocationId = p_locationId;
+    WHERE AccountId = p_accountId AND (p_doctorId IS NULL OR DoctorId = p_doctorId)
+      AND (p_locationId IS NULL OR LocationId = p_locationId)
+    ORDER BY Id;
 END //
 
 CREATE PROCEDURE SP_TimeSlotHolidayPreferences_Add(p_AccountId INT, p_DoctorId INT, p_LocationId INT, p_Holiday VARCHAR(50))

@@ -189,28 +189,7 @@ namespace PELVELIN.DAL.SqlClient
         /// </summary>
         public override long PersistSentText(CommunicationSentContainer container)
         {
-            using (SqlConnection conn = new SqlConnection(ConnectionString))
-            {
-                SqlCommand cmd = new SqlCommand("SP_PELVELIN_LeadText_Sent", conn);
-                cmd.Parameters.Add(new SqlParameter("@leadId", container.LeadId));
-                cmd.Parameters.Add(new SqlParameter("@campaignId", container.CampaignId));
-                cmd.Parameters.Add(new SqlParameter("@accountId", container.AccountId));
-                cmd.Parameters.Add(new SqlParameter("@textBody", container.Body));
-                cmd.Parameters.Add(new SqlParameter("@fromPhone", container.From));
-                cmd.Parameters.Add(new SqlParameter("@toPhone", container.To));
-                var paramResult = new SqlParameter();
-                paramResult.Direction = ParameterDirection.Output;
-                paramResult.ParameterName = "result";
-                // Int64 is set before the seed value, so the output is typed bigint and unboxes as
-                // long below.
-                paramResult.DbType = DbType.Int64;
-                paramResult.Value = 0;
-                cmd.Parameters.Add(paramResult);
-                cmd.CommandType = CommandType.StoredProcedure;
-                conn.Open();
-                ExecuteScalar(cmd);
-                return (long)paramResult.Value;
-            }
+            return PersistSent("SP_PELVELIN_LeadText_Sent", "@textBody", container);
         }
 
         /// <summary>
@@ -219,18 +198,25 @@ namespace PELVELIN.DAL.SqlClient
         /// </summary>
         public override long PersistSentVoice(CommunicationSentContainer container)
         {
+            return PersistSent("SP_PELVELIN_LeadVoice_Sent", "@body", container);
+        }
+
+        private long PersistSent(string procedureName, string bodyParameterName, CommunicationSentContainer container)
+        {
             using (SqlConnection conn = new SqlConnection(ConnectionString))
             {
-                SqlCommand cmd = new SqlCommand("SP_PELVELIN_LeadVoice_Sent", conn);
+                SqlCommand cmd = new SqlCommand(procedureName, conn);
                 cmd.Parameters.Add(new SqlParameter("@leadId", container.LeadId));
                 cmd.Parameters.Add(new SqlParameter("@campaignId", container.CampaignId));
                 cmd.Parameters.Add(new SqlParameter("@accountId", container.AccountId));
-                cmd.Parameters.Add(new SqlParameter("@body", container.Body));
+                cmd.Parameters.Add(new SqlParameter(bodyParameterName, container.Body));
                 cmd.Parameters.Add(new SqlParameter("@fromPhone", container.From));
                 cmd.Parameters.Add(new SqlParameter("@toPhone", container.To));
                 var paramResult = new SqlParameter();
                 paramResult.Direction = ParameterDirection.Output;
                 paramResult.ParameterName = "result";
+                // Int64 is set before the seed value, so the output is typed bigint and unboxes as
+                // long below.
                 paramResult.DbType = DbType.Int64;
                 paramResult.Value = 0;
                 cmd.Parameters.Add(paramResult);
