@@ -18,11 +18,7 @@ namespace PELVELIN.DAL
         private string lastName;
         private string emailAddress;
         private string homePhone;
-        /// <summary>
-        /// Unlike the other string fields, this one starts with a non-null value. A lead built with
-        /// the parameterless constructor keeps that text until PhoneExtension is set.
-        /// </summary>
-        private string phoneExtension = "The phone extension ";
+        private string phoneExtension;
         private string cellPhone;
         private string workNumber;
         private string streetAddress;
@@ -273,9 +269,6 @@ namespace PELVELIN.DAL
             set { responseTime = value; }
         }
 
-        /// <summary>
-        /// Leaves every field at its default except PhoneExtension, which keeps its initial text.
-        /// </summary>
         public LeadDetailsContainer()
             : base()
         {

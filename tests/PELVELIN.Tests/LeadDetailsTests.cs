@@ -51,7 +51,9 @@ namespace PELVELIN.Tests
             Assert.Equal(2, total);
             Assert.Equal(new[] { second, first.LeadId }, leads.Select(l => l.LeadId));
             Assert.Equal((int)LeadGenders.Male, leads[0].Gender);
-            Assert.Equal(0, LeadDetails.RetrieveByLeadId(first.LeadId, Db.NewId()).LeadId);
+            var missing = LeadDetails.RetrieveByLeadId(first.LeadId, Db.NewId());
+            Assert.Equal(0, missing.LeadId);
+            Assert.Null(missing.PhoneExtension);
         }
 
         [Fact]

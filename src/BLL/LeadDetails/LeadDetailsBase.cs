@@ -138,7 +138,7 @@ namespace PELVELIN.BLL.LeadDetails
 			set { homePhone = value; }
 		}
 		
-		private string phoneExtension = "The phone extension ";
+		private string phoneExtension;
 
 		/// <summary>
 		/// PhoneExtension of the LeadDetails
