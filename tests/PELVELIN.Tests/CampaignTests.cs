@@ -101,7 +101,7 @@ namespace PELVELIN.Tests
             var page1 = Campaign.RetrieveAllByAccountId(accountId, 1, 1, 1);
             var past = Campaign.RetrieveAllByAccountId(accountId, 1, 4, 1);
 
-            Assert.Equal(ids[0], page0.Single().CampaignId);
+            Assert.Equal((ids[0], 2), (page0.Single().CampaignId, page0.Single().TotalCount));
             Assert.Equal(ids[2], page1.Single().CampaignId);
             Assert.Empty(past);
             Assert.False(Campaign.UpdateCampaignStatus(Db.NewId(), (int)CampaignStatus.Live, 0));

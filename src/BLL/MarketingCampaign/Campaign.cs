@@ -965,8 +965,8 @@ namespace PELVELIN.BLL.MarketingCampaign
             {
                 return new Campaign();
             }
-            // TotalCount is not copied in this direction, so it stays 0 on campaigns loaded
-            // through here.
+            // TotalCount is copied in this direction, so campaigns loaded through here carry the
+            // data layer's total.
             return new Campaign()
             {
                 CampaignId = container.CampaignId,
@@ -983,7 +983,8 @@ namespace PELVELIN.BLL.MarketingCampaign
                 CreatedById = container.CreatedById,
                 IsDefault = container.IsDefault,
                 OverrideEndCriteria = container.OverrideEndCriteria,
-                LastDate = container.LastDate
+                LastDate = container.LastDate,
+                TotalCount = container.TotalCount
             };
         }
 
