@@ -85,7 +85,7 @@ namespace PELVELIN.Tests
             Assert.Equal(new[] { acc1, acc2 }, byPartner.Select(l => l.AccountId));
             Assert.Equal("North Clinic", byPartner[0].AccountName);
             Assert.All(byPartner, l => Assert.Equal((src, "Directory", Feb), (l.LeadSourceId, l.LeadSourceName, l.AccountStartTime)));
-            Assert.Equal(byPartner.Select(l => l.LeadId), Partner.RetrievePartnersLeads(partnerId, other, Jan, Jan).Select(l => l.LeadId));
+            Assert.Equal(new[] { l1 }, Partner.RetrievePartnersLeads(partnerId, other, Feb, Feb.AddDays(5)).Select(l => l.LeadId));
 
             Assert.Equal(new[] { before, l1, l2 }, Partner.RetrievePartnersLeads(0, src).Select(l => l.LeadId));
             Assert.Equal(new[] { l1 }, Partner.RetrievePartnersLeads(0, src, Feb, Feb.AddDays(5)).Select(l => l.LeadId));

@@ -176,12 +176,11 @@ namespace PELVELIN.BLL.Partner
 
 		public static List<PartnerLeadDetailsContainer> RetrievePartnersLeads(int partnerId, int leadSourceId, DateTime start, DateTime end)
 		{
-			// With a positive partnerId, start and end are not used, and the lookup always covers
-			// the full date range.
+			// With a positive partnerId, the lookup selects by partner within start and end.
 			if (partnerId > 0)
 			{
 				var list = new List<PartnerLeadDetailsContainer>();
-				string key = "Partner_RetrievePartnersLeads_" + partnerId;
+				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + start.Ticks + "_" + end.Ticks;
 
 				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
 				{
@@ -189,16 +188,14 @@ namespace PELVELIN.BLL.Partner
 				}
 				else
 				{
-					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieveById(partnerId, DateTime.MinValue, DateTime.MaxValue);
+					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieveById(partnerId, start, end);
 				}
 				return list;
 			}
 			else
 			{
 				var list = new List<PartnerLeadDetailsContainer>();
-				// Month, day and year are joined with no separator or zero padding to form the
-				// date parts of the key.
-				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + leadSourceId.ToString() + "_" + start.Month + start.Day + start.Year + "_" + end.Month + end.Day + end.Year;
+				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + leadSourceId.ToString() + "_" + start.Ticks + "_" + end.Ticks;
 
 				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
 				{
@@ -237,7 +234,7 @@ namespace PELVELIN.BLL.Partner
 		public static List<PartnerLeadCommDetailsContainer> RetrievePartnersLeadCommunicationDetails(int accountId, DateTime start, DateTime end)
 		{
 			var list = new List<PartnerLeadCommDetailsContainer>();
-			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + start.Month + start.Day + start.Year + "_" + end.Month + end.Day + end.Year;
+			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + start.Ticks + "_" + end.Ticks;
 
 			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
 			{
@@ -246,9 +243,7 @@ namespace PELVELIN.BLL.Partner
 			else
 			{
 				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadCommDetailsRetrieve(accountId, start, end);
-				// The Cache indexer stores the list without the CacheDuration expiry that
-				// CacheData applies.
-				Cache[key] = list;
+				CacheData(key, list);
 			}
 			return list;
 		}
@@ -256,7 +251,7 @@ namespace PELVELIN.BLL.Partner
 		public static List<PartnerLeadCommDetailsContainer> AccountLeadsByLeadSourceId(int accountId, int leadSourceId, DateTime start, DateTime end)
 		{
 			var list = new List<PartnerLeadCommDetailsContainer>();
-			string key = "Partner_AccountLeadsByLeadSourceId_" + accountId + "_" + leadSourceId + "_" + start.Month + start.Day + start.Year + "_" + end.Month + end.Day + end.Year;
+			string key = "Partner_AccountLeadsByLeadSourceId_" + accountId + "_" + leadSourceId + "_" + start.Ticks + "_" + end.Ticks;
 
 			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
 			{
@@ -265,7 +260,7 @@ namespace PELVELIN.BLL.Partner
 			else
 			{
 				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummary(accountId, leadSourceId, start, end);
-				Cache[key] = list;
+				CacheData(key, list);
 			}
 			return list;
 		}
@@ -275,7 +270,7 @@ namespace PELVELIN.BLL.Partner
 			var list = new List<PartnerLeadCommDetailsContainer>();
 			// This key uses the same prefix as RetrievePartnersLeadCommunicationDetails, with
 			// partnerId added after accountId.
-			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + partnerId + "_" + start.Month + start.Day + start.Year + "_" + end.Month + end.Day + end.Year;
+			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + partnerId + "_" + start.Ticks + "_" + end.Ticks;
 
 			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
 			{
@@ -284,7 +279,7 @@ namespace PELVELIN.BLL.Partner
 			else
 			{
 				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummaryByPartnerId(accountId, partnerId, start, end);
-				Cache[key] = list;
+				CacheData(key, list);
 			}
 			return list;
 		}
@@ -301,7 +296,7 @@ namespace PELVELIN.BLL.Partner
 			else
 			{
 				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummaryByPartnerId(accountId, partnerId, DateTime.MinValue, DateTime.MaxValue);
-				Cache[key] = list;
+				CacheData(key, list);
 			}
 			return list;
 		}
