@@ -227,7 +227,9 @@ namespace PELVELIN.BLL.RevenueDetail
                 DeleteDate = container.DeleteDate,
                 TotalCount = container.TotalCount,
                 PaymentTimeStamp = container.PaymentTimeStamp,
-                IsDeleted = container.IsDeleted
+                IsDeleted = container.IsDeleted,
+                AppointmentHL7Id = container.AppointmentHL7Id,
+                AppointmentId = container.AppointmentId
             };
 
             return revenue;
