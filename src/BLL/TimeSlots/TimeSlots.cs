@@ -75,11 +75,13 @@ namespace PELVELIN.BLL.TimeSlots
             return PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsHoliDayPreferencesRemove(HolidayId);
         }
         /// <summary>
-        /// Persisting, removing or deleting a rule never evicts the cached rule list.
+        /// Persisting or deleting a rule evicts the cached rule list of its account.
         /// </summary>
         public static int TimeSlotsRulePersist(PELVELIN.DAL.TimeSlotRulesContainer rule)
         {
-            return PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRulePersist(rule);
+            int persistResult = PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRulePersist(rule);
+            Cache.Remove(string.Format("TimeSlotRulesByAccountId_{0}", rule.AccountId));
+            return persistResult;
         }
         public static List<PELVELIN.DAL.TimeSlotRulesContainer> TimeSlotsRuleRetrieve(int accountId)
         {
@@ -115,7 +117,9 @@ namespace PELVELIN.BLL.TimeSlots
         }
         public static bool TimeSlotsRuleDelete(int id, int accountId)
         {
-            return PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRuleDelete(id, accountId);
+            bool deleteResult = PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRuleDelete(id, accountId);
+            Cache.Remove(string.Format("TimeSlotRulesByAccountId_{0}", accountId));
+            return deleteResult;
         }
         #endregion
     }
