@@ -943,7 +943,7 @@ END //
 
 CREATE PROCEDURE SP_PELVELIN_Account_Contact_Details_GET(p_intAccountID INT, p_intContactID INT)
 BEGIN
-    SELECT m.intContactID, a.strNameOfPractice, f.SendRule, f.RuleRating, f.MailTemplate1 AS HappyMailTemplate,
+    SELECT m.intContactID, m.strFirstName AS strDoctorFirstName, m.strLastName AS strDoctorLastName, f.SendRule, f.RuleRating, f.MailTemplate1 AS HappyMailTemplate,
            f.MailTemplate2 AS UnHappyMailTemplate, f.ReviewSystemStatus AS OnUniqueFeedback, f.FeedBackProcess, f.IsPublic,
            f.FeedbackMailFrom, f.ExternalOnlyEmail, f.InternalEmail, f.IsHappyMailOverWrite, f.IsUnHappyMailOverWrite,
            f.CustomURLLink, f.FeedbackSignature, f.ContactusURL, f.ReviewImageName, f.FeedbackLogoName, f.DisplayMail,

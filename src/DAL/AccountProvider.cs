@@ -980,7 +980,7 @@ namespace PELVELIN.DAL
             return new ReviewSetupContainer
             {
                 ContactID = GetInteger(reader, "intContactID"),
-                ContactName = string.Format("{0} {1}", GetString(reader, "strNameOfPractice"), GetString(reader, "strNameOfPractice")),
+                ContactName = string.Format("{0} {1}", GetString(reader, "strDoctorFirstName"), GetString(reader, "strDoctorLastName")),
                 SendRule = GetInteger(reader, "SendRule"),
                 RuleRating = GetInteger(reader, "RuleRating"),
                 MailTemplate1 = GetString(reader, "HappyMailTemplate"),

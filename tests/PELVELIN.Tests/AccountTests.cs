@@ -401,7 +401,7 @@ namespace PELVELIN.Tests
                     rule.MailTemplate1, rule.MailTemplate2, rule.ExternalOnlyEmail, rule.InternalEmail, rule.OverWriteHappy, rule.IsActiveInternalEmail,
                     rule.FeedbackSignature, rule.FeedbackURL, rule.TextMessage, rule.TextMessageActive, rule.CityName });
             var mia = new AccountDal().Contact_FeedbackRule_Get(id, doctor);
-            Assert.Equal(doctor, mia.ContactID);
+            Assert.Equal((doctor, "Mia Wong"), (mia.ContactID, mia.ContactName));
             Assert.Equal("mia happy", mia.MailTemplate1);
             Assert.Equal(2, mia.FeedBackProcess);
             var doctors = Account.Doctor_FeedbackRule_Get(id);
