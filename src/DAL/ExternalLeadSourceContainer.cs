@@ -43,8 +43,8 @@ namespace PELVELIN.DAL {
                 return true;
             }
             
-            // Throws NullReferenceException when the other item's LeadSourceId is null.
-            if(temp.LeadSourceId.Equals(this.LeadSourceId))
+            // Compares the LeadSourceId strings; a null LeadSourceId on either side is allowed.
+            if(string.Equals(temp.LeadSourceId, this.LeadSourceId))
                 return true;
             
             return false;
