@@ -14,11 +14,7 @@ namespace PELVELIN.DAL
         private string lastName;
         private string emailAddress;
         private string homePhone;
-        /// <summary>
-        /// Starts with this text rather than null. It is kept when the parameterless constructor is
-        /// used and PhoneExtension is never set.
-        /// </summary>
-        private string phoneExtension = "The phone extension ";
+        private string phoneExtension;
         private string cellPhone;
         private string workNumber;
         private string streetAddress;
