@@ -127,11 +127,12 @@ namespace PELVELIN.Tests
             // An update sends only what is set: the doctor and type stay, the start time moves.
             Assert.Equal(later, ActivityHistory.AppointmentAddUpdate(new ActivityHistoryContainer
             {
-                ActivityHistoryId = later, LeadId = leadId, ScheduleTimeStamp = Day.AddDays(2).AddHours(8), IsReschedule = true
+                ActivityHistoryId = later, LeadId = leadId, ScheduleTimeStamp = Day.AddDays(2).AddHours(8), IsReschedule = true,
+                AppointmentStatusId = (int)AppointmentStatus.Booked, MailSendId = 8
             }));
             var moved = ActivityHistory.RetrieveById(later);
-            Assert.Equal((Day.AddDays(2).AddHours(8), doctor, (int)AppointmentTypes.Surgery),
-                (moved.ScheduleTimeStamp.Value, moved.DoctorId, moved.TimeRange));
+            Assert.Equal((Day.AddDays(2).AddHours(8), doctor, (int)AppointmentTypes.Surgery, 8L),
+                (moved.ScheduleTimeStamp.Value, moved.DoctorId, moved.TimeRange, moved.MailSendId));
             // Without a start time nothing is saved.
             Assert.Equal(-1, ActivityHistory.AppointmentAddUpdate(new ActivityHistoryContainer { LeadId = leadId }));
             Assert.Equal(2, ActivityHistory.RetrieveAppointmentActivity(leadId).Count);

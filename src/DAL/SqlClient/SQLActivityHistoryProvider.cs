@@ -217,7 +217,7 @@ namespace PELVELIN.DAL.SqlClient
                 // other case the procedure's default applies.
                 if (container.AppointmentStatusId == 8 || container.MailSendId == 8)
                 {
-                    cmd.Parameters.Add(new SqlParameter("@mailSendId", container.AppointmentStatusId));
+                    cmd.Parameters.Add(new SqlParameter("@mailSendId", container.MailSendId));
                 }
 
                 // Each optional field below is sent only when it holds a real value (a positive ID
