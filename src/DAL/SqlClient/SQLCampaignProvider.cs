@@ -308,7 +308,7 @@ namespace PELVELIN.DAL.SqlClient
             using (SqlConnection sqliConnection = new SqlConnection(base.ConnectionString))
             {
                 SqlCommand cmdSave = new SqlCommand("SP_PELVELIN_LeadView_UpdateStatus", sqliConnection);
-                cmdSave.Parameters.Add(new SqlParameter("@viewId", container.CampaignId));
+                cmdSave.Parameters.Add(new SqlParameter("@viewId", container.ViewId));
                 cmdSave.Parameters.Add(new SqlParameter("@accountId", container.AccountId));
                 cmdSave.Parameters.Add(new SqlParameter("@status", container.StatusId));
                 SqlParameter paramResultId = new SqlParameter();
