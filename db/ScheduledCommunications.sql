@@ -144,11 +144,10 @@ BEGIN
     SELECT LAST_INSERT_ID() AS ScheduledCommId;
 END //
 
--- Sets a communication's status (p_commId from UpdateStatus, p_jobId from the confirmation job
--- call); p_commResult is its id, 0 when there is none.
-CREATE PROCEDURE SP_PELVELIN_ScheduledComm_UpdateStatus(p_commId BIGINT, p_jobId BIGINT, p_newStatus INT, INOUT p_commResult BIGINT)
+-- Sets a communication's status; p_commResult is its id, 0 when there is none.
+CREATE PROCEDURE SP_PELVELIN_ScheduledComm_UpdateStatus(p_commId BIGINT, p_newStatus INT, INOUT p_commResult BIGINT)
 BEGIN
-    SET p_commResult = IFNULL((SELECT ScheduledCommId FROM ScheduledComm WHERE ScheduledCommId = IFNULL(p_commId, p_jobId)), 0);
+    SET p_commResult = IFNULL((SELECT ScheduledCommId FROM ScheduledComm WHERE ScheduledCommId = p_commId), 0);
     UPDATE ScheduledComm SET StatusId = p_newStatus WHERE ScheduledCommId = p_commResult;
 END //
 

@@ -568,7 +568,7 @@ namespace PELVELIN.DAL.SqlClient
                 SqlCommand SelectCommand = new SqlCommand("SP_PELVELIN_ScheduledComm_UpdateStatus", connection);
 
                 //supplied parameters
-                SelectCommand.Parameters.Add(new SqlParameter("@jobId", jobId));
+                SelectCommand.Parameters.Add(new SqlParameter("@commId", jobId));
                 SelectCommand.Parameters.Add(new SqlParameter("@newStatus", newStatus));
 
                 //output parameters
