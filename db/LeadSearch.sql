@@ -1,5 +1,5 @@
 -- Lead search (SqlLeadSearchProvider): searches over the leads of db/LeadDetails.sql; no tables of its own.
--- Columns spelled as the mappers of src/DAL/LeadSearchContainer.2.cs read them. The paged searches take
+-- Columns spelled as the mappers of src/DAL/LeadSearchProvider.cs read them. The paged searches take
 -- pages from 0, dates as days (the end day included), SortByIds 0 date, 1 name, 2 status, 3 rep;
 -- a filter left out (NULL) doesn't filter. A lead's calls are its LeadActivity rows of type 1
 -- (outbound call) and 2 (inbound call), with their seconds in TwilioPhoneCall; its emails are in

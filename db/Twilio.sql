@@ -1,5 +1,5 @@
 -- Twilio numbers, calls, greetings and text sessions (SqlTwilioProvider): the project's own records,
--- nothing here calls Twilio. Columns spelled as the mappers of src/DAL/TwilioProvider.2.cs read them.
+-- nothing here calls Twilio. Columns spelled as the mappers of src/DAL/TwilioProvider.cs read them.
 
 -- A tracked number of an account. intStatus is a BLL.Twilio.TwilioNumberStatus (0 Active, 1 Pending,
 -- 2 Deleted), intPhoneTypeId a TwilioNumberType (1 Local, 2 TollFree); the account SID is the

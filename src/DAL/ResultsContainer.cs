@@ -1,32 +1,41 @@
 using System;
-using System.Web;
 
 namespace PELVELIN.DAL
 {
     /// <summary>
-    /// Container for passing Twilio results
+    /// Links one call result to a lead, lead source, activity and account, with a time stamp.
     /// </summary>
     public class ResultsContainer
     {
-        /// <summary>
-        /// Only a constructor that sets every field is offered, so a caller supplies all six values
-        /// at once.
-        /// </summary>
-        public ResultsContainer(long leadId, int leadSourceId, int leadActivityId, int accountId, int callId, DateTime timeStamp)
-        {
-            this.LeadId = leadId;
-            this.LeadSourceId = leadSourceId;
-            this.LeadActivityId = leadActivityId;
-            this.AccountId = accountId;
-            this.CallId = callId;
-            this.TimeStamp = timeStamp;
-        }
+        #region Public Properties
 
-        public long LeadId { get; set; }
+        public Int64 LeadId { get; set; }
         public int LeadSourceId { get; set; }
-        public int LeadActivityId { get; set; }
+        public int ActivityId { get; set; }
         public int AccountId { get; set; }
         public int CallId { get; set; }
         public DateTime TimeStamp { get; set; }
+
+        #endregion
+
+        public ResultsContainer() { }
+
+        /// <summary>
+        /// LeadId is 64-bit, while the other ids are 32-bit.
+        /// </summary>
+        public ResultsContainer(Int64 leadId,
+                                int leadSourceId,
+                                int activityId,
+                                int accountId,
+                                int callId,
+                                DateTime timeStamp)
+        {
+            LeadId = leadId;
+            LeadSourceId = leadSourceId;
+            ActivityId = activityId;
+            AccountId = accountId;
+            CallId = callId;
+            TimeStamp = timeStamp;
+        }
     }
 }

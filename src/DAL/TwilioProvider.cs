@@ -1,996 +1,654 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
 
 namespace PELVELIN.DAL
 {
     /// <summary>
-    /// Holder for a to/from phone pair, with who added it and when.
+    /// Represents the TwilioProvider class.
     /// </summary>
-    public class TwilioContainer
+    public abstract class TwilioProvider : DataAdapter
     {
+        #region Variables and Properties Declaration
 
+        /// <summary>
+        /// Holds the one provider shared by every caller once Instance has built it. After that,
+        /// changing the configured type name has no effect until the process restarts.
+        /// </summary>
+        private static TwilioProvider instance = null;
 
-        #region Properties
-        private string toPhone;
-        public string ToPhone
+        public static TwilioProvider Instance
         {
-            get { return toPhone; }
-            set { toPhone = value; }
-        }
-        private string fromPhone;
-        public string FromPhone
-        {
-            get { return fromPhone; }
-            set { fromPhone = value; }
-        }
-
-        private int id;
-        public int Id
-        {
-            get { return id; }
-            set { id = value; }
-        }
-        private DateTime addedDate;
-        public DateTime AddedDate
-        {
-            get { return addedDate; }
-            set { addedDate = value; }
-        }
-
-        private int addedBy;
-        public int AddedBy
-        {
-            get { return addedBy; }
-            set { addedBy = value; }
+            get
+            {
+                // The lazy check means the configured type is only loaded when Instance is first
+                // read. A bad setting therefore surfaces at the first data call, not at startup.
+                if (instance == null)
+                {
+                    // The concrete provider is chosen by the type name in the Twilio settings and
+                    // built on first access. If the name cannot be resolved, Type.GetType returns
+                    // null and Activator.CreateInstance throws. A type that does not derive from
+                    // TwilioProvider fails the cast. The type must have a public parameterless
+                    // constructor, since no arguments are passed.
+                    instance = (TwilioProvider)Activator.CreateInstance(Type.GetType(ConfigManager.Settings.Twilio.ProviderType));
+                }
+                return instance;
+            }
         }
         #endregion
 
-        public TwilioContainer()
+        #region Constructors
+
+        /// <summary>
+        /// Initializes the <see cref="TwilioProvider"/> instance.
+        /// </summary>
+        public TwilioProvider()
         {
-
+            // Every provider instance takes its connection and caching settings from the Twilio
+            // section. A subclass sees these values already set when its own constructor body
+            // runs.
+            ConnectionString = ConfigManager.Settings.Twilio.ConnectionString;
+            EnableCaching = ConfigManager.Settings.Twilio.EnableCaching;
+            CacheDuration = ConfigManager.Settings.Twilio.CacheDuration;
         }
+        #endregion
+
+        #region Public Methods
 
         /// <summary>
-        /// Assigns each argument to its matching property, with no validation.
+        /// Gets the TwilioPhoneNumberContainer.
         /// </summary>
-        public TwilioContainer(int id, string toPhone, string fromPhone, DateTime addedDate, int addedBy)
+        /// <param name="toPhone">The called phone number</param>
+        /// <param name="accountSID">The account SID</param>
+        /// <returns>A <see cref="TwilioPhoneNumberContainer"/> instance.</returns>
+        public abstract TwilioPhoneNumberContainer GetByPhoneNumber(string toPhone, string accountSID);
+        /// <summary>
+        /// Looks up a number within one account, whereas the first overload matches the called
+        /// number against an account SID.
+        /// </summary>
+        public abstract TwilioPhoneNumberContainer GetByPhoneNumber(int accountId, string phoneNumber);
+        public abstract TwilioPhoneNumberContainer GetByPhoneNumber(string toPhone);
+        public abstract TwilioPhoneNumberContainer RetrieveTextingPhoneNumberByLocation(int locationId, int accountId);
+
+        public abstract List<TwilioCallDetailsContainer> CallDetailsByLeadSource(int accountId, int leadSourceId, DateTime start, DateTime end);
+        public abstract List<TwilioPhoneNumberSummaryContainer> PhoneNumberSummaryIsActiveAndAccountId(int accountId);
+        public abstract List<TwilioPhoneNumberSummaryContainer> PhoneNumbersByAccountId(int accountId);
+
+        public abstract List<TwilioPhoneCallContainer> PhoneCallSearchByFilter(int accountId, long leadId, int leadSourceId, int leadActivityId, string phoneSID, string callSID, DateTime start, DateTime end);
+        public abstract List<TwilioPhoneCallContainer> PhoneCallSearchByTwilioDetails(int accountId, string callSID, string from, string to, DateTime start);
+        public abstract List<TwilioPhoneCallContainer> PhoneCallOutgoingSearch(int accountId, string callSID, string to, DateTime start);
+
+        public abstract TwilioAccountMetricsContainer GetAccountMetricsByAccountId(int accountId, DateTime start, DateTime end);
+        public abstract List<TwilioLeadSourceMetricsContainer> GetLeadSourceMetricsByAccountId(int accountId, DateTime start, DateTime end);
+        public abstract List<TwilioLeadSourceUniqueMetricsContainer> GetLeadSourceUniqueMetricsByAccountId(int accountId, DateTime start, DateTime end);
+
+
+        /// <summary>
+        /// Returns the new call id. The lead id here is an int, while the search and update methods
+        /// take it as a long.
+        /// </summary>
+        public abstract int PhoneCallInsert(int leadId, int leadSourceId, string statusText, int callDuration, int callActualDuration,
+            string callSID, string recordingSID, string recordingUrl, DateTime timeStamp);
+        /// <summary>
+        /// status is nullable, and null is passed through to the implementation unchanged.
+        /// </summary>
+        public abstract bool PhoneCallUpdate(long leadId, int accountId, int activityId, int callId, int repId, string callSid, int callDuration, string recordingSid, string recordingUrl, int? status);
+        public abstract void UpdateCallDetails(int accountId, string callSid, double cost, int fullDuration);
+        public abstract TwilioPhoneCallContainer PhoneCallByCallSID(int accountId, string callSID);
+        /// <summary>
+        /// Records a call by SID before its details are known.
+        /// </summary>
+        public abstract void PhoneCallInsertTemporary(int accountId, string callSid, string called, DateTime timestamp);
+
+        /// <summary>
+        /// The nullable settings are passed through as null when not given. The returned int
+        /// identifies the new number.
+        /// </summary>
+        public abstract int PhoneNumberAdd(int accountId, int repId, int leadSourceId, int phoneTypeId,
+            string twilioNumber, string forwardedNumber, string phoneSid, string areaCode, string stateAbbr, string subSourceName,
+            int? locationId, bool? greetingsOn, bool? whispersOn, bool? recordingsOn, int? greetingId, int? whisperTypeId, string customWhisperText, int? referrerId, bool? enableText);
+        public abstract int PhoneNumberActiveCount(int accountId);
+        public abstract bool PhoneNumberCheckExisting(string phoneSid, string accountSid);
+        /// <summary>
+        /// Null arguments are passed through to the implementation alongside the set values.
+        /// </summary>
+        public abstract bool PhoneNumberUpdate(int phoneId, int accountId, int? leadSourceId, int? phoneTypeId, int? greetingId,
+            string twilioNumber, string forwardedNumber, string areaCode, string stateAbbr, string subSourceName,
+            int? locationId, bool? greetingsOn, bool? whispersOn, bool? recordingsOn, int? referrerId, bool? enableText);
+        public abstract bool PhoneNumberDelete(int phoneId, int accountId, int repId);
+
+        public abstract bool PhoneNumberAddGreeting(int phoneId, int greetingId, int accountId);
+        public abstract bool PhoneNumberRemoveGreeting(int phoneId, int greetingId, int accountId);
+
+        /// <summary>
+        /// Retrieves the TwilioPhoneNumberSummaryContainer.
+        /// </summary>
+        /// <param name="phoneId">The unique identifier of the phone number</param>
+        /// <returns>The instance of TwilioPhoneNumberSummaryContainer</returns>
+        public abstract TwilioPhoneNumberSummaryContainer PhoneNumberSummaryRetrieve(int? phoneId, string phoneSid, string accountSid);
+        /// <summary>
+        /// totalCount receives the number of matching rows across all pages, not just the size of
+        /// the returned page. pageIndex and pageSize pick out the slice.
+        /// </summary>
+        public abstract List<TwilioPhoneNumberSummaryContainer> PhoneNumbersQuery(int accountId, int? leadSourceId, string twilioNumber, string forwardedNumber, string locationName, int phoneTypeId,
+            string areaCode, bool? greetings, bool? whispers, bool? recordings, int sortBy, bool isDesc, int pageIndex, int pageSize, out int totalCount);
+
+        public abstract TwilioPhoneNumberContainer RetrieveTwilioNumberByPhoneId(int accountId, int PhoneId);
+
+
+
+
+
+
+        public abstract int GreetingAdd(int accountId, int repId, string name, int greetingTypeId, int scheduleTypeId, int renderTypeId, int? fileId, string greetingText);
+        /// <summary>
+        /// The greeting fields are nullable so that a caller can set any subset of them in one
+        /// update.
+        /// </summary>
+        public abstract bool GreetingUpdate(int greetingId, int accountId, string name, int? greetingTypeId, int? renderTypeId, int? scheduleTypeId, int? status, bool? isActive, int? fileId, string greetingText);
+        public abstract bool GreetingDelete(int greetingId, int accountId, int repId);
+        public abstract bool GreetingSetGlobally(int greetingId, int accountId);
+
+        public abstract TwilioGreetingContainer GreetingRetrieve(int greetingId, int accountId);
+        public abstract TwilioGreetingDetailsContainer GreetingRetrieve(string phoneSid, string accountSid);
+        /// <summary>
+        /// As with the phone-number query, totalCount reports every match while the list holds only
+        /// the requested page.
+        /// </summary>
+        public abstract List<TwilioGreetingContainer> GreetingsQuery(int accountId, string greetingName, string twilioNumber, bool? isActive, int? greetingTypeId,
+            int sortBy, bool isDesc, int pageIndex, int pageSize, out int totalCount);
+
+
+        public abstract List<TwilioGreetingContainer> GreetingsRetrieveActive(int accountId);
+        public abstract List<TwilioGreetingContainer> GreetingsRetrieveAll(int accountId);
+
+        // Text Messages
+        public abstract int InsertSentTwilioMessageLog(long leadId, int messageTypeId, string status, string toNumber,
+            string fromNumber, string message, string messageSID);
+
+        // For the TwilioAppointmentConfirmation App
+        public abstract int Twilio_Sms_LeadActivity_And_SessionLookup_Add(long leadId, int accountId, string toNumber, long apptId, DateTime apptTimeStamp, int activityTypeId, string message);
+        /// <summary>
+        /// The lead, activity and appointment ids are all longs, matching the session container.
+        /// </summary>
+        public abstract bool AppointmentConfirmation_Update(long leadId, long activityId, long appointmentId, int activityTypeId, string newMessage);
+        public abstract bool AppointmentConfirmation_IsManaged(long leadId, long appointmentId);
+
+        public abstract TwilioSmsSessionContainer GetSessionByLeadPhoneNumber(string leadPhone, int accountId);
+        /// <summary>
+        /// Takes the whole session container and returns an int result from the implementation.
+        /// </summary>
+        public abstract int AddUpdateSession(TwilioSmsSessionContainer container);
+
+        // TLS
+        public abstract void InsertTLSTest(TLSTestContainer container);
+        /// <summary>
+        /// pageIndex and pageSize select the page of stored test results to return.
+        /// </summary>
+        public abstract List<TLSTestContainer> RetrieveTLSTests(int pageIndex, int pageSize);
+        public abstract void PurgeTLSTests();
+
+        #endregion
+
+        /// <summary>
+        /// Maps one account metrics row, which holds the report range plus usage totals and
+        /// averages. The averages are read as doubles and the counts as integers.
+        /// </summary>
+        protected virtual TwilioAccountMetricsContainer GetTwilioAccountMetricsContainerFromDataReader(IDataReader reader)
         {
-            Id = id;
-            ToPhone = toPhone;
-            FromPhone = fromPhone;
-            AddedDate = addedDate;
-            AddedBy = addedBy;
-        }
-    }
-
-    /// <summary>
-    /// Contains all properties of a Twilio phone number
-    /// </summary>
-    public class TwilioPhoneNumberContainer
-    {
-        /// <summary>
-        /// Returns the ID value of the phone number
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// Returns value of the account Id
-        /// </summary>
-        public int AccountId { get; set; }
-
-        /// <summary>
-        /// Returns the phone SID
-        /// </summary>
-        public string PhoneSID { get; set; }
-
-        /// <summary>
-        /// Returns the account SID
-        /// </summary>
-        public string AccountSID { get; set; }
-
-        /// <summary>
-        /// Returns the current status of the phone number
-        /// </summary>
-        public int Status { get; set; }
-
-        /// <summary>
-        /// Returns the phone number type
-        /// </summary>
-        public int NumberTypeId { get; set; }
-
-        /// <summary>
-        /// Returns the greeting ID
-        /// </summary>
-        public int GreetingId { get; set; }
-
-        /// <summary>
-        /// Returns the greeting type ID
-        /// </summary>
-        public int GreetingTypeId { get; set; }
-
-        /// <summary>
-        /// Returns the greeting render type
-        /// </summary>
-        public int GreetingRenderTypeId { get; set; }
-
-        /// <summary>
-        /// Returns the phone number value
-        /// </summary>
-        public string TwilioNumber { get; set; }
-
-        /// <summary>
-        /// Returns the forwarding number
-        /// </summary>
-        public string ForwardedNumber { get; set; }
-
-        /// <summary>
-        /// Returns the area code associated with the number
-        /// </summary>
-        public string AreaCode { get; set; }
-
-        /// <summary>
-        /// Retursn the state ID associated with the area code
-        /// </summary>
-        public int StateId { get; set; }
-
-        /// <summary>
-        /// Returns the state name associated with the area code
-        /// </summary>
-        public string StateName { get; set; }
-
-        /// <summary>
-        /// Returns the lead source ID associated with the phone number
-        /// </summary>
-        public int LeadSourceId { get; set; }
-
-        /// <summary>
-        /// Returns the lead source name
-        /// </summary>
-        public string LeadSourceName { get; set; }
-
-        /// <summary>
-        /// Returns the sub source name
-        /// </summary>
-        public string SubSourceName { get; set; }
-
-        /// <summary>
-        /// Returns the location id
-        /// </summary>
-        public int LocationId { get; set; }
-
-        /// <summary>
-        /// Returns the location name
-        /// </summary>
-        public string LocationName { get; set; }
-
-        /// <summary>
-        /// Returns whether or not whisper is On for the number
-        /// </summary>
-        public bool IsWhisperOn { get; set; }
-
-        /// <summary>
-        /// Returns whether or not greeting is On for the number
-        /// </summary>
-        public bool IsGreetingOn { get; set; }
-
-        /// <summary>
-        /// Returns whether or not recording is On for the number
-        /// </summary>
-        public bool IsRecordingOn { get; set; }
-
-        /// <summary>
-        /// Returns the greeting text
-        /// </summary>
-        public string CustomGreetingText { get; set; }
-
-        /// <summary>
-        /// Returns the greeting file ID
-        /// </summary>
-        public int CustomGreetingFileId { get; set; }
-
-        /// <summary>
-        /// Returns the MP3 file URL
-        /// </summary>
-        public string CustomGreetingMP3 { get; set; }
-
-        /// <summary>
-        /// Returns the whisper text
-        /// </summary>
-        public string CustomWhisperText { get; set; }
-
-        /// <summary>
-        /// Returns the ID of the user who deleted the number (if applicable)
-        /// </summary>
-        public int DeletedById { get; set; }
-
-        /// <summary>
-        /// Returns the name of the user who deleted the number (if applicable)
-        /// </summary>
-        public string DeletedBy { get; set; }
-
-        /// <summary>
-        /// Returns the timestamp for when the number was deleted (if applicable)
-        /// </summary>
-        public DateTime DeletedTimeStamp { get; set; }
-
-        /// <summary>
-        /// Returns the timestamp for when the number was created
-        /// </summary>
-        public DateTime CreateDate { get; set; }
-        /// <summary>
-        /// These three properties use lower-case names. Only the summary constructor sets them; the
-        /// base constructor leaves them at their defaults.
-        /// </summary>
-        public int referrerId { get; set; }
-        public string referrerName { get; set; }
-        public bool isEnableText { get; set; }
-
-        public TwilioPhoneNumberContainer() { }
-
-        /// <summary>
-        /// The parameter order differs from the property order: greetingTypeId comes before
-        /// greetingId, and renderTypeId is third of the greeting values. Positional callers must
-        /// follow this order. The referrer and text properties are not set here.
-        /// </summary>
-        public TwilioPhoneNumberContainer(int id, int accountId, string phoneSid, string accountSid, int status, int phoneNumberTypeId, int greetingTypeId, int greetingId, int renderTypeId, string twilioNumber, string forwardedNumber, string areaCode, int stateId, string stateName, int leadSourceId, string leadSourceName, string subSourceName, int locationId, string locationName, bool isWhisperOn, bool isGreetingOn, bool isRecordingOn, string customGreetingText, int customGreetingFileId, string customGreetingMP3, string customWhisperText, int deletedById, string deletedBy, DateTime deletedTimeStamp, DateTime createDate)
-        {
-            AccountId = accountId;
-            Id = id;
-            PhoneSID = phoneSid;
-            AccountSID = accountSid;
-            Status = status;
-            NumberTypeId = phoneNumberTypeId;
-            TwilioNumber = twilioNumber;
-            ForwardedNumber = forwardedNumber;
-            AreaCode = areaCode;
-            StateId = stateId;
-            StateName = stateName;
-            LeadSourceId = leadSourceId;
-            LeadSourceName = leadSourceName;
-            SubSourceName = subSourceName;
-            LocationId = locationId;
-            LocationName = locationName;
-            IsWhisperOn = isWhisperOn;
-            IsGreetingOn = isGreetingOn;
-            IsRecordingOn = isRecordingOn;
-            GreetingId = greetingId;
-            GreetingTypeId = greetingTypeId;
-            GreetingRenderTypeId = renderTypeId;
-            CustomGreetingText = customGreetingText;
-            CustomWhisperText = customWhisperText;
-            CustomGreetingFileId = customGreetingFileId;
-            CustomGreetingMP3 = customGreetingMP3;
-            DeletedBy = deletedBy;
-            DeletedById = deletedById;
-            DeletedTimeStamp = deletedTimeStamp;
-            CreateDate = createDate;            
-        }
-    }
-
-    /// <summary>
-    /// Contains summary information of a Twilio phone number - API table output 
-    /// </summary>
-    public class TwilioPhoneNumberSummaryContainer : TwilioPhoneNumberContainer
-    {
-        /// <summary>
-        /// Returns the total count of records in the returned dataset
-        /// </summary>
-        public int TotalCount { get; set; }
-
-        public TwilioPhoneNumberSummaryContainer() { }
-
-        /// <summary>
-        /// Unlike the base constructor, this one takes no render type and no greeting file id.
-        /// GreetingRenderTypeId and CustomGreetingFileId therefore stay 0, and a caller needing
-        /// them must set them afterwards.
-        /// </summary>
-        public TwilioPhoneNumberSummaryContainer(int id, int accountId, string phoneSid, string accountSid, int status, int phoneNumberTypeId, int greetingTypeId, int greetingId, string twilioNumber, string forwardedNumber, string areaCode, int stateId, string stateName, int leadSourceId, string leadSourceName, string subSourceName, int locationId, string locationName, bool isWhisperOn, bool isGreetingOn, bool isRecordingOn, string customGreetingText, string customGreetingMP3, string customWhisperText, int deletedById, string deletedBy, DateTime deletedTimeStamp, DateTime createDate, int totalCount, int referrerId, string referrerName, bool enableText)
-        {
-            AccountId = accountId;
-            Id = id;
-            PhoneSID = phoneSid;
-            AccountSID = accountSid;
-            Status = status;
-            NumberTypeId = phoneNumberTypeId;
-            TwilioNumber = twilioNumber;
-            ForwardedNumber = forwardedNumber;
-            AreaCode = areaCode;
-            StateId = stateId;
-            StateName = stateName;
-            LeadSourceId = leadSourceId;
-            LeadSourceName = leadSourceName;
-            SubSourceName = subSourceName;
-            LocationId = locationId;
-            LocationName = locationName;
-            IsWhisperOn = isWhisperOn;
-            IsGreetingOn = isGreetingOn;
-            IsRecordingOn = isRecordingOn;
-            GreetingId = greetingId;
-            GreetingTypeId = greetingTypeId;
-            CustomGreetingText = customGreetingText;
-            CustomWhisperText = customWhisperText;
-            CustomGreetingMP3 = customGreetingMP3;
-            DeletedBy = deletedBy;
-            DeletedById = deletedById;
-            DeletedTimeStamp = deletedTimeStamp;
-            CreateDate = createDate;
-            TotalCount = totalCount;
-            // The this. prefix sets the inherited lower-case properties, since their names match
-            // the parameters.
-            this.referrerId = referrerId;
-            this.referrerName = referrerName;
-            this.isEnableText = enableText;
-
-        }
-    }
-
-    /// <summary>
-    /// Contains all properties of a Twilio Call summary
-    /// </summary>
-    public class TwilioPhoneCallContainer
-    {
-        /// <summary>
-        /// Unique ID for the call
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// ID of the lead
-        /// </summary>
-        public long LeadId { get; set; }
-
-        /// <summary>
-        /// ID of the rep
-        /// </summary>
-        public int RepId { get; set; }
-
-        /// <summary>
-        /// ID of the activity created as a result of the call
-        /// </summary>
-        public int ActivityId { get; set; }
-
-        /// <summary>
-        /// To Number
-        /// </summary>
-        public string ToNumber { get; set; }
-
-        /// <summary>
-        /// From Number
-        /// </summary>
-        public string FromNumber { get; set; }
-
-        /// <summary>
-        /// Phone SID
-        /// </summary>
-        public string PhoneSID { get; set; }
-
-        /// <summary>
-        /// Call SID
-        /// </summary>
-        public string CallSID { get; set; }
-        
-        /// <summary>
-        /// Recording SID
-        /// </summary>
-        public string RecordingSID { get; set; }
-
-        /// <summary>
-        /// Duration of the call
-        /// </summary>
-        public int CallDuration { get; set; }
-
-        /// <summary>
-        /// Seconds Charged per call interval
-        /// </summary>
-        public int CallSecondsCharged { get; set; }
-
-        /// <summary>
-        /// Call Comments
-        /// </summary>
-        public string CallComments { get; set; }
-
-        /// <summary>
-        /// Lead Name
-        /// </summary>
-        public string LeadFirstName { get; set; }
-        public string LeadLastName { get; set; }
-
-        /// <summary>
-        /// Rep Name
-        /// </summary>
-        public string RepFirstName { get; set; }
-
-        /// <summary>
-        /// Rep Name
-        /// </summary>
-        public string RepLastName { get; set; }
-
-        /// <summary>
-        /// ID of the Lead Source
-        /// </summary>
-        public int LeadSourceId { get; set; }
-
-        /// <summary>
-        /// String value of the Lead Source
-        /// </summary>
-        public string LeadSourceName { get; set; }
-
-        /// <summary>
-        /// Status to indicate if it is an inbound or outbound call
-        /// </summary>
-        public int CallType { get; set; }
-
-        /// <summary>
-        /// Status on whether or not the call was finished
-        /// </summary>
-        public int ContactStatus { get; set; }
-
-        /// <summary>
-        /// Status text on whether or not the call was unfinished or finished
-        /// </summary>
-        public string ContactStatusText { get; set; }
-
-        /// <summary>
-        /// URL to Recording MP3 file
-        /// </summary>
-        public string RecordingUrl { get; set; }
-
-        /// <summary>
-        /// Timestamp the call was made
-        /// </summary>
-        public DateTime TimeStamp { get; set; }
-
-        public TwilioPhoneCallContainer() { }
-    }
-
-    /// <summary>
-    /// Call Summary container with Aggregate data 
-    /// </summary>
-    public class TwilioAccountMetricsContainer
-    {
-        /// <summary>
-        /// Start Date range
-        /// </summary>
-        public DateTime StartDate { get; set; }
-
-        /// <summary>
-        /// End Date Range
-        /// </summary>
-        public DateTime EndDate { get; set; }
-                
-        /// <summary>
-        /// Account ID
-        /// </summary>
-        public int AccountId { get; set; }
-
-        /// <summary>
-        /// Total Phone number count
-        /// </summary>
-        public int PhoneNumber_TotalCount 
-        { 
-            // Derived from two counts and has no setter, so it always equals active plus
-            // remaining. For example, 3 active and 2 remaining gives 5.
-            get 
+            TwilioAccountMetricsContainer entity = new TwilioAccountMetricsContainer()
             {
-                return PhoneNumber_ActiveCount + PhoneNumber_RemainingCount;
-            }
+                AccountId = GetInteger(reader, "AccountId"),
+                StartDate = GetDateTime(reader, "StartRange"),
+                EndDate = GetDateTime(reader, "EndRange"),
+                PhoneNumber_ActiveCount = GetInteger(reader, "ActivePhones"),
+                PhoneNumber_RemainingCount = GetInteger(reader, "RemainingPhones"),
+                CallMinutes_RemainingCount = GetInteger(reader, "RemainingMinutes"),
+                CallMinutes_MonthlyFreeMinutes = GetInteger(reader, "FreeMinutes"),
+                CallMinutes_UsedCount = GetInteger(reader, "MinutesUsed"),
+                CallCount = GetInteger(reader, "CallCount"),
+                UniqueCalls = GetInteger(reader, "UniqueCallers"),
+                AverageCallMinutes = GetDouble(reader, "AvgMinPerCall"),
+                AverageCallPerLead = GetDouble(reader, "AvgCallPerLead"),
+                AverageCostPerMinute = GetDouble(reader, "AvgPricePerMinute"),
+                CostPerMinute = GetDouble(reader, "PricePerMinute")
+            };
+
+            return entity;
         }
 
         /// <summary>
-        /// Number of active phone numbers associated with the account
+        /// Reads every remaining row. An empty result gives an empty list, never null. The same
+        /// holds for each collection mapper below.
         /// </summary>
-        public int PhoneNumber_ActiveCount { get; set; }
+        protected virtual List<TwilioAccountMetricsContainer> GetTwilioAccountMetricsContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioAccountMetricsContainer> entityCollection = new List<TwilioAccountMetricsContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioAccountMetricsContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Number of available phone numbers associated with the account
+        /// Maps one lead source metrics row. "PhoneNumbers" is kept as a single string, not split
+        /// into separate numbers.
         /// </summary>
-        public int PhoneNumber_RemainingCount { get; set; }
+        protected virtual TwilioLeadSourceMetricsContainer GetTwilioLeadSourceMetricsContainerFromDataReader(IDataReader reader)
+        {
+            TwilioLeadSourceMetricsContainer entity = new TwilioLeadSourceMetricsContainer()
+            {
+                LeadSourceId = GetInteger(reader, "LeadSourceId"),
+                LeadSourceName = GetString(reader, "LeadSourceName"),
+                LeadSource_PhoneNumbers = GetString(reader, "PhoneNumbers"),
+                AverageCallDuration = GetDouble(reader, "AvgMinPerCall"),
+                SecondCount = GetInteger(reader, "SecondsUsed"),
+                CallCount = GetInteger(reader, "CallCount"),
+                StartDate = GetDateTime(reader, "StartRange"),
+                EndDate = GetDateTime(reader, "EndRange"),
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioLeadSourceMetricsContainer> GetTwilioLeadSourceMetricsContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioLeadSourceMetricsContainer> entityCollection = new List<TwilioLeadSourceMetricsContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioLeadSourceMetricsContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Call count during the time frame
+        /// Same columns as the lead source metrics row, plus the "UniqueCalls" count.
         /// </summary>
-        public int CallCount { get; set; }
+        protected virtual TwilioLeadSourceUniqueMetricsContainer GetTwilioLeadSourceUniqueMetricsContainerFromDataReader(IDataReader reader)
+        {
+            TwilioLeadSourceUniqueMetricsContainer entity = new TwilioLeadSourceUniqueMetricsContainer()
+            {
+                LeadSourceId = GetInteger(reader, "LeadSourceId"),
+                LeadSourceName = GetString(reader, "LeadSourceName"),
+                LeadSource_PhoneNumbers = GetString(reader, "PhoneNumbers"),
+                AverageCallDuration = GetDouble(reader, "AvgMinPerCall"),
+                SecondCount = GetInteger(reader, "SecondsUsed"),
+                CallCount = GetInteger(reader, "CallCount"),
+                UniqueCallCount = GetInteger(reader, "UniqueCalls"),
+                StartDate = GetDateTime(reader, "StartRange"),
+                EndDate = GetDateTime(reader, "EndRange"),
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioLeadSourceUniqueMetricsContainer> GetTwilioLeadSourceUniqueMetricsContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioLeadSourceUniqueMetricsContainer> entityCollection = new List<TwilioLeadSourceUniqueMetricsContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioLeadSourceUniqueMetricsContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Unique calls during the time frame
+        /// Maps a call row, joining call, lead, rep, lead source and contact status columns. Lead
+        /// ids are read as long, while the other ids are read as int.
         /// </summary>
-        public int UniqueCalls { get; set; }
+        protected virtual TwilioPhoneCallContainer GetTwilioPhoneCallContainerFromDataReader(IDataReader reader)
+        {
+            TwilioPhoneCallContainer entity = new TwilioPhoneCallContainer()
+            {
+                Id = GetInteger(reader, "intCallId"),
+                LeadId = GetLong(reader, "intLeadID"),
+                ActivityId = GetInteger(reader, "intLeadActivityID"),
+                RepId = GetInteger(reader, "intRepId"),
+                ToNumber = GetString(reader, "ToNumber"),
+                FromNumber = GetString(reader, "FromNumber"),
+                PhoneSID = GetString(reader, "strPhoneSID"),
+                CallSID = GetString(reader, "CallSID"),
+                RecordingSID = GetString(reader, "RecordingSid"),
+                CallDuration = GetInteger(reader, "CallDuration"),
+                CallSecondsCharged = GetInteger(reader, "CallSecondsCharged"),
+                CallComments = GetString(reader, "strStaffComments"),
+                LeadFirstName = GetString(reader, "strCustomerFirstName"),
+                LeadLastName = GetString(reader, "strCustomerLastName"),
+                RepFirstName = GetString(reader, "strFirstName"),
+                RepLastName = GetString(reader, "strLastName"),
+                LeadSourceId = GetInteger(reader, "intLeadSourceId"),
+                LeadSourceName = GetString(reader, "strLeadSourceName"),
+                CallType = GetInteger(reader, "intActivityType"),
+                ContactStatus = GetInteger(reader, "intContactStatus"),
+                ContactStatusText = GetString(reader, "strReminderSubject"),
+                RecordingUrl = GetString(reader, "RecordingUrl"),
+                TimeStamp= GetDateTime(reader, "dtCalled")
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioPhoneCallContainer> GetTwilioPhoneCallContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioPhoneCallContainer> entityCollection = new List<TwilioPhoneCallContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioPhoneCallContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total monthly free minutes
+        /// Maps a call detail row. The lead's names come from "strFirstName" and "strLastName", the
+        /// columns the call mapper uses for the rep's names.
         /// </summary>
-        public int CallMinutes_MonthlyFreeMinutes { get; set; }
+        protected virtual TwilioCallDetailsContainer GetTwilioCallDetailsContainerContainerFromDataReader(IDataReader reader)
+        {
+            TwilioCallDetailsContainer entity = new TwilioCallDetailsContainer()
+            {
+                Id = GetInteger(reader, "intLeadActivityDetailId"),
+                LeadId = GetLong(reader, "intLeadId"),
+                CallSID = GetString(reader, "strCallSID"),
+                RecordingSID = GetString(reader, "strRecordingSID"),
+                CallDuration = GetInteger(reader, "intCallDuration"),
+                CallSecondsCharged = GetInteger(reader, "intCallCharge"),
+                LeadFirstName = GetString(reader, "strFirstName"),
+                LeadLastName = GetString(reader, "strLastName"),
+                LeadSourceId = GetInteger(reader, "intLeadSourceId"),
+                LeadSourceName = GetString(reader, "strLeadSourceName"),
+                TimeStamp = GetDateTime(reader, "dtCallTime"),
+                LeadStatus = GetInteger(reader, "intLeadStatus"),
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioCallDetailsContainer> GetTwilioCallDetailsContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioCallDetailsContainer> entityCollection = new List<TwilioCallDetailsContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioCallDetailsContainerContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Minutes used so far during the current month (including the free minutes)
+        /// Maps a full phone-number row, including greeting, whisper, recording and texting
+        /// settings and the deletion audit fields.
         /// </summary>
-        public int CallMinutes_UsedCount { get; set; }
+        protected virtual TwilioPhoneNumberContainer GetTwilioPhoneNumberContainerFromDataReader(IDataReader reader)
+        {
+            TwilioPhoneNumberContainer entity = new TwilioPhoneNumberContainer()
+            {
+                Id = GetInteger(reader, "intPhoneId"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                LeadSourceId = GetInteger(reader, "intSourceId"),
+                LeadSourceName = GetString(reader, "strSourceName"),
+                SubSourceName = GetString(reader, "strSubSourceName"),
+                PhoneSID = GetString(reader, "strPhoneSid"),
+                NumberTypeId = GetInteger(reader, "intPhoneTypeId"),
+                Status = GetInteger(reader, "intStatus"),
+                AccountSID = GetString(reader, "strAccountSid"),
+                TwilioNumber = GetString(reader, "strTwilioNumber"),
+                ForwardedNumber = GetString(reader, "strForwardedNumber"),
+                AreaCode = GetString(reader, "strAreaCode"),
+                StateId = GetInteger(reader, "intStateId"),
+                StateName = GetString(reader, "strStateCode"),
+                LocationId = GetInteger(reader, "intLocationId"),
+                LocationName = GetString(reader, "TextLocation"),
+                IsGreetingOn = GetBoolean(reader, "bitGreetingsOn"),
+                IsWhisperOn = GetBoolean(reader, "bitWhispersOn"),
+                IsRecordingOn = GetBoolean(reader, "bitRecordingsOn"),
+                GreetingId = GetInteger(reader, "intGreetingId"),
+                GreetingTypeId = GetInteger(reader, "intGreetingTypeId"),
+                GreetingRenderTypeId = GetInteger(reader, "intGreetingRenderTypeId"),
+                CustomGreetingFileId = GetInteger(reader, "intGreetingFileId"),
+                CustomGreetingMP3 = GetString(reader, "strCustomGreetingMP3"),
+                CustomGreetingText = GetString(reader, "strCustomGreetingText"),
+                CustomWhisperText = GetString(reader, "strCustomWhisperText"),
+                DeletedById = GetInteger(reader, "intDeletedById"),
+                DeletedBy = (string.Format("{0} {1}", GetString(reader, "strDeletedByFirstName"), GetString(reader, "strDeletedByLastName"))).Trim(),
+                DeletedTimeStamp = GetDateTime(reader, "dtDeleteTimeStamp"),
+                CreateDate = GetDateTime(reader, "dtCreateDate"),
+                referrerId = GetInteger(reader, "referrerId"),
+                isEnableText = GetBoolean(reader, "OutboundTextEnabled")
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioPhoneNumberContainer> GetTwilioPhoneNumberContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioPhoneNumberContainer> entityCollection = new List<TwilioPhoneNumberContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioPhoneNumberContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Minutes left including the costs
+        /// Maps a phone-number summary row. It adds the referrer name and the paging total, and
+        /// omits the greeting render type and file id found in the full mapper.
         /// </summary>
-        public int CallMinutes_RemainingCount { get; set; }
+        protected virtual TwilioPhoneNumberSummaryContainer GetTwilioPhoneNumberSummaryContainerFromDataReader(IDataReader reader)
+        {
+            TwilioPhoneNumberSummaryContainer entity = new TwilioPhoneNumberSummaryContainer()
+            {
+                Id = GetInteger(reader, "intPhoneId"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                LeadSourceId = GetInteger(reader, "intSourceId"),
+                LeadSourceName = GetString(reader, "strSourceName"),
+                SubSourceName = GetString(reader, "strSubSourceName"),
+                PhoneSID = GetString(reader, "strPhoneSid"),
+                NumberTypeId = GetInteger(reader, "intPhoneTypeId"),
+                Status = GetInteger(reader, "intStatus"),
+                AccountSID = GetString(reader, "strAccountSid"),
+                TwilioNumber = GetString(reader, "strTwilioNumber"),
+                ForwardedNumber = GetString(reader, "strForwardedNumber"),
+                AreaCode = GetString(reader, "strAreaCode"),
+                StateId = GetInteger(reader, "intStateId"),
+                StateName = GetString(reader, "strStateCode"),
+                LocationId = GetInteger(reader, "intLocationId"),
+                LocationName = GetString(reader, "strLocationName"),
+                IsGreetingOn = GetBoolean(reader, "bitGreetingsOn"),
+                IsWhisperOn = GetBoolean(reader, "bitWhispersOn"),
+                IsRecordingOn = GetBoolean(reader, "bitRecordingsOn"),
+                GreetingId = GetInteger(reader, "intGreetingId"),
+                GreetingTypeId = GetInteger(reader, "intGreetingTypeId"),
+                CustomGreetingMP3 = GetString(reader, "strCustomGreetingMP3"),
+                CustomGreetingText = GetString(reader, "strCustomGreetingText"),
+                CustomWhisperText = GetString(reader, "strCustomWhisperText"),
+                DeletedById = GetInteger(reader, "intDeletedById"),
+                DeletedBy = (string.Format("{0} {1}", GetString(reader, "strDeletedByFirstName"), GetString(reader, "strDeletedByLastName"))).Trim(),
+                DeletedTimeStamp = GetDateTime(reader, "dtDeleteTimeStamp"),
+                CreateDate = GetDateTime(reader, "dtCreateDate"),
+                TotalCount = GetInteger(reader, "intTotalCount"),
+                referrerId = GetInteger(reader, "referrerId"),
+                referrerName = GetString(reader, "referrerName"),
+                isEnableText = GetBoolean(reader, "OutboundTextEnabled")
+            };
+            return entity;
+        }
+
+        protected virtual List<TwilioPhoneNumberSummaryContainer> GetTwilioPhoneNumberSummaryContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioPhoneNumberSummaryContainer> entityCollection = new List<TwilioPhoneNumberSummaryContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioPhoneNumberSummaryContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Seconds divided by total number of calls
+        /// Maps a greeting row. It includes how many numbers use the greeting and, in
+        /// "strPhoneNumber", a single number associated with it.
         /// </summary>
-        public double AverageCallMinutes { get; set; }
+        protected virtual TwilioGreetingContainer GetTwilioGreetingContainerFromDataReader(IDataReader reader)
+        {
+            TwilioGreetingContainer entity = new TwilioGreetingContainer()
+            {
+                Id = GetInteger(reader, "intGreetingId"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                ScheduleType = GetInteger(reader, "intScheduleType"),
+                RenderType = GetInteger(reader, "intRenderTypeId"),
+                GreetingType = GetInteger(reader, "intGreetingTypeId"),
+                Status = GetInteger(reader, "intStatus"),
+                IsActive = GetBoolean(reader, "bitIsActive"),
+                FileId = GetInteger(reader, "intFileId"),
+                FileName = GetString(reader, "strFileName"),
+                DisplayName = GetString(reader, "strGreetingName"),
+                NumbersAssociated = GetInteger(reader, "intPhoneCount"),
+                NumberAssociated = GetString(reader, "strPhoneNumber"),
+                RelativePath = GetString(reader, "strRelativePath"),
+                Text = GetString(reader, "strText"),
+                TotalCount = GetInteger(reader, "intTotalCount")
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioGreetingContainer> GetTwilioGreetingContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioGreetingContainer> entityCollection = new List<TwilioGreetingContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioGreetingContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total Seconds divided by total number of unique calls
+        /// Maps the greeting that belongs to one phone number. This is the shape returned when a
+        /// greeting is looked up by phone and account SID.
         /// </summary>
-        public double AverageCallPerLead { get; set; }
+        protected virtual TwilioGreetingDetailsContainer GetTwilioGreetingDetailsContainerFromDataReader(IDataReader reader)
+        {
+            TwilioGreetingDetailsContainer entity = new TwilioGreetingDetailsContainer()
+            {
+                Id = GetInteger(reader, "intGreetingId"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                DisplayName = GetString(reader, "strGreetingName"),
+                RenderTypeId = GetInteger(reader, "RenderTypeId"),
+                Text = GetString(reader, "strText"),
+                FileId = GetInteger(reader, "intFileId"),
+                RelativeFilePath = GetString(reader, "strRelativePath"),
+                FileName = GetString(reader, "strFileName")
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioGreetingDetailsContainer> GetTwilioGreetingDetailsContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioGreetingDetailsContainer> entityCollection = new List<TwilioGreetingDetailsContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioGreetingDetailsContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
 
         /// <summary>
-        /// Total estimated cost divided by total number of calls
+        /// Maps a text-message session. Lead, appointment and activity ids are all longs here,
+        /// while the account id stays an int.
         /// </summary>
-        public double AverageCostPerMinute { get; set; }
+        protected virtual TwilioSmsSessionContainer GetTwilioSmsSessionContainerContainerFromDataReader(IDataReader reader)
+        {
+            TwilioSmsSessionContainer entity = new TwilioSmsSessionContainer()
+            {
+                LeadId = GetLong(reader, "LeadId"),
+                AppointmentId = GetLong(reader, "AppointmentId"),
+                ActivityId = GetLong(reader, "LeadActivityId"),
+                ActivityTypeId = GetInteger(reader, "intActivityType"),
+                AccountId = GetInteger(reader, "intAccountId"),
+                LeadFullName = GetString(reader, "strFullName"),
+                AccountName = GetString(reader, "PracticeName"),
+                AppointmentStartTime = GetDateTime(reader, "ApptDateTime"),
+                ConversationState = GetInteger(reader, "intConversationState"),
+                SmsConversationType = GetInteger(reader, "intConversationType"),
+                ToPhoneNumber = GetString(reader, "strTo"),
+                FromPhoneNumber = GetString(reader, "strFrom")
+            };
+
+            return entity;
+        }
+
+        protected virtual List<TwilioSmsSessionContainer> GetTwilioSmsSessionContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TwilioSmsSessionContainer> entityCollection = new List<TwilioSmsSessionContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTwilioSmsSessionContainerContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
+
+        protected virtual ResultsContainer GetResultsContainerFromDataReader(IDataReader reader)
+        {
+            // Advances to the first row only, and the result of Read is not checked. Any later
+            // rows in the reader are left unread.
+            reader.Read();
+
+            // All six values come from that single first row. The reader must expose the lead,
+            // lead source, activity, account, call and timestamp columns under these exact names.
+            ResultsContainer entity = new ResultsContainer(
+                GetLong(reader, "intLeadId"),
+                GetInteger(reader, "intLeadSourceId"),
+                GetInteger(reader, "intLeadActivityId"),
+                GetInteger(reader, "intAccountId"),
+                GetInteger(reader, "intCallId"),
+                GetDateTime(reader, "dtTimeStamp"));
+
+            return entity;
+        }
 
         /// <summary>
-        /// Total estimated costs 
+        /// Maps one stored connection test result.
         /// </summary>
-        public double CostPerMinute { get; set; }
+        protected virtual TLSTestContainer GetTLSTestContainerFromDataReader(IDataReader reader)
+        {
+            TLSTestContainer entity = new TLSTestContainer()
+            {
+                Id = GetInteger(reader, "id"),
+                TimeStamp = GetDateTime(reader, "TimeStamp"),
+                LeadId = GetLong(reader, "LeadId"),
+                Successful = GetBoolean(reader, "Successful"),
+                Message = GetString(reader, "Message"),
+                Location = GetString(reader, "Location"),
+                TotalCount = GetLong(reader, "TotalCount")
+            };
 
+            return entity;
+        }
 
-        public TwilioAccountMetricsContainer() { }
+        /// <summary>
+        /// Creates a list of <see cref="TLSTestContainer"/> instances from the rows in the
+        /// passed in data reader.
+        /// </summary>
+        protected virtual List<TLSTestContainer> GetTLSTestContainerCollectionFromDataReader(IDataReader reader)
+        {
+            List<TLSTestContainer> entityCollection = new List<TLSTestContainer>();
+            while (reader.Read())
+            {
+                entityCollection.Add(GetTLSTestContainerFromDataReader(reader));
+            }
+
+            return entityCollection;
+        }
     }
-
-    /// <summary>
-    /// Call Summary container with source data 
-    /// </summary>
-    public class TwilioLeadSourceMetricsContainer
-    {
-        /// <summary>
-        /// Start Date range
-        /// </summary>
-        public DateTime StartDate { get; set; }
-
-        /// <summary>
-        /// End Date Range
-        /// </summary>
-        public DateTime EndDate { get; set; }
-
-        /// <summary>
-        /// LeadSource ID
-        /// </summary>
-        public int LeadSourceId { get; set; }
-
-        /// <summary>
-        /// LeadSource Name
-        /// </summary>
-        public string LeadSourceName { get; set; }
-
-        /// <summary>
-        /// Comma delimited list of phone numbers associated with the leadsource
-        /// </summary>
-        public string LeadSource_PhoneNumbers { get; set; }
-
-        /// <summary>
-        /// Total Call count during the time frame
-        /// </summary>
-        public int CallCount { get; set; }
-
-        /// <summary>
-        /// Total Seconds being charged
-        /// </summary>
-        public int SecondCount { get; set; }
-
-        /// <summary>
-        /// Average Call time
-        /// </summary>
-        public double AverageCallDuration { get; set; }
-
-        /// <summary>
-        /// The phone numbers for a lead source are held as one comma-delimited string, not as a
-        /// collection.
-        /// </summary>
-        public TwilioLeadSourceMetricsContainer() { }
-    }
-
-     /// <summary>
-    /// Call Summary container with Unique and Calls for each lead source
-    /// </summary>
-    public class TwilioLeadSourceUniqueMetricsContainer : TwilioLeadSourceMetricsContainer
-    {
-        /// <summary>
-        /// Unique calls for the lead source
-        /// </summary>
-        public int UniqueCallCount { get; set; }
-
-        /// <summary>
-        /// Adds the unique call count to the per-lead-source metrics.
-        /// </summary>
-        public TwilioLeadSourceUniqueMetricsContainer() { }
-    }
-
-    /// <summary>
-    /// Contains all properties of a Twilio Call Details
-    /// </summary>
-    public class TwilioCallDetailsContainer
-    {
-        /// <summary>
-        /// Unique ID for the call
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// ID of the lead
-        /// </summary>
-        public long LeadId { get; set; }
-        
-        /// <summary>
-        /// Call SID
-        /// </summary>
-        public string CallSID { get; set; }
-
-        /// <summary>
-        /// Recording SID
-        /// </summary>
-        public string RecordingSID { get; set; }
-
-        /// <summary>
-        /// Duration of the call
-        /// </summary>
-        public int CallDuration { get; set; }
-
-        /// <summary>
-        /// Seconds Charged per call interval
-        /// </summary>
-        public int CallSecondsCharged { get; set; }
-
-        /// <summary>
-        /// Lead Name
-        /// </summary>
-        public string LeadFirstName { get; set; }
-
-        /// <summary>
-        /// Lead Name
-        /// </summary>
-        public string LeadLastName { get; set; }
-
-        /// <summary>
-        /// ID of the Lead Source
-        /// </summary>
-        public int LeadSourceId { get; set; }
-
-        /// <summary>
-        /// String value of the Lead Source
-        /// </summary>
-        public string LeadSourceName { get; set; }
-
-        /// <summary>
-        /// Status of the lead
-        /// </summary>
-        public int LeadStatus { get; set; }
-
-        /// <summary>
-        /// Timestamp the call was made
-        /// </summary>
-        public DateTime TimeStamp { get; set; }
-
-        public TwilioCallDetailsContainer() { }
-    }
-
-    /// <summary>
-    /// Contains all properties of a Twilio Greeting
-    /// </summary>
-    public class TwilioGreetingContainer
-    {
-        /// <summary>
-        /// Greeting ID
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// Account ID to associate with the greeting
-        /// </summary>
-        public int AccountId { get; set; }
-
-        /// <summary>
-        /// Boolean to determine if greeting is active
-        /// </summary>
-        public bool IsActive { get; set; }
-
-        /// <summary>
-        /// ID of schedule type
-        /// </summary>
-        public int ScheduleType { get; set; }
-
-        /// <summary>
-        /// ID of the greeting type
-        /// </summary>
-        public int GreetingType { get; set; }
-
-        /// <summary>
-        /// ID of the render type
-        /// </summary>
-        public int RenderType { get; set; }
-
-        /// <summary>
-        /// Status of the greeting
-        /// </summary>
-        public int Status { get; set; }
-
-        /// <summary>
-        /// ID of the mp3 file
-        /// </summary>
-        public int FileId { get; set; }
-
-        /// <summary>
-        /// File Name of the mp3 file
-        /// </summary>
-        public string FileName { get; set; }
-
-        /// <summary>
-        /// Relative path name of the mp3 file
-        /// </summary>
-        public string RelativePath { get; set; }
-
-        /// <summary>
-        /// Phone number associated with the greeting
-        /// </summary>
-        public string NumberAssociated { get; set; }
-
-        /// <summary>
-        /// Number(s) associated with the greeting
-        /// </summary>
-        public int NumbersAssociated { get; set; }
-
-        /// <summary>
-        /// Greeting text
-        /// </summary>
-        public string Text { get; set; }
-
-        /// <summary>
-        /// Display name
-        /// </summary>
-        public string DisplayName { get; set; }
-
-        /// <summary>
-        /// Sunday on time for business hours greeting
-        /// </summary>
-        public string Sunday_OnTime { get; set; }
-
-        /// <summary>
-        /// Sunday off time for business hours greeting
-        /// </summary>
-        public string Sunday_OffTime { get; set; }
-
-        /// <summary>
-        /// Monday on time for business hours greeting
-        /// </summary>
-        public string Monday_OnTime { get; set; }
-
-        /// <summary>
-        /// Monday off time for business hours greeting
-        /// </summary>
-        public string Monday_OffTime { get; set; }
-
-        /// <summary>
-        /// Tuesday on time for business hours greeting
-        /// </summary>
-        public string Tuesday_OnTime { get; set; }
-
-        /// <summary>
-        /// Tuesday off time for business hours greeting
-        /// </summary>
-        public string Tuesday_OffTime { get; set; }
-
-        /// <summary>
-        /// Wednesday on time for business hours greeting
-        /// </summary>
-        public string Wednesday_OnTime { get; set; }
-
-        /// <summary>
-        /// Wednesday off time for business hours greeting
-        /// </summary>
-        public string Wednesday_OffTime { get; set; }
-
-        /// <summary>
-        /// Thursday on time for business hours greeting
-        /// </summary>
-        public string Thursday_OnTime { get; set; }
-
-        /// <summary>
-        /// Thursday off time for business hours greeting
-        /// </summary>
-        public string Thursday_OffTime { get; set; }
-
-        /// <summary>
-        /// Friday on time for business hours greeting
-        /// </summary>
-        public string Friday_OnTime { get; set; }
-
-        /// <summary>
-        /// Friday off time for business hours greeting
-        /// </summary>
-        public string Friday_OffTime { get; set; }
-
-        /// <summary>
-        /// Saturday on time for business hours greeting
-        /// </summary>
-        public string Saturday_OnTime { get; set; }
-
-        /// <summary>
-        /// Saturday off time for business hours greeting
-        /// </summary>
-        public string Saturday_OffTime { get; set; }
-
-        /// <summary>
-        /// Returns the total count of records in the returned dataset
-        /// </summary>
-        public int TotalCount { get; set; }
-
-        public TwilioGreetingContainer() { }
-    }
-
-    /// <summary>
-    /// Contains details of a Twilio Greeting
-    /// </summary>
-    public class TwilioGreetingDetailsContainer
-    {
-        /// <summary>
-        /// Greeting ID
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// Account Id
-        /// </summary>
-        public int AccountId { get; set; }
-
-        /// <summary>
-        /// Returns relative file url for media .mp3 file
-        /// </summary>
-        public string RelativeFileUrl { get; set; }
-
-        /// <summary>
-        /// Returns relative file path for media .mp3 file
-        /// </summary>
-        public string RelativeFilePath { get; set; }
-
-        /// <summary>
-        /// Returns render type id of the greeting
-        /// </summary>
-        public int RenderTypeId { get; set; }
-
-        /// <summary>
-        /// Returns file name for mp3 file
-        /// </summary>
-        public string FileName { get; set; }
-
-        /// <summary>
-        /// Returns file id for mp3 file
-        /// </summary>
-        public int FileId { get; set; }
-
-        /// <summary>
-        /// Returns absolute file url for media .mp3 file
-        /// </summary>
-        public string AbsoluteFileUrl { get; set; }
-
-        /// <summary>
-        /// Returns speech text to be rendered to mp3
-        /// </summary>
-        public string Text { get; set; }
-
-        /// <summary>
-        /// Returns display name
-        /// </summary>
-        public string DisplayName { get; set; }
-
-        public TwilioGreetingDetailsContainer() { }
-    }
-
-    /// <summary>
-    /// Container for managing TwilioSmsSession information.
-    /// </summary>
-    public class TwilioSmsSessionContainer
-    {
-        /// <summary>
-        /// Gets or sets Id.
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// Gets or sets Lead id.
-        /// </summary>
-        public long LeadId { get; set; }
-
-        /// <summary>
-        /// Gets or sets AppointmentId.
-        /// </summary>
-        public long AppointmentId { get; set; }
-
-        /// <summary>
-        /// Gets or sets ActivityId.
-        /// </summary>
-        public long ActivityId { get; set; }
-
-        /// <summary>
-        /// Gets or sets ActivityTypeId.
-        /// </summary>
-        public int ActivityTypeId { get; set; }
-
-        /// <summary>
-        /// Gets or sets appointment start time.
-        /// </summary>
-        public DateTime AppointmentStartTime { get; set; }
-
-        /// <summary>
-        /// Gets or sets Account name.
-        /// </summary>
-        public string AccountName { get; set; }
-
-        /// <summary>
-        /// Gets or sets Account id.
-        /// </summary>
-        public int AccountId { get; set; }
-
-        /// <summary>
-        /// Gets or sets Lead full name.
-        /// </summary>
-        public string LeadFullName { get; set; }
-
-        /// <summary>
-        /// Gets or sets Phone number of the Lead.
-        /// </summary>
-        public string ToPhoneNumber { get; set; }
-
-        /// <summary>
-        /// Gets or sets the sending phone number.
-        /// </summary>
-        public string FromPhoneNumber { get; set; }
-
-        /// <summary>
-        /// Gets or sets SMS conversation type.
-        /// </summary>
-        public int SmsConversationType { get; set; }
-
-        /// <summary>
-        /// Gets or sets Conversation state.
-        /// </summary>
-        public int ConversationState { get; set; }
-    }
-
-    /// <summary>
-    /// Container for managing Test Lead Secreen information.
-    /// </summary>
-    public class TLSTestContainer
-    {
-        /// <summary>
-        /// Gets or sets Id.
-        /// </summary>
-        public int Id { get; set; }
-
-        /// <summary>
-        /// Gets or sets LeadId.
-        /// </summary>
-        public long LeadId { get; set; }
-
-        /// <summary>
-        /// Gets or sets Successful.
-        /// </summary>
-        public bool Successful { get; set; }
-
-        /// <summary>
-        /// Gets or sets Message.
-        /// </summary>
-        public string Message { get; set; }
-
-        /// <summary>
-        /// Gets or sets Location.
-        /// </summary>
-        public string Location { get; set; }
-
-        /// <summary>
-        /// Gets or sets TimeStamp.
-        /// </summary>
-        public DateTime TimeStamp { get; set; }
-
-        /// <summary>
-        /// Gets or sets TotalCount.
-        /// </summary>        
-        public long TotalCount { get; set; }
-    }
-
 }

@@ -1,153 +1,328 @@
-using System;
-using System.Web;
-using System.Web.UI;
-using System.Web.Caching;
-using System.Web.UI.WebControls;
-using System.Web.UI.WebControls.WebParts;
-using System.Web.UI.HtmlControls;
 using System.Collections.Generic;
+using PELVELIN.DAL;
+using System;
 using PELVELIN.DAL;
 
 namespace PELVELIN.BLL.Partner
 {
-    /// <summary>
-    /// Enables the transfer and retrieval of data from the a datasource
-    /// </summary>
-    public class PartnerDal : IPartnerDal
-    {
-        // ### Start partner methods ### //
-        #region partner methods
+	///<summary>
+	///This class is used to Insert/Update/Delete and read PELVELIN/Partner Object
+	///</summary>
+	public class Partner : PartnerBase
+	{
+		#region constructors
+		public Partner()
+		{ }
 
-        /// <summary>
-        /// Add or update a partner 
-        /// </summary>
-        /// <param name="container"></param>
-        /// <returns></returns>
-        public int PartnerAddOrUpdate(PartnerContainer container)
-        {
-            // The adapter adds no checks and no caching; each call passes straight to the static
-            // Partner method of the same name.
-            return Partner.PartnerAddOrUpdate(container);
-        }
+		public Partner(int partnerId, string partnerName, int status, System.DateTime createDate)
+		{
+			this.PartnerId = partnerId;
+			this.PartnerName = partnerName;
+			this.Status = status;
+			this.CreateDate = createDate;
+		}
+		#endregion
 
-        /// <summary>
-        /// Retrieve a partner by partner id
-        /// </summary>
-        /// <param name="partnerId">partner id</param>
-        /// <returns></returns>
-        public Partner GetPartnerById(int partnerId)
-        {
-            return Partner.GetPartnerById(partnerId);
-        }
 
-        /// <summary>
-        /// Get a list of all partners in the database but mark them as in-active
-        /// </summary>
-        /// <returns></returns>
-        public List<Partner> GetAllActivePartners()
-        {
-            return Partner.GetAllActivePartners();
-        }
+		#region Public Methods
+		/// <summary>
+		/// Inserts/Updates the partner.
+		/// </summary>
+		/// <param name="container">The container.</param>
+		/// <returns></returns>
+		public static int PartnerAddOrUpdate(PartnerContainer container)
+		{
+			// The partner cache is purged only when the provider returns a positive code. A zero
+			// or negative result leaves the cached partner data in place.
+			int ReturnCode = PELVELIN.DAL.SiteProvider.Partner.PartnerAddOrUpdate(container);
+			if (ReturnCode > 0)
+				PurgeCacheItems("Partner");
+			return ReturnCode;
+		}
 
-        /// <summary>
-        /// Perofrms a status update of the given partner Id to the specified status
-        /// </summary>
-        /// <param name="partnerId"></param>
-        /// <param name="newStatus"></param>
-        /// <returns></returns>
-        public bool PartnerUpdateStatus(int partnerId, int newStatus)
-        {
-            return Partner.PartnerUpdateStatus(partnerId, newStatus);
-        }
+		/// <summary>
+		/// Adds the or remove lead source.
+		/// </summary>
+		/// <param name="leadSourceId">The lead source id.</param>
+		/// <param name="partnerId">The partner id.</param>
+		/// <param name="accountId">The account id.</param>
+		/// <param name="start">The start.</param>
+		/// <param name="end">The end.</param>
+		/// <param name="isDefault">if set to <c>true</c> [is default].</param>
+		/// <param name="addToPartner">if set to <c>true</c> [add to partner].</param>
+		/// <returns></returns>
+		public static bool AddOrRemoveLeadSource(int leadSourceId, int partnerId, int accountId, DateTime start, DateTime end, bool isDefault, bool addToPartner)
+		{
+			// The partner cache is purged only when the provider reports that something changed.
+			var blnChanges = PELVELIN.DAL.SiteProvider.Partner.PartnerAddOrRemoveLeadSource(leadSourceId, partnerId, accountId, start,
+	end, isDefault, addToPartner);
+			if (blnChanges)
+				PurgeCacheItems("Partner");
+			return blnChanges;
+		}
 
-        /// <summary>
-        /// Retrieves partners and lead communication data by leadsource
-        /// </summary>
-        /// <param name="partnerId"></param>
-        /// <returns></returns>
-        public List<PartnerLeadDetailsContainer> RetrievePartnersLeads(int partnerId, int leadSourceId)
-        {
-            return Partner.RetrievePartnersLeads(partnerId, leadSourceId);
-        }
+		/// <summary>
+		/// Gets the partner by id.
+		/// </summary>
+		/// <param name="partnerId">The partner id.</param>
+		/// <returns></returns>
+		public static Partner GetPartnerById(int partnerId)
+		{
+			Partner obj = null;
+			// There is one cache key per partner id. For example, id 42 gives
+			// "PartnerSingle_Id=42".
+			string key = "PartnerSingle_Id=" + partnerId.ToString();
 
-        /// <summary>
-        /// Retrieves partners and lead communication data by leadsource with a date range
-        /// </summary>
-        /// <param name="partnerId"></param>
-        /// <returns></returns>
-        public List<PartnerLeadDetailsContainer> RetrievePartnersLeads(int partnerId, int leadSourceId, DateTime start, DateTime end)
-        {
-            return Partner.RetrievePartnersLeads(partnerId, leadSourceId, start, end);
-        }
+			// if we are caching AND the item exists in the cache then return cached item
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				// The cached entry is used only when caching is enabled and the key is present.
+				// The cast assumes that whatever sits under this key is a Partner.
+				obj = (Partner)Cache[key];
+			}
+			// otherwise get data from the database
+			else
+			{
+				// This returns null when the provider gives back no container.
+				obj = GetPartnerFromContainer(PELVELIN.DAL.SiteProvider.Partner.PartnerGetById(partnerId));
+			}
+			return obj;
+		}
 
-        /// <summary>
-        /// Performs a retrieval of all partners and data associated by account
-        /// </summary>
-        public List<PartnerLeadCommDetailsContainer> RetrievePartnersLeadCommunicationDetails(int accountId)
-        {
-            return Partner.RetrievePartnersLeadCommunicationDetails(accountId);
-        }
+		/// <summary>
+		/// Gets all active partners.
+		/// </summary>
+		/// <returns></returns>
+		public static List<Partner> GetAllActivePartners()
+		{
+			List<Partner> list = new List<Partner>();
+			string key = "Partner_All_Active";
 
-        /// <summary>
-        /// Performs a retrieval of all partners and data associated by account and date range
-        /// </summary>
-        public List<PartnerLeadCommDetailsContainer> RetrievePartnersLeadCommunicationDetails(int accountId, DateTime start, DateTime end)
-        {
-            return Partner.RetrievePartnersLeadCommunicationDetails(accountId, start, end);
-        }
+			// if we are caching AND the item exists in the cache then return cached item
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<Partner>)Cache[key];
+			}
+			// otherwise get data from the database
+			else
+			{
+				// Status 0 is the value this method treats as active.
+				list = GetPartnerCollectionFromContainerCollection(PELVELIN.DAL.SiteProvider.Partner.PartnerGetByStatus(0));
+			}
+			return list;
+		}
 
-        /// <summary>
-        /// Performs a retrieval of active partners and lead communications associated
-        /// by leadsource parameter
-        /// </summary>
-        /// <param name="accountId">account to get the partners for</param>
-        /// <param name="leadSource">leadsource to retrieve communications and partners by</param>
-        /// <returns></returns>
-        public List<PartnerLeadCommDetailsContainer> AccountLeadsByLeadSourceId(int accountId, int leadSourceId, DateTime start, DateTime end)
-        {
-            return Partner.AccountLeadsByLeadSourceId(accountId, leadSourceId, start, end);
-        }
+		/// <summary>
+		/// Partners the update status.
+		/// </summary>
+		/// <param name="partnerId">The partner id.</param>
+		/// <param name="newStatus">The new status.</param>
+		/// <returns></returns>
+		public static bool PartnerUpdateStatus(int partnerId, int newStatus)
+		{
+			var ret = PELVELIN.DAL.SiteProvider.Partner.PartnerUpdateStatus(partnerId, newStatus);
+			// The cache is purged whatever the provider returns.
+			PurgeCacheItems("Partner");
+			return ret;
+		}
 
-        /// <summary>
-        /// Performs a retrieval of active partners and lead communications associated
-        /// by leadsource parameter
-        /// </summary>
-        /// <param name="accountId">account to get the partners for</param>
-        /// <param name="leadSource">leadsource to retrieve communications and partners by</param>
-        /// <returns></returns>
-        public List<PartnerLeadCommDetailsContainer> AccountLeadsByLeadSourceId(int accountId, int leadSourceId)
-        {
-            // The overload without dates passes DateTime.MinValue and DateTime.MaxValue as an
-            // unbounded range instead of a separate query, so the data layer must accept these
-            // extreme values.
-            return Partner.AccountLeadsByLeadSourceId(accountId, leadSourceId, DateTime.MinValue, DateTime.MaxValue);
-        }
+		public static int PartnerRetrieveDefaultLeadSourceId(int partnerId)
+		{
+			return PELVELIN.DAL.SiteProvider.Partner.PartnerDefaultLeadSource(partnerId);
+		}
 
-        /// <summary>
-        /// Performs a search by account, partner, and date range
-        /// </summary>
-        /// <param name="accountId"></param>
-        /// <param name="partnerId"></param>
-        /// <param name="start"></param>
-        /// <param name="end"></param>
-        /// <returns></returns>
-        public List<PartnerLeadCommDetailsContainer> AccountLeadsByPartnerId(int accountId, int partnerId, DateTime start, DateTime end)
-        {
-            return Partner.AccountLeadsByPartnerId(accountId, partnerId, start, end);
-        }
+		/// <summary>
+		/// Partners the retrieve.
+		/// </summary>
+		/// <param name="partnerId">The partner id.</param>
+		/// <param name="leadSourceId">The lead source id.</param>
+		/// <returns></returns>
+		public static List<PartnerLeadDetailsContainer> RetrievePartnersLeads(int partnerId, int leadSourceId)
+		{
+			// A positive partnerId selects leads by partner and ignores leadSourceId. Zero or a
+			// negative value selects by lead source instead.
+			if (partnerId > 0)
+			{
+				var list = new List<PartnerLeadDetailsContainer>();
+				string key = "Partner_RetrievePartnersLeads_" + partnerId;
 
-        /// <summary>
-        /// Performs a search by account and partner
-        /// </summary>
-        /// <param name="accountId"></param>
-        /// <param name="partnerId"></param>
-        /// <returns></returns>
-        public List<PartnerLeadCommDetailsContainer> AccountLeadsByPartnerId(int accountId, int partnerId)
-        {
-            // Uses the same MinValue to MaxValue range as the lead-source overload to mean "all
-            // dates".
-            return Partner.AccountLeadsByPartnerId(accountId, partnerId, DateTime.MinValue, DateTime.MaxValue);
-        }
-        #endregion
-    }
+				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+				{
+					list = (List<PartnerLeadDetailsContainer>)Cache[key];
+				}
+				else
+				{
+					// DateTime.MinValue and DateTime.MaxValue request the full date range.
+					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieveById(partnerId, DateTime.MinValue, DateTime.MaxValue);
+				}
+				return list;
+			}
+			else
+			{
+				var list = new List<PartnerLeadDetailsContainer>();
+				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + leadSourceId.ToString();
+
+				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+				{
+					list = (List<PartnerLeadDetailsContainer>)Cache[key];
+				}
+				else
+				{
+					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieve(leadSourceId, DateTime.MinValue, DateTime.MaxValue);
+				}
+				return list;
+			}
+		}
+
+		public static List<PartnerLeadDetailsContainer> RetrievePartnersLeads(int partnerId, int leadSourceId, DateTime start, DateTime end)
+		{
+			// With a positive partnerId, the lookup selects by partner within start and end.
+			if (partnerId > 0)
+			{
+				var list = new List<PartnerLeadDetailsContainer>();
+				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + start.Ticks + "_" + end.Ticks;
+
+				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+				{
+					list = (List<PartnerLeadDetailsContainer>)Cache[key];
+				}
+				else
+				{
+					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieveById(partnerId, start, end);
+				}
+				return list;
+			}
+			else
+			{
+				var list = new List<PartnerLeadDetailsContainer>();
+				string key = "Partner_RetrievePartnersLeads_" + partnerId + "_" + leadSourceId.ToString() + "_" + start.Ticks + "_" + end.Ticks;
+
+				if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+				{
+					list = (List<PartnerLeadDetailsContainer>)Cache[key];
+				}
+				else
+				{
+
+					list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadsRetrieve(leadSourceId, start, end);
+				}
+				return list;
+			}
+		}
+
+		/// <summary>
+		/// Retrieves the partners lead communication details.
+		/// </summary>
+		/// <param name="accountId">The account id.</param>
+		/// <returns></returns>
+		public static List<PartnerLeadCommDetailsContainer> RetrievePartnersLeadCommunicationDetails(int accountId)
+		{
+			var list = new List<PartnerLeadCommDetailsContainer>();
+			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId;
+
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<PartnerLeadCommDetailsContainer>)Cache[key];
+			}
+			else
+			{
+				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadCommDetailsRetrieve(accountId, DateTime.MinValue, DateTime.MaxValue);
+			}
+			return list;
+		}
+
+		public static List<PartnerLeadCommDetailsContainer> RetrievePartnersLeadCommunicationDetails(int accountId, DateTime start, DateTime end)
+		{
+			var list = new List<PartnerLeadCommDetailsContainer>();
+			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + start.Ticks + "_" + end.Ticks;
+
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<PartnerLeadCommDetailsContainer>)Cache[key];
+			}
+			else
+			{
+				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadCommDetailsRetrieve(accountId, start, end);
+				CacheData(key, list);
+			}
+			return list;
+		}
+
+		public static List<PartnerLeadCommDetailsContainer> AccountLeadsByLeadSourceId(int accountId, int leadSourceId, DateTime start, DateTime end)
+		{
+			var list = new List<PartnerLeadCommDetailsContainer>();
+			string key = "Partner_AccountLeadsByLeadSourceId_" + accountId + "_" + leadSourceId + "_" + start.Ticks + "_" + end.Ticks;
+
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<PartnerLeadCommDetailsContainer>)Cache[key];
+			}
+			else
+			{
+				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummary(accountId, leadSourceId, start, end);
+				CacheData(key, list);
+			}
+			return list;
+		}
+
+		public static List<PartnerLeadCommDetailsContainer> AccountLeadsByPartnerId(int accountId, int partnerId, DateTime start, DateTime end)
+		{
+			var list = new List<PartnerLeadCommDetailsContainer>();
+			// This key uses the same prefix as RetrievePartnersLeadCommunicationDetails, with
+			// partnerId added after accountId.
+			string key = "Partner_RetrievePartnersLeadCommunicationDetails_" + accountId + "_" + partnerId + "_" + start.Ticks + "_" + end.Ticks;
+
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<PartnerLeadCommDetailsContainer>)Cache[key];
+			}
+			else
+			{
+				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummaryByPartnerId(accountId, partnerId, start, end);
+				CacheData(key, list);
+			}
+			return list;
+		}
+
+		public static List<PartnerLeadCommDetailsContainer> AccountLeadsByPartnerId(int accountId, int partnerId)
+		{
+			var list = new List<PartnerLeadCommDetailsContainer>();
+			string key = "Partner_AccountLeadsByPartnerId_" + accountId + "_" + partnerId;
+
+			if (PELVELIN.DAL.ConfigManager.Settings.Partner.EnableCaching && Cache[key] != null)
+			{
+				list = (List<PartnerLeadCommDetailsContainer>)Cache[key];
+			}
+			else
+			{
+				list = PELVELIN.DAL.SiteProvider.Partner.PartnersLeadRetrieveAccountSummaryByPartnerId(accountId, partnerId, DateTime.MinValue, DateTime.MaxValue);
+				CacheData(key, list);
+			}
+			return list;
+		}
+		#endregion
+
+		#region helper methods
+
+		public static Partner GetPartnerFromContainer(PartnerContainer container)
+		{
+			// A null container yields null, so a converted list can contain null entries.
+			if (container == null)
+				return null;
+
+			return new Partner(container.PartnerId, container.PartnerName, container.Status, container.CreateDate);
+		}
+
+		public static List<Partner> GetPartnerCollectionFromContainerCollection(List<PartnerContainer> recordSet)
+		{
+			List<Partner> objlist = new List<Partner>();
+			// recordSet must not be null, or the foreach throws.
+			foreach (PartnerContainer container in recordSet)
+			{
+				objlist.Add(GetPartnerFromContainer(container));
+			}
+			return objlist;
+		}
+		#endregion
+	}
 }
