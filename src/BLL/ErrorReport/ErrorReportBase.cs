@@ -29,7 +29,7 @@ namespace PELVELIN.BLL.ErrorReport
             if (Settings.EnableCaching && data != null)
             {
 
-                Cache.Insert(key, data, (System.Web.Caching.CacheDependency)null, System.DateTime.Now.AddSeconds(Settings.CacheDuration), System.TimeSpan.Zero);
+                Cache.Insert(key, data, null, System.DateTime.Now.AddSeconds(Settings.CacheDuration), System.TimeSpan.Zero);
             }
 
         }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.Common;
 
 
 namespace PELVELIN.DAL.SqlClient
@@ -147,7 +146,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -180,7 +179,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -208,7 +207,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -274,7 +273,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {

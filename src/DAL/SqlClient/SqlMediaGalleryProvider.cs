@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.Common;
 
 
 namespace PELVELIN.DAL.SqlClient
@@ -94,7 +93,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -122,7 +121,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -152,7 +151,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -213,7 +212,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {

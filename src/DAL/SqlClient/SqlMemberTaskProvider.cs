@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
-using System.Data.Common;
 
 
 namespace PELVELIN.DAL.SqlClient
@@ -89,7 +88,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -118,7 +117,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -150,7 +149,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -183,7 +182,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -215,7 +214,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {
@@ -248,7 +247,7 @@ namespace PELVELIN.DAL.SqlClient
 
                 dc.Open();
 
-                SqlDataReader reader = (SqlDataReader)ExecuteReader((DbCommand)cmd);
+                SqlDataReader reader = (SqlDataReader)ExecuteReader(cmd);
 
                 if (reader.HasRows)
                 {

@@ -830,7 +830,7 @@ namespace PELVELIN.DAL.SqlClient
                 var result = new SqlParameter();
                 result.Direction = ParameterDirection.Output;
                 result.ParameterName = "@result";
-                result.Value = (int)0;
+                result.Value = 0;
                 result.DbType = DbType.Int32;
                 sp_comm.Parameters.Add(result);
 
