@@ -34,7 +34,7 @@ namespace PELVELIN.BLL.Member
         {
             // Trim only touches the ends, so a doctor with no first name gives "Dr.  Smith" with
             // two inner spaces.
-            get { return string.Format("{0} {1} {2}", (MemberType == 1) ? "Dr." : string.Empty, FirstName, LastName).Trim(); }
+            get { return string.Format("{0} {1} {2}", (MemberType == (int)MemberTypes.Doctor) ? "Dr." : string.Empty, FirstName, LastName).Trim(); }
         }
 
         public string AbbrFirstName

@@ -21,7 +21,7 @@ namespace PELVELIN.BLL.Member
 
         public string FormalName
         {
-            get { return string.Format("{0} {1} {2}", (MemberType == 1) ? "Dr." : string.Empty, FirstName, LastName).Trim(); }
+            get { return string.Format("{0} {1} {2}", (MemberType == (int)MemberTypes.Doctor) ? "Dr." : string.Empty, FirstName, LastName).Trim(); }
         }
 
         public string AbbrFirstName

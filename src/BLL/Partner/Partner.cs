@@ -106,8 +106,7 @@ namespace PELVELIN.BLL.Partner
 			// otherwise get data from the database
 			else
 			{
-				// Status 0 is the value this method treats as active.
-				list = GetPartnerCollectionFromContainerCollection(PELVELIN.DAL.SiteProvider.Partner.PartnerGetByStatus(0));
+				list = GetPartnerCollectionFromContainerCollection(PELVELIN.DAL.SiteProvider.Partner.PartnerGetByStatus((int)PartnerStatus.Active));
 			}
 			return list;
 		}

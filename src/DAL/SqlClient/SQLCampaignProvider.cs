@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using PELVELIN.BLL.MarketingCampaign;
 
 namespace PELVELIN.DAL.SqlClient
 {
@@ -514,7 +515,7 @@ namespace PELVELIN.DAL.SqlClient
             using (SqlConnection sqliConnection = new SqlConnection(base.ConnectionString))
             {
                 string strSProc = "SP_PELVELIN_LeadViewFilter_AddUpdate";
-                if (filter.StatusId == 2)
+                if (filter.StatusId == (int)CampaignViewFilterStatus.Pending)
                 {
                     strSProc = "SP_PELVELIN_LeadViewFilterPending_AddUpdate";
                 }
@@ -641,12 +642,12 @@ namespace PELVELIN.DAL.SqlClient
             using (SqlConnection sqliConnection = new SqlConnection(base.ConnectionString))
             {
                 string strSProc = "SP_PELVELIN_LeadViewFilterValue_AddUpdate";
-                if(container.StatusId == 2)
+                if(container.StatusId == (int)CampaignViewFilterValueStatus.Pending)
                 {
                     strSProc = "SP_PELVELIN_LeadViewFilterValuePending_AddUpdate";
                 }
                 SqlCommand cmdSave = new SqlCommand(strSProc, sqliConnection);
-                if(container.StatusId == 2)
+                if(container.StatusId == (int)CampaignViewFilterValueStatus.Pending)
                 {
                     cmdSave.Parameters.Add(new SqlParameter("@viewId", container.ViewId));                    
                 }                
@@ -749,7 +750,7 @@ namespace PELVELIN.DAL.SqlClient
             using (SqlConnection sqliConnection = new SqlConnection(base.ConnectionString))
             {
                 string strSProc = "SP_PELVELIN_CampaignMessage_Pending_AddUpdate";
-                if (container.StatusId != 2)
+                if (container.StatusId != (int)CampaignFlowChartItemStatus.Pending)
                 {
                     strSProc = "SP_PELVELIN_CampaignMessage_AddUpdate";
                 }
@@ -759,22 +760,22 @@ namespace PELVELIN.DAL.SqlClient
                     switch (container.CustomType.ToLower())
                     {
                         case "email":
-                            container.TypeId = 1;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.Email;
                             break;
                         case "text":
-                            container.TypeId = 2;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.Text;
                             break;
                         case "voice":
-                            container.TypeId = 3;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.VoiceMessage;
                             break;
                         case "outbound":
-                            container.TypeId = 4;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.OutboundCall;
                             break;
                         case "if":
-                            container.TypeId = 5;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.IfStatement;
                             break;
                         case "reminder":
-                            container.TypeId = 6;
+                            container.TypeId = (int)CampaignFlowChartItemTypes.Reminder;
                             break;
                         default:
                             break;
