@@ -945,8 +945,7 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters["@leadId"].Direction = ParameterDirection.Output;
                 cmd.CommandType = CommandType.StoredProcedure;
                 conn.Open();
-                long retval = Convert.ToInt64(ExecuteScalar(cmd));
-                return retval;
+                return Convert.ToInt64(ExecuteScalar(cmd));
             }
         }
 
