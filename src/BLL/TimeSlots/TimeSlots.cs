@@ -80,15 +80,14 @@ namespace PELVELIN.BLL.TimeSlots
         public static int TimeSlotsRulePersist(PELVELIN.DAL.TimeSlotRulesContainer rule)
         {
             int persistResult = PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRulePersist(rule);
-            Cache.Remove(string.Format("TimeSlotRulesByAccountId_{0}", rule.AccountId));
+            Cache.Remove(RulesCacheKey(rule.AccountId));
             return persistResult;
         }
         public static List<PELVELIN.DAL.TimeSlotRulesContainer> TimeSlotsRuleRetrieve(int accountId)
         {
             //get from cache             
             List<PELVELIN.DAL.TimeSlotRulesContainer> result = null;
-            // One cache key is used per account, e.g. "TimeSlotRulesByAccountId_42".
-            string cacheKey = string.Format("TimeSlotRulesByAccountId_{0}", accountId);
+            string cacheKey = RulesCacheKey(accountId);
             // The read side checks the LeadSource caching flag, while CacheData checks the
             // TimeSlots flag and duration. If these settings differ, reading and writing will
             // behave differently.
@@ -118,9 +117,17 @@ namespace PELVELIN.BLL.TimeSlots
         public static bool TimeSlotsRuleDelete(int id, int accountId)
         {
             bool deleteResult = PELVELIN.DAL.SiteProvider.TimeSlots.TimeSlotsRuleDelete(id, accountId);
-            Cache.Remove(string.Format("TimeSlotRulesByAccountId_{0}", accountId));
+            Cache.Remove(RulesCacheKey(accountId));
             return deleteResult;
         }
         #endregion
+
+        /// <summary>
+        /// One cache key per account's rule list, e.g. "TimeSlotRulesByAccountId_42".
+        /// </summary>
+        private static string RulesCacheKey(int accountId)
+        {
+            return string.Format("TimeSlotRulesByAccountId_{0}", accountId);
+        }
     }
 }
