@@ -2,8 +2,9 @@
 -- of src/DAL/LeadDetailsProvider.cs and the lead containers read them. strGender holds 'M'/'F'
 -- (GenderMale is derived from it, a bit as the mappers want); intLeadType holds the
 -- BLL.LeadDetails.LeadOriginTypes the creating procedure stands for (1 manual, 2 web, 4 imported,
--- 6 EMR, 7 incoming call). A deleted lead keeps its row (IsDeleted); a lead merged into another is
--- deleted and points at it (intMergedIntoLeadId). Phones are matched on their last 10 digits.
+-- 6 EMR, 7 incoming call), unless the caller gives a web or imported lead its type. A deleted lead
+-- keeps its row (IsDeleted); a lead merged into another is deleted and points at it
+-- (intMergedIntoLeadId). Phones are matched on their last 10 digits.
 CREATE TABLE Lead (
     intLeadId BIGINT AUTO_INCREMENT PRIMARY KEY,
     intCustomerId INT NOT NULL DEFAULT 0,
@@ -202,7 +203,7 @@ CREATE PROCEDURE SP_PELVELIN_LeadDetails_CreateApiLead(p_accountId INT, p_leadSo
     p_lastName VARCHAR(100), p_emailAddress VARCHAR(200), p_phone1 VARCHAR(50), p_phone2 VARCHAR(50), p_address VARCHAR(200),
     p_city VARCHAR(100), p_state VARCHAR(100), p_postalCode VARCHAR(20), p_comments TEXT, p_gclid VARCHAR(200),
     p_procedures TEXT, p_gender BOOLEAN, p_repId INT, p_referringUrl VARCHAR(1000), p_keywords VARCHAR(500),
-    p_referrerId INT, p_doctorId INT, p_locationId INT, p_dob DATETIME, p_now DATETIME,
+    p_referrerId INT, p_doctorId INT, p_locationId INT, p_leadTypeId INT, p_dob DATETIME, p_now DATETIME,
     p_appointmentStartTime DATETIME, p_appointmentDoctorId INT, p_appointmentLocationId INT, p_appointmentTypeId INT)
 BEGIN
     DECLARE v_id BIGINT;
@@ -210,7 +211,7 @@ BEGIN
         strPhone1, strPhone2, strAddress, strCity, strStateCode, strZipCode, strCustomerComments, gclid, strProcedures,
         strGender, intAssignUser, strReferringUrl, Keywords, intReferrerId, intRequestDoctorID, intLocationID, DateofBirth,
         dtLeadPosted)
-    VALUES (p_accountId, p_leadSourceId, 2, p_firstName, p_lastName, p_emailAddress, p_phone1, p_phone2, p_address, p_city,
+    VALUES (p_accountId, p_leadSourceId, IFNULL(p_leadTypeId, 2), p_firstName, p_lastName, p_emailAddress, p_phone1, p_phone2, p_address, p_city,
         p_state, p_postalCode, p_comments, p_gclid, p_procedures, CASE p_gender WHEN 1 THEN 'M' WHEN 0 THEN 'F' END,
         p_repId, p_referringUrl, p_keywords, p_referrerId, p_doctorId, p_locationId, p_dob, IFNULL(p_now, NOW()));
     SET v_id = LAST_INSERT_ID();
@@ -225,13 +226,13 @@ CREATE PROCEDURE SP_PELVELIN_LeadDetails_CreateImportedLead(p_accountId INT, p_l
     p_lastName VARCHAR(100), p_emailAddress VARCHAR(200), p_phone1 VARCHAR(50), p_phone2 VARCHAR(50), p_address VARCHAR(200),
     p_city VARCHAR(100), p_state VARCHAR(100), p_postalCode VARCHAR(20), p_comments TEXT, p_gclid VARCHAR(200),
     p_procedures TEXT, p_gender BOOLEAN, p_repId INT, p_referringUrl VARCHAR(1000), p_keywords VARCHAR(500),
-    p_referrerId INT, p_doctorId INT, p_locationId INT, p_dob DATETIME, p_now DATETIME)
+    p_referrerId INT, p_doctorId INT, p_locationId INT, p_leadTypeId INT, p_dob DATETIME, p_now DATETIME)
 BEGIN
     INSERT INTO Lead (intAccountId, intLeadSourceId, intLeadType, strCustomerFirstName, strCustomerLastName, strCustomerMail,
         strPhone1, strPhone2, strAddress, strCity, strStateCode, strZipCode, strCustomerComments, gclid, strProcedures,
         strGender, intAssignUser, strReferringUrl, Keywords, intReferrerId, intRequestDoctorID, intLocationID, DateofBirth,
         dtLeadPosted)
-    VALUES (p_accountId, p_leadSourceId, 4, p_firstName, p_lastName, p_emailAddress, p_phone1, p_phone2, p_address, p_city,
+    VALUES (p_accountId, p_leadSourceId, IFNULL(p_leadTypeId, 4), p_firstName, p_lastName, p_emailAddress, p_phone1, p_phone2, p_address, p_city,
         p_state, p_postalCode, p_comments, p_gclid, p_procedures, CASE p_gender WHEN 1 THEN 'M' WHEN 0 THEN 'F' END,
         p_repId, p_referringUrl, p_keywords, p_referrerId, p_doctorId, p_locationId, p_dob, IFNULL(p_now, NOW()));
     CALL Lead_SelectResult(LAST_INSERT_ID(), NULL);

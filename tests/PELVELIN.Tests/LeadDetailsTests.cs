@@ -79,15 +79,17 @@ namespace PELVELIN.Tests
             int accountId = Db.NewId();
             var start = new DateTime(2030, 1, 2, 10, 30, 0);
             var booked = LeadDetails.CreateWebLead(accountId, 0, "Cy", "Appt", Phone(), null, null, null, null, null, null, null,
-                0, 0, null, null, null, 0, null, DateTime.MinValue, 2, start, 41, 42, 1);
+                0, 0, null, null, null, 0, null, DateTime.MinValue, (int)LeadOriginTypes.ClickToCall, start, 41, 42, 1);
             var plain = LeadDetails.CreateWebLead(accountId, 0, "Di", "NoAppt", Phone(), null, null, null, null, null, null, null,
-                0, 0, null, null, null, 0, null, DateTime.MinValue, 2, DateTime.MinValue, 41, 42, 1);
+                0, 0, null, null, null, 0, null, DateTime.MinValue, (int)LeadOriginTypes.EmailMapper, DateTime.MinValue, 41, 42, 1);
 
             var appointment = LeadDetails.RetrieveMaintenanceData(booked.LeadId);
             Assert.Equal(new object[] { booked.LeadId, 41, 42, start },
                 new object[] { appointment.LeadId, appointment.DoctorId, appointment.LocationId, appointment.TimeStamp });
             Assert.True(plain.LeadId > 0);
             Assert.Equal(0, LeadDetails.RetrieveMaintenanceData(plain.LeadId).LeadId);
+            Assert.Equal(new[] { (int)LeadOriginTypes.ClickToCall, (int)LeadOriginTypes.EmailMapper },
+                new[] { booked.LeadId, plain.LeadId }.Select(id => Convert.ToInt32(Column("SELECT intLeadType FROM Lead WHERE intLeadId = @id", id))));
         }
 
         [Fact]
@@ -97,13 +99,14 @@ namespace PELVELIN.Tests
             string callerPhone = Phone();
             var manual = LeadDetails.CreateManualLead(accountId, rep, sourceId, 0, "walk in", "Eve", "Hand", Phone(), null, "eve@example.com", "At the desk", Posted);
             var imported = LeadDetails.CreateImportedLead(accountId, sourceId, "Fay", "Port", Phone(), null, null, null, "Waco", "76701",
-                "TX", null, (int)LeadGenders.Female, 0, null, null, null, rep, null, DateTime.MinValue, Posted.AddDays(1), 4, 0, 0);
+                "TX", null, (int)LeadGenders.Female, 0, null, null, null, rep, null, DateTime.MinValue, Posted.AddDays(1), (int)LeadOriginTypes.EmailMapper, 0, 0);
             var call = LeadDetails.CreateTwilioLead(accountId, sourceId, 7, "CA123", "Gus", "Ring", callerPhone, "Dallas", "75201", "TX");
 
             var eve = LeadDetails.RetrieveByLeadId(manual.LeadId, accountId);
             Assert.Equal(new object[] { "Eve", rep, Posted, "At the desk" }, new object[] { eve.FirstName, eve.RepId, eve.DatePosted, eve.Comments });
             var fay = LeadDetails.RetrieveByLeadId(imported.LeadId, accountId);
             Assert.Equal(new object[] { "Fay", (int)LeadGenders.Female, "Waco", rep }, new object[] { fay.FirstName, fay.Gender, fay.City, fay.RepId });
+            Assert.Equal((int)LeadOriginTypes.EmailMapper, Convert.ToInt32(Column("SELECT intLeadType FROM Lead WHERE intLeadId = @id", imported.LeadId)));
             Assert.Equal(accountId, call.AccountId);
             var gus = LeadDetails.RetrieveLeadByPhoneCallDetails(accountId, "Caller", "Ring", "+1 " + callerPhone);
             Assert.Equal(call.LeadId, gus.LeadId);

@@ -342,20 +342,19 @@ namespace PELVELIN.BLL.LeadDetails
             // case CreateApiAppointment is called instead of CreateApiLead.
             if (appointmentStartTime > DateTime.MinValue)
             {
-                // In this branch the post time is DateTime.MinValue, doctor and location are 0,
-                // and the lead type is the fixed value 2. The appointment's own doctor and
-                // location are passed separately.
+                // In this branch the post time is DateTime.MinValue and doctor and location are 0.
+                // The appointment's own doctor and location are passed separately.
                 return GetResultsFromContainer(SiteProvider.LeadDetails.CreateApiAppointment(accountId, leadSourceId, firstName,
                     lastName, phone, phone2, emailAddress, address, city, zipCode, stateName, comments, gender,
-                    referrerId, referrerUrl, keywords, gclid, repId, procedureData, dob, DateTime.MinValue, 0, 0, 2,
+                    referrerId, referrerUrl, keywords, gclid, repId, procedureData, dob, DateTime.MinValue, 0, 0, leadTypeId,
                     appointmentStartTime, appointmentDoctorId, appointmentLocationId, appointmentTypeId));
             }
 
             // The no-appointment path sends the same fixed values as the appointment branch: post
-            // time DateTime.MinValue, doctor and location 0, lead type 2.
+            // time DateTime.MinValue, doctor and location 0.
             return GetResultsFromContainer(SiteProvider.LeadDetails.CreateApiLead(accountId, leadSourceId, firstName,
                 lastName, phone, phone2, emailAddress, address, city, zipCode, stateName, comments, gender,
-                referrerId, referrerUrl, keywords, gclid, repId, procedureData, dob, DateTime.MinValue, 0, 0, 2));
+                referrerId, referrerUrl, keywords, gclid, repId, procedureData, dob, DateTime.MinValue, 0, 0, leadTypeId));
         }
 
         /// <summary>

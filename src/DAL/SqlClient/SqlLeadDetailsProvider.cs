@@ -1022,6 +1022,8 @@ namespace PELVELIN.DAL.SqlClient
                     cmd.Parameters.Add(new SqlParameter("@doctorId", doctorId));
                 if (locationId > 0)
                     cmd.Parameters.Add(new SqlParameter("@locationId", locationId));
+                if (leadTypeId > 0)
+                    cmd.Parameters.Add(new SqlParameter("@leadTypeId", leadTypeId));
                 // A default (MinValue) date is outside the SQL Server datetime range, so it is
                 // treated as "not given".
                 if (dob > DateTime.MinValue)
@@ -1089,6 +1091,8 @@ namespace PELVELIN.DAL.SqlClient
                     cmd.Parameters.Add(new SqlParameter("@doctorId", doctorId));
                 if (locationId > 0)
                     cmd.Parameters.Add(new SqlParameter("@locationId", locationId));
+                if (leadTypeId > 0)
+                    cmd.Parameters.Add(new SqlParameter("@leadTypeId", leadTypeId));
                 if (dob > DateTime.MinValue)
                     cmd.Parameters.Add(new SqlParameter("@dob", dob));
                 if (now > DateTime.MinValue)
@@ -1316,6 +1320,8 @@ namespace PELVELIN.DAL.SqlClient
                     cmd.Parameters.Add(new SqlParameter("@doctorId", doctorId));
                 if (locationId > 0)
                     cmd.Parameters.Add(new SqlParameter("@locationId", locationId));
+                if (leadTypeId > 0)
+                    cmd.Parameters.Add(new SqlParameter("@leadTypeId", leadTypeId));
                 if (dob > DateTime.MinValue)
                     cmd.Parameters.Add(new SqlParameter("@dob", dob));
                 if (now > DateTime.MinValue)
