@@ -9,6 +9,7 @@ CREATE TABLE EmailCampaign (
     strName VARCHAR(255),
     intStatus INT NOT NULL DEFAULT 0,
     intType INT,
+    dtStart DATETIME,
     dtExpiration DATETIME
 );
 
@@ -56,15 +57,16 @@ DELIMITER //
 
 -- Adds a campaign, or edits the account's campaign whose id is given (0 when there is none); p_result is its id.
 CREATE PROCEDURE SP_PELVELIN_EmailCampaign_AddUpdate(p_campaignId INT, p_accountId INT, p_name VARCHAR(255), p_status INT,
-    p_typeId INT, p_expirationDate DATETIME, INOUT p_result INT)
+    p_typeId INT, p_startDate DATETIME, p_expirationDate DATETIME, INOUT p_result INT)
 BEGIN
     IF p_campaignId > 0 THEN
         SET p_result = IFNULL((SELECT intCampaignId FROM EmailCampaign WHERE intCampaignId = p_campaignId AND intAccountId = p_accountId), 0);
-        UPDATE EmailCampaign SET strName = p_name, intStatus = p_status, intType = p_typeId, dtExpiration = p_expirationDate
+        UPDATE EmailCampaign SET strName = p_name, intStatus = p_status, intType = p_typeId, dtStart = p_startDate,
+            dtExpiration = p_expirationDate
         WHERE intCampaignId = p_result;
     ELSE
-        INSERT INTO EmailCampaign (intAccountId, strName, intStatus, intType, dtExpiration)
-        VALUES (p_accountId, p_name, p_status, p_typeId, p_expirationDate);
+        INSERT INTO EmailCampaign (intAccountId, strName, intStatus, intType, dtStart, dtExpiration)
+        VALUES (p_accountId, p_name, p_status, p_typeId, p_startDate, p_expirationDate);
         SET p_result = LAST_INSERT_ID();
     END IF;
 END //
@@ -77,7 +79,7 @@ END //
 -- A campaign with the number of templates added to it.
 CREATE PROCEDURE EmailCampaign_Select(p_campaignId INT, p_accountId INT, p_includeDeleted BOOLEAN, p_offset INT, p_limit INT)
 BEGIN
-    SELECT c.intCampaignId, c.intAccountId, c.strName, c.intStatus, c.intType, c.dtExpiration,
+    SELECT c.intCampaignId, c.intAccountId, c.strName, c.intStatus, c.intType, c.dtStart, c.dtExpiration,
            (SELECT COUNT(*) FROM EmailCampaignTemplate t WHERE t.intCampaignId = c.intCampaignId) AS intTemplateCount
     FROM EmailCampaign c
     WHERE (p_campaignId IS NULL OR c.intCampaignId = p_campaignId)

@@ -111,6 +111,7 @@ namespace PELVELIN.DAL
                 Name = GetString(reader, "strName"),
                 Status = GetInteger(reader, "intStatus"),
                 TypeId = GetInteger(reader, "intType"),
+                StartDate = GetDateTime(reader, "dtStart"),
                 ExpirationDate = GetDateTime(reader, "dtExpiration"),
                 TemplateCount = GetInteger(reader, "intTemplateCount")
             };

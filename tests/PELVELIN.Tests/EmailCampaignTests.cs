@@ -22,7 +22,7 @@ namespace PELVELIN.Tests
             return EmailCampaign.AddUpdateCampaign(new EmailCampaignContainer
             {
                 CampaignId = id, AccountId = accountId, Name = name, Status = (int)status, TypeId = (int)EmailCampaignTypes.Drip,
-                ExpirationDate = new DateTime(2030, 6, 30)
+                StartDate = new DateTime(2030, 1, 15), ExpirationDate = new DateTime(2030, 6, 30)
             });
         }
 
@@ -48,8 +48,8 @@ namespace PELVELIN.Tests
             var campaigns = EmailCampaign.RetrieveEmailCampaign(accountId, false, 0, 10);
             Assert.Equal(new[] { ("Spring", 2), ("Fall", 0) }, campaigns.Select(c => (c.Name, c.TemplateCount)));
             var stored = EmailCampaign.RetrieveEmailCampaignById(spring);
-            Assert.Equal((spring, accountId, "Spring", (int)EmailCampaignStatus.Active, (int)EmailCampaignTypes.Drip, new DateTime(2030, 6, 30), 2),
-                (stored.CampaignId, stored.AccountId, stored.Name, stored.Status, stored.TypeId, stored.ExpirationDate, stored.TemplateCount));
+            Assert.Equal((spring, accountId, "Spring", (int)EmailCampaignStatus.Active, (int)EmailCampaignTypes.Drip, new DateTime(2030, 1, 15), new DateTime(2030, 6, 30), 2),
+                (stored.CampaignId, stored.AccountId, stored.Name, stored.Status, stored.TypeId, stored.StartDate, stored.ExpirationDate, stored.TemplateCount));
             Assert.Equal(new[] { first, second }, EmailCampaign.RetrieveTemplates(accountId, spring, false, 0, 10).Select(t => t.TemplateId));
             Assert.Equal(new[] { first, second, unused }, EmailCampaign.RetrieveTemplates(accountId, 0, false, 0, 10).Select(t => t.TemplateId));
             Assert.Empty(EmailCampaign.RetrieveTemplates(accountId, fall, false, 0, 10));

@@ -101,8 +101,7 @@ namespace PELVELIN.BLL.EmailCampaign
         }
 
         /// <summary>
-        /// Returns null for a null container. Copies Name and StartDate, which
-        /// GetEmailCampaignContainerFromDataReader does not.
+        /// Returns null for a null container.
         /// </summary>
         public static EmailCampaign GetEmailCampaignFromContainer(EmailCampaignContainer container)
         {

@@ -25,7 +25,12 @@ namespace PELVELIN.DAL.SqlClient
                 cmd.Parameters.Add(new SqlParameter("@name", container.Name));
                 cmd.Parameters.Add(new SqlParameter("@status", container.Status));
                 cmd.Parameters.Add(new SqlParameter("@typeId", container.TypeId));
-                // DateTime.MinValue means no expiration; it is left off and the procedure gets NULL.
+                // DateTime.MinValue means no start or no expiration; it is left off and the procedure
+                // gets NULL.
+                if (container.StartDate > DateTime.MinValue)
+                {
+                    cmd.Parameters.Add(new SqlParameter("@startDate", container.StartDate));
+                }
                 if (container.ExpirationDate > DateTime.MinValue)
                 {
                     cmd.Parameters.Add(new SqlParameter("@expirationDate", container.ExpirationDate));
