@@ -626,6 +626,9 @@ namespace PELVELIN.DAL
             while (reader.Read())
             {
                 containers.Add(this.GetHL7MessageBluePrintContainerFromDataReader(reader));
+                // The full form has read the blueprint's property and identifier sets; the next
+                // blueprint is in the result set after them.
+                reader.NextResult();
             }
 
             return containers;
